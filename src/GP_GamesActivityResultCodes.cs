@@ -1,0 +1,20 @@
+using System;
+
+[Serializable]
+public enum GP_GamesActivityResultCodes
+{
+	RESULT_OK = -1,
+	RESULT_CANCELED,
+	RESULT_FIRST_USER,
+	/// <summary>
+	/// After -1 to 1, codes restart at 10001; RESULT_INVALID_ROOM ends up as 10008.
+	/// </summary>
+	RESULT_RECONNECT_REQUIRED = 10001,
+	RESULT_SIGN_IN_FAILED,
+	RESULT_LICENSE_FAILED,
+	RESULT_APP_MISCONFIGURED,
+	RESULT_LEFT_ROOM,
+	RESULT_NETWORK_FAILURE,
+	RESULT_SEND_REQUEST_FAILED,
+	RESULT_INVALID_ROOM
+}

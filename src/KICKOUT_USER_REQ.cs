@@ -1,0 +1,28 @@
+using System.Net.Sockets;
+
+	public class KICKOUT_USER_REQ : Proto_Base
+	{
+		public string nickname;
+		public string reason;
+
+		public KICKOUT_USER_REQ()
+		{
+		}
+
+		public override short fixsize()
+		{
+			return 64;
+		}
+
+		/// <summary>
+		/// Message id 19. Nickname and reason are each written into fixed 30-byte fields.
+		/// </summary>
+		public override byte[] Write()
+		{
+			Make_Header(19);
+			Write(nickname, 30);
+			Write(reason, 30);
+			return Get_Buffer();
+		}
+
+	}
