@@ -62,7 +62,7 @@ public class Card : MonoBehaviour
 		spr_card		= GetComponent<UISprite>();
 		card_zzoigi		= GetComponent<Card_Zzoigi>();
 
-		if(Mng_UI.instance.game_id == (int)Mng_UI.E_GameID.BadukEye)
+		if(Mng_UI.instance.game_id == (int)Game_Type.Stand)
 		{
 			div_speed = Mng_UI.instance.test_divCardSpeed;
 		}
@@ -144,7 +144,7 @@ public class Card : MonoBehaviour
 	/// </summary>
 	void OnPress(bool pressed)
 	{
-		if(Mng_Game.instance.game_id == (int)Mng_UI.E_GameID.Lowcard_Game)
+		if(Mng_Game.instance.game_id == (int)Game_Type.Baduk)
 		{
 			if(pressed)
 			{
@@ -205,7 +205,7 @@ public class Card : MonoBehaviour
 		div			= true;
 		div_card	= divCard;
 
-		if(Mng_UI.instance.game_id == (int)Mng_UI.E_GameID.BadukEye)
+		if(Mng_UI.instance.game_id == (int)Game_Type.Stand)
 		{
 			div_speed = Mng_UI.instance.test_divCardSpeed;
 		}
@@ -243,7 +243,7 @@ public class Card : MonoBehaviour
 		}
 
 		// 바둑이
-		if(Mng_Game.instance.game_id == (int)Mng_UI.E_GameID.BadukEye)
+		if(Mng_Game.instance.game_id == (int)Game_Type.Stand)
 		{
 			Show_NotUse(true);
 
@@ -257,7 +257,7 @@ public class Card : MonoBehaviour
 		}
 
 		// 포커는 자신 이외의 유져는 오픈혀준ㄷ
-		if(Mng_Game.instance.game_id == (int)Mng_UI.E_GameID.Poker && rpos != 0)
+		if(Mng_Game.instance.game_id == (int)Game_Type.Poker && rpos != 0)
 		{
 			// An undealt card (255) is not dimmed, but Open_Card still shows its back.
 			if(div_card != 255)
@@ -312,7 +312,7 @@ public class Card : MonoBehaviour
 		int gab = 0;
 
 		// few 게임 제외
-		if(Mng_Game.instance.game_id == (int)Mng_UI.E_GameID.BadukEye)
+		if(Mng_Game.instance.game_id == (int)Game_Type.Stand)
 		{
 			// play_rule 0 uses the two-card layout; any other rule uses the three-card layout,
 			// where cards 0 and 1 still sit in Div2 slots.
@@ -365,7 +365,7 @@ public class Card : MonoBehaviour
 		{
 			// gab is the spacing between cards. Example: local Poker card 2 goes to x = 82 + 28*2
 			// = 138, y = -14. Any other rpos keeps x = y = 0.
-			if(Mng_Game.instance.game_id == (int)Mng_UI.E_GameID.Lowcard_Game)
+			if(Mng_Game.instance.game_id == (int)Game_Type.Baduk)
 			{
 				gab = 36;
 
@@ -386,7 +386,7 @@ public class Card : MonoBehaviour
 					y = 1;
 				}
 			}
-			else if(Mng_Game.instance.game_id == (int)Mng_UI.E_GameID.Poker)
+			else if(Mng_Game.instance.game_id == (int)Game_Type.Poker)
 			{
 				gab = 20;
 
@@ -648,7 +648,7 @@ public class Card : MonoBehaviour
 	/// <param name="index">색깔과 숫자를 구할수 있는 변수. 할수 없을경우에는 255</param>
 	public void Open_CloseCard(byte index, int pos, byte[,] rankCard)	// 0 ~ 51
 	{
-		if((Mng_Game.instance.game_id == (int)Mng_UI.E_GameID.BadukEye && num <= 1) || Mng_Game.instance.game_id != (int)Mng_UI.E_GameID.BadukEye)
+		if((Mng_Game.instance.game_id == (int)Game_Type.Stand && num <= 1) || Mng_Game.instance.game_id != (int)Game_Type.Stand)
 		{
 			transform.position	= close_openPosStart;
 			open				= true;
@@ -658,7 +658,7 @@ public class Card : MonoBehaviour
 		div_card	= index;
 
 		// In Poker, cards not among the five in rankCard row pos get the "not used" overlay.
-		if(Mng_Game.instance.game_id == (int)Mng_UI.E_GameID.Poker)
+		if(Mng_Game.instance.game_id == (int)Game_Type.Poker)
 		{
 			bool isOpen = false;
 
@@ -697,7 +697,7 @@ public class Card : MonoBehaviour
 		string sprName = "card_back";
 
 		// 한장카드
-		if(Mng_Game.instance.game_id == (int)Mng_UI.E_GameID.BadukEye)
+		if(Mng_Game.instance.game_id == (int)Game_Type.Stand)
 		{
 			if(index == 0) sprName = "card_1_01";
 			else if(index == 1) sprName = "card_1_02";
@@ -723,13 +723,13 @@ public class Card : MonoBehaviour
 		// 52 카드
 		else
 		{
-			if(Mng_Game.instance.game_id == (int)Mng_UI.E_GameID.Lowcard_Game)
+			if(Mng_Game.instance.game_id == (int)Game_Type.Baduk)
 			{
 				sprName = "Card_b_";
 
 				if(!ismy) sprName = "Card_s_";
 			}
-			else if(Mng_Game.instance.game_id == (int)Mng_UI.E_GameID.Poker)
+			else if(Mng_Game.instance.game_id == (int)Game_Type.Poker)
 			{
 				sprName = "Card_Poker_b_";
 
@@ -781,7 +781,7 @@ public class Card : MonoBehaviour
 	public void Open_Card(byte index)	// 0 ~ 51
 	{
 		// 한장패
-		if(Mng_Game.instance.game_id == (int)Mng_UI.E_GameID.BadukEye)
+		if(Mng_Game.instance.game_id == (int)Game_Type.Stand)
 		{
 			if(rpos == 0)
 			{

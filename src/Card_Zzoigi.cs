@@ -55,7 +55,7 @@ public class Card_Zzoigi : MonoBehaviour
 
 		auto_openDelay			= 0f;
 
-		if(Mng_Game.instance.game_id != (int)Mng_UI.E_GameID.BadukEye)
+		if(Mng_Game.instance.game_id != (int)Game_Type.Stand)
 		{
 			Mng_Util.instance.Atlas_SpriteGameID(spr_card.transform, Card.Get_CardSprName(index, true));
 		}

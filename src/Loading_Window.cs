@@ -12,7 +12,7 @@ public class Loading_Window : MonoBehaviour
 		spr_bar	= transform.FindChild("Sprite_Bar").GetComponent<UISprite>();
 		width_full = spr_bar.width;
 
-		if(Mng_UI.instance.game_id == (int)Mng_UI.E_GameID.Poker)
+		if(Mng_UI.instance.game_id == (int)Game_Type.Poker)
 		{
 			Mng_Util.instance.HideZ(transform.FindChild("Sprite_BackgroundBaduk").transform);
 		}

@@ -59,7 +59,7 @@ public class Mng_Game : MonoBehaviour
 	/// Indexed by relative position: slot 0 is always the local player, and other seats follow in
 	/// seat order from there.
 	/// </summary>
-	public User_SlotNode[] user_slotNode = new User_SlotNode[G.MAX_ROOMUSER];
+	public User_SlotNode[] user_slotNode = new User_SlotNode[gid.Max_UserCnt];
 
 	public ROOM_INFO_RES save_ROOM_INFO_RES = null;
 	[NonSerialized]
@@ -183,7 +183,7 @@ public class Mng_Game : MonoBehaviour
 		int rpos = Relative_Pos (proto.position);
 
 		// Guards the slot index, since Relative_Pos does not bound-check an out-of-range seat.
-		if (rpos >= 0 && rpos < G.MAX_ROOMUSER) {
+		if (rpos >= 0 && rpos < gid.Max_UserCnt) {
 			user_slotNode [rpos].Init ();
 		}
 	}
@@ -204,7 +204,7 @@ public class Mng_Game : MonoBehaviour
 	int Relative_Pos(int pos) {
 		int rpos = pos - my_pos;
 		if (rpos < 0) {
-			rpos = G.MAX_ROOMUSER + rpos;
+			rpos = gid.Max_UserCnt + rpos;
 		}
 		return rpos;
 	}
@@ -312,7 +312,7 @@ public class Mng_Game : MonoBehaviour
 		call_chip = GameObject.Find ("Label_CallChip").GetComponent<UILabel> ();
 
 		// Slots are rebuilt fresh on every entry, so nothing from a previous room carries over.
-		for (int i = 0; i < G.MAX_ROOMUSER; i++) {
+		for (int i = 0; i < gid.Max_UserCnt; i++) {
 			user_slotNode [i] = new User_SlotNode ();
 			user_slotNode [i].Create (i);
 			user_slotNode [i].Clear ();
@@ -490,7 +490,7 @@ public class Mng_Game : MonoBehaviour
 		Chip_Call (0);
 
         // 参加者
-        for (byte i = 0; i < G.MAX_ROOMUSER; i++)
+        for (byte i = 0; i < gid.Max_UserCnt; i++)
         {
             user_slotNode[i].is_live = false;
             user_slotNode[i].is_play = false;
@@ -511,7 +511,7 @@ public class Mng_Game : MonoBehaviour
 		is_firstTurn = true;
 		is_possibleRaise = true;
 
-		for (byte i = 0; i < G.MAX_ROOMUSER; i++) {
+		for (byte i = 0; i < gid.Max_UserCnt; i++) {
 			if (Mng_TCP.instance.user_infos.ContainsKey (i)) {
 
 				int rpos = Relative_Pos (i);
@@ -573,7 +573,7 @@ public class Mng_Game : MonoBehaviour
 
 			byte divPos = proto.first_pos;
 			
-			for (byte i = 0; i < G.MAX_ROOMUSER; i++) {
+			for (byte i = 0; i < gid.Max_UserCnt; i++) {
 				
 				if (Mng_TCP.instance.user_infos.ContainsKey (divPos)) {
 
@@ -616,7 +616,7 @@ public class Mng_Game : MonoBehaviour
 				}
 
 				divPos++;
-				if (divPos >= G.MAX_ROOMUSER) {
+				if (divPos >= gid.Max_UserCnt) {
 					divPos = 0;
 				}
 			}
@@ -628,12 +628,12 @@ public class Mng_Game : MonoBehaviour
 				// first_pos.
 				if (game_id == 0) {
 					divPos++;
-					if (divPos >= G.MAX_ROOMUSER) {
+					if (divPos >= gid.Max_UserCnt) {
 						divPos = 0;
 					}
 				}
 				
-				for (byte i = 0; i < G.MAX_ROOMUSER; i++) {
+				for (byte i = 0; i < gid.Max_UserCnt; i++) {
 
 					if (Mng_TCP.instance.user_infos.ContainsKey (divPos)) {
 
@@ -654,7 +654,7 @@ public class Mng_Game : MonoBehaviour
 					}
 					
 					divPos++;
-					if (divPos >= G.MAX_ROOMUSER) {
+					if (divPos >= gid.Max_UserCnt) {
 						divPos = 0;
 					}
 				}
@@ -810,7 +810,7 @@ public class Mng_Game : MonoBehaviour
 	/// </summary>
 	public IEnumerator Recv_CHANGE_TRUMP_REQ(CHANGE_TRUMP_REQ proto) {
 
-		for (byte i = 0; i < G.MAX_ROOMUSER; i++) {
+		for (byte i = 0; i < gid.Max_UserCnt; i++) {
 			user_slotNode [i].Turn (false);
 		}
 
@@ -863,13 +863,13 @@ public class Mng_Game : MonoBehaviour
 
 	public IEnumerator Recv_REGAME_JOIN_REQ(REGAME_JOIN_REQ proto) {
 
-		for (int i = 0; i < G.MAX_ROOMUSER; i++) {
+		for (int i = 0; i < gid.Max_UserCnt; i++) {
 			user_slotNode [i].Turn (false);
 		}
 
 		StopCoroutine ("Turn_TimeGageCo");
 		
-		for (int i = 0; i < G.MAX_ROOMUSER; i++) {
+		for (int i = 0; i < gid.Max_UserCnt; i++) {
 			if (proto.join_user[i] == 0) {
 				
 				int rpos = Relative_Pos (i);
@@ -1066,7 +1066,7 @@ public class Mng_Game : MonoBehaviour
 			
 			if (proto.user_chip <= 0 && !user_slotNode [rpos].allin.gameObject.activeSelf) {
 				user_slotNode [rpos].allin.gameObject.SetActive (true);
-				if (user_slotNode [rpos].user_info.sex == G.SEX_MALE) {
+				if (user_slotNode [rpos].user_info.sex == gid.Male) {
 					Mng_Sound.instance.Play ("Sound/BP/M/Allin");
 				} else {
 					Mng_Sound.instance.Play ("Sound/BP/F/Allin");
@@ -1742,7 +1742,7 @@ public class Mng_Game : MonoBehaviour
 		Chip_Call (proto.call_chip);
 		user_slotNode [rpos].chip.text = Mng_Util.instance.Chip (proto.chip);
 		
-		for (int i = 0; i < G.MAX_ROOMUSER; i++) {
+		for (int i = 0; i < gid.Max_UserCnt; i++) {
 			user_slotNode [i].Turn (false);
 		}
 		
@@ -1895,7 +1895,7 @@ public class Mng_Game : MonoBehaviour
 	/// </summary>
 	bool Is_NextMyTurn(int pos) {
 		int rpos = Relative_Pos (pos);
-		for (int i = 0; i < G.MAX_ROOMUSER; i++) {
+		for (int i = 0; i < gid.Max_UserCnt; i++) {
 			rpos--;
 			if (rpos <= 0) { // 自分のターンの後
 				return true;
@@ -1929,7 +1929,7 @@ public class Mng_Game : MonoBehaviour
 	public IEnumerator Recv_VIEW_CLOSE_CARD(VIEW_CLOSE_CARD proto) {
 
 		int cnt = 0;
-		for (int j = 0; j < G.MAX_ROOMUSER; j++) {
+		for (int j = 0; j < gid.Max_UserCnt; j++) {
 			if (proto.card[j, 0] != G.NOT_USE_CELL) {
 				cnt += 1;
 			}
@@ -1941,12 +1941,12 @@ public class Mng_Game : MonoBehaviour
 
 		bool[] isCardUse = new bool[3];
 		
-		bool[] isUsePos = new bool[G.MAX_ROOMUSER];
-		for (byte i = 0; i < G.MAX_ROOMUSER; i++) {
+		bool[] isUsePos = new bool[gid.Max_UserCnt];
+		for (byte i = 0; i < gid.Max_UserCnt; i++) {
 			isUsePos [i] = false;
 		}
 
-		for (int j = 0; j < G.MAX_ROOMUSER; j++) {
+		for (int j = 0; j < gid.Max_UserCnt; j++) {
 
 			int curRank = 10000;
 			int curRankHiNum = 10000;
@@ -1958,7 +1958,7 @@ public class Mng_Game : MonoBehaviour
 				curRankLowNum = -10000;
 			}
 
-			for (byte i = 0; i < G.MAX_ROOMUSER; i++) {
+			for (byte i = 0; i < gid.Max_UserCnt; i++) {
 
 				if (proto.card [i, 0] != G.NOT_USE_CELL) {
 
@@ -2382,7 +2382,7 @@ public class Mng_Game : MonoBehaviour
 
         Chip_Call (proto.call_chip);
 
-		for (byte i = 0; i < G.MAX_ROOMUSER; i++) {
+		for (byte i = 0; i < gid.Max_UserCnt; i++) {
 			if (proto.cur_betting [i] != G.NOT_USE_CELL) {
 
 				int rpos = Relative_Pos (i);
@@ -2498,7 +2498,7 @@ public class Mng_Game : MonoBehaviour
 
 		if(proto.chip <= 0 && !user_slotNode [rpos].allin.gameObject.activeSelf) {
 			user_slotNode [rpos].allin.gameObject.SetActive (true);
-			if(user_slotNode [rpos].user_info.sex == G.SEX_MALE) {
+			if(user_slotNode [rpos].user_info.sex == gid.Male) {
 				Mng_Sound.instance.Play ("Sound/BP/M/Allin");
 			} else {
 				Mng_Sound.instance.Play ("Sound/BP/F/Allin");
@@ -2869,7 +2869,7 @@ public class Mng_Game : MonoBehaviour
 
 		if (game_id == 3) {
 
-			if (user_slotNode [rpos].user_info.sex == G.SEX_MALE) {
+			if (user_slotNode [rpos].user_info.sex == gid.Male) {
 				
 				sname = "Sound/M/" + sname;
 				
@@ -2881,7 +2881,7 @@ public class Mng_Game : MonoBehaviour
 		} else if (game_id == 0) {
 			// ボード
 
-			if (user_slotNode [rpos].user_info.sex == G.SEX_MALE) {
+			if (user_slotNode [rpos].user_info.sex == gid.Male) {
 				
 				sname = "Sound/BP/M/" + sname;
 				
@@ -2893,7 +2893,7 @@ public class Mng_Game : MonoBehaviour
 		} else if (game_id == 1) {
 			// ポーカー
 
-			if (user_slotNode [rpos].user_info.sex == G.SEX_MALE) {
+			if (user_slotNode [rpos].user_info.sex == gid.Male) {
 				
 				sname = "Sound/Poker/M/" + sname;
 				
@@ -2940,7 +2940,7 @@ public class Mng_Game : MonoBehaviour
 		Hide_CardZzoigi();
 		Bet_BtnDisable (false);
 		StopCoroutine ("Turn_TimeGageCo");
-		for (int i = 0; i < G.MAX_ROOMUSER; i++) {
+		for (int i = 0; i < gid.Max_UserCnt; i++) {
 			user_slotNode [i].Turn (false);
 		}
 
@@ -2956,7 +2956,7 @@ public class Mng_Game : MonoBehaviour
 		}
 
 		bool win = false;
-		for(int i = 0 ; i < G.MAX_ROOMUSER ; i++) {
+		for(int i = 0 ; i < gid.Max_UserCnt ; i++) {
 
 			user_slotNode[i].betting.gameObject.SetActive(false);
 
@@ -3022,7 +3022,7 @@ public class Mng_Game : MonoBehaviour
 		int retRank = 0;
 		string retRankStr = "";
 		result_log = "";
-		for (int i = 0; i < G.MAX_ROOMUSER; i++) {
+		for (int i = 0; i < gid.Max_UserCnt; i++) {
 			// Only seats whose chips changed appear in the log. The hand name is given when two or
 			// more players were still live, and otherwise the log records a fold win.
 			if (proto.user_alterChip [i] != 0) {
@@ -3067,7 +3067,7 @@ public class Mng_Game : MonoBehaviour
 
 		result_log += "--------------------------------------------------------------\n";
 		
-		for (int i = 0; i < G.MAX_ROOMUSER; i++) {
+		for (int i = 0; i < gid.Max_UserCnt; i++) {
 			if (proto.user_alterChip [i] != 0) {
 
 				int rpos = Relative_Pos (i);
@@ -3092,7 +3092,7 @@ public class Mng_Game : MonoBehaviour
 
 		// After 5 s the hand is cleared and the final chip counts set. user_chip -1 leaves a
 		// seat's label as it is.
-		for(int i = 0 ; i < G.MAX_ROOMUSER ; i++) {
+		for(int i = 0 ; i < gid.Max_UserCnt ; i++) {
 			if (user_slotNode [i].is_play) {
 				user_slotNode [i].Clear();
 				user_slotNode [i].jokbo.gameObject.SetActive(false);
@@ -3298,12 +3298,12 @@ public class Mng_Game : MonoBehaviour
 			string sexHead = "M/";
 			// The sender's gender is found by matching the nickname. Unknown senders default to
 			// the male voice.
-			for (byte i = 0; i < G.MAX_ROOMUSER; i++) {
+			for (byte i = 0; i < gid.Max_UserCnt; i++) {
 				if (Mng_TCP.instance.user_infos.ContainsKey (i)) {
 					USER_INFO_RES user_info = null;
 					Mng_TCP.instance.user_infos.TryGetValue (i, out user_info);
 					if (user_info != null && user_info.nickname == proto.account) {
-						if (user_info.sex == G.SEX_MALE) {
+						if (user_info.sex == gid.Male) {
 							sexHead = "M/";
 						} else {
 							sexHead = "F/";
@@ -3595,7 +3595,7 @@ public class Mng_Game : MonoBehaviour
 			return;
 		}
 
-		for (byte i = 0; i < G.MAX_ROOMUSER; i++) {
+		for (byte i = 0; i < gid.Max_UserCnt; i++) {
 			if (Mng_TCP.instance.user_infos.ContainsKey (i)) {
 				
 				int rpos = Relative_Pos(i);
@@ -3703,7 +3703,7 @@ public class Mng_Game : MonoBehaviour
 
 		}
 
-		for(int j = 0 ; j < G.MAX_ROOMUSER ; j++) {
+		for(int j = 0 ; j < gid.Max_UserCnt ; j++) {
 			if (proto.is_live [divPos] == 1) {
 
 				int rpos = Relative_Pos (divPos);
@@ -3779,7 +3779,7 @@ public class Mng_Game : MonoBehaviour
 			}
 
 			divPos++;
-			if (divPos >= G.MAX_ROOMUSER) {
+			if (divPos >= gid.Max_UserCnt) {
 				divPos = 0;
 			}
 		}
@@ -3791,7 +3791,7 @@ public class Mng_Game : MonoBehaviour
 
 		if (game_id == 1) {
 			
-			for (byte i = 0; i < G.MAX_ROOMUSER; i++) {
+			for (byte i = 0; i < gid.Max_UserCnt; i++) {
 				
 				int rpos = Relative_Pos (i);
 				
@@ -3863,7 +3863,7 @@ public class Mng_Game : MonoBehaviour
 		}
 
 		StopCoroutine ("Turn_TimeGageCo");
-		for(byte i = 0 ; i < G.MAX_ROOMUSER ; i++) {
+		for(byte i = 0 ; i < gid.Max_UserCnt ; i++) {
 			user_slotNode[i].Turn(false);
 			if(proto.is_live[i] == 1) {
 				
@@ -3887,7 +3887,7 @@ public class Mng_Game : MonoBehaviour
 	/// </summary>
 	int Get_LiveUserCnt() {
 		int rt = 0;
-		for (byte i = 0; i < G.MAX_ROOMUSER; i++) {
+		for (byte i = 0; i < gid.Max_UserCnt; i++) {
 			if (user_slotNode [i].is_live) {
 				rt++;
 			}

@@ -818,11 +818,11 @@ public class Mng_UI : MonoBehaviour {
 		{
             if (parent != null)
             {
-                parent.transform.FindChild("Label_CurRaraChip").GetComponent<UILabel>().text = proto.rara_chip.ToString();
+                parent.transform.FindChild("Label_CurRaraChip").GetComponent<UILabel>().text = proto.lantevan_chip.ToString();
 			}
 			else if (cur_sceneName == "Lobby" && Mng_TCP.instance.login_channel == 2)
 			{
-				Mng_Event.instance.Create_MakeRoom((int)proto.rara_chip);
+				Mng_Event.instance.Create_MakeRoom((int)proto.lantevan_chip);
 			}
 		}
 		else if (proto.type == 1)

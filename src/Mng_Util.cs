@@ -281,7 +281,7 @@ public class Mng_Util : MonoBehaviour {
 	/// Splits the 만 part into 천만. For example, 123456789 gives "1억2천345만6789", plus the unit when
 	/// chipUnit is set. 20000000 gives "2천만".
 	/// </summary>
-	public string Chip_ChunMan (long chip, bool chipUnit) {
+	public string Chip_ChunMan (long chip, bool chipUnit = false) {
 		if(chip<= 0) {
 			if(chipUnit) return "0"+ Chip_Unit();
 			else return "0";

@@ -414,50 +414,50 @@ public class Mng_TCP : MonoBehaviour
                 short id = Proto_Base.Get_Type(packet_arr);
                 switch (id)
                 {
-                    case Proto_LEAVE_ROOM_RES.id: { LEAVE_ROOM_RES proto = new LEAVE_ROOM_RES(); proto.Read(packet_arr); recv_proto.Add(proto); break; }
-                    case Proto_USER_LOGIN_RES.id: { USER_LOGIN_RES proto = new USER_LOGIN_RES(); proto.Read(packet_arr); recv_proto.Add(proto); break; }
-                    case Proto_CHANNEL_INFO_RES.id: { CHANNEL_INFO_RES proto = new CHANNEL_INFO_RES(); proto.Read(packet_arr); recv_proto.Add(proto); break; }
-                    case Proto_USER_INFO_RES.id: { USER_INFO_RES proto = new USER_INFO_RES(); proto.Read(packet_arr); recv_proto.Add(proto); break; }
-                    case Proto_USER_LIST_RES.id: { USER_LIST_RES proto = new USER_LIST_RES(); proto.Read(packet_arr); recv_proto.Add(proto); break; }
-                    case Proto_ENTER_ROOM_RES.id: { ENTER_ROOM_RES proto = new ENTER_ROOM_RES(); proto.Read(packet_arr); recv_proto.Add(proto); break; }
-                    case Proto_ROOM_LIST.id: { ROOM_LIST proto = new ROOM_LIST(); proto.Read(packet_arr); recv_proto.Add(proto); break; }
-                    case Proto_DELETE_ROOM_LIST.id: { DELETE_ROOM_LIST proto = new DELETE_ROOM_LIST(); proto.Read(packet_arr); recv_proto.Add(proto); break; }
-                    case Proto_DELETE_USER_LIST.id: { DELETE_USER_LIST proto = new DELETE_USER_LIST(); proto.Read(packet_arr); recv_proto.Add(proto); break; }
-                    case Proto_FREE_CHARGE_RES.id: { FREE_CHARGE_RES proto = new FREE_CHARGE_RES(); proto.Read(packet_arr); recv_proto.Add(proto); break; }
+                    case pid.PID_LEAVE_ROOM_RES: { LEAVE_ROOM_RES proto = new LEAVE_ROOM_RES(); proto.Read(packet_arr); recv_proto.Add(proto); break; }
+                    case pid.PID_USER_LOGIN_RES: { USER_LOGIN_RES proto = new USER_LOGIN_RES(); proto.Read(packet_arr); recv_proto.Add(proto); break; }
+                    case pid.PID_CHANNEL_INFO_RES: { CHANNEL_INFO_RES proto = new CHANNEL_INFO_RES(); proto.Read(packet_arr); recv_proto.Add(proto); break; }
+                    case pid.PID_USER_INFO_RES: { USER_INFO_RES proto = new USER_INFO_RES(); proto.Read(packet_arr); recv_proto.Add(proto); break; }
+                    case pid.PID_USER_LIST_RES: { USER_LIST_RES proto = new USER_LIST_RES(); proto.Read(packet_arr); recv_proto.Add(proto); break; }
+                    case pid.PID_ENTER_ROOM_RES: { ENTER_ROOM_RES proto = new ENTER_ROOM_RES(); proto.Read(packet_arr); recv_proto.Add(proto); break; }
+                    case pid.PID_ROOM_LIST: { ROOM_LIST proto = new ROOM_LIST(); proto.Read(packet_arr); recv_proto.Add(proto); break; }
+                    case pid.PID_DELETE_ROOM_LIST: { DELETE_ROOM_LIST proto = new DELETE_ROOM_LIST(); proto.Read(packet_arr); recv_proto.Add(proto); break; }
+                    case pid.PID_DELETE_USER_LIST: { DELETE_USER_LIST proto = new DELETE_USER_LIST(); proto.Read(packet_arr); recv_proto.Add(proto); break; }
+                    case pid.PID_FREE_CHARGE_RES: { FREE_CHARGE_RES proto = new FREE_CHARGE_RES(); proto.Read(packet_arr); recv_proto.Add(proto); break; }
 
-                    case Proto_STOREBOX_LIST_RES.id: { STOREBOX_LIST_RES proto = new STOREBOX_LIST_RES(); proto.Read(packet_arr); recv_proto.Add(proto); break; }
-                    case Proto_STOREBOX_RES.id: { STOREBOX_RES proto = new STOREBOX_RES(); proto.Read(packet_arr); recv_proto.Add(proto); break; }
-                    case Proto_NOTICE_RES.id: { NOTICE_RES proto = new NOTICE_RES(); proto.Read(packet_arr); recv_proto.Add(proto); break; }
-                    case Proto_MEMO_RES.id: { MEMO_RES proto = new MEMO_RES(); proto.Read(packet_arr); recv_proto.Add(proto); break; }
+                    case pid.PID_STOREBOX_LIST_RES: { STOREBOX_LIST_RES proto = new STOREBOX_LIST_RES(); proto.Read(packet_arr); recv_proto.Add(proto); break; }
+                    case pid.PID_STOREBOX_RES: { STOREBOX_RES proto = new STOREBOX_RES(); proto.Read(packet_arr); recv_proto.Add(proto); break; }
+                    case pid.PID_NOTICE_RES: { NOTICE_RES proto = new NOTICE_RES(); proto.Read(packet_arr); recv_proto.Add(proto); break; }
+                    case pid.PID_MEMO_RES: { MEMO_RES proto = new MEMO_RES(); proto.Read(packet_arr); recv_proto.Add(proto); break; }
 
-                    case Proto_DELETE_USER_INFO.id: { DELETE_USER_INFO proto = new DELETE_USER_INFO(); proto.Read(packet_arr); recv_proto.Add(proto); break; }
+                    case pid.PID_DELETE_USER_INFO: { DELETE_USER_INFO proto = new DELETE_USER_INFO(); proto.Read(packet_arr); recv_proto.Add(proto); break; }
 
-                    case Proto_DIV_FIRST_CARD.id: { DIV_FIRST_CARD proto = new DIV_FIRST_CARD(); proto.Read(packet_arr); recv_proto.Add(proto); break; }
-                    case Proto_BETTING_REQ.id: { BETTING_REQ proto = new BETTING_REQ(); proto.Read(packet_arr); recv_proto.Add(proto); break; }
-                    case Proto_BETTING_RESULT.id: { BETTING_RESULT proto = new BETTING_RESULT(); proto.Read(packet_arr); recv_proto.Add(proto); break; }
-                    case Proto_GAME_RESULT.id: { GAME_RESULT proto = new GAME_RESULT(); proto.Read(packet_arr); recv_proto.Add(proto); break; }
-                    case Proto_VIEW_CLOSE_CARD.id: { VIEW_CLOSE_CARD proto = new VIEW_CLOSE_CARD(); proto.Read(packet_arr); recv_proto.Add(proto); break; }
-                    case Proto_GAME_SITUATION.id: { GAME_SITUATION proto = new GAME_SITUATION(); proto.Read(packet_arr); recv_proto.Add(proto); break; }
+                    case pid.PID_DIV_FIRST_CARD: { DIV_FIRST_CARD proto = new DIV_FIRST_CARD(); proto.Read(packet_arr); recv_proto.Add(proto); break; }
+                    case pid.PID_BETTING_REQ: { BETTING_REQ proto = new BETTING_REQ(); proto.Read(packet_arr); recv_proto.Add(proto); break; }
+                    case pid.PID_BETTING_RESULT: { BETTING_RESULT proto = new BETTING_RESULT(); proto.Read(packet_arr); recv_proto.Add(proto); break; }
+                    case pid.PID_GAME_RESULT: { GAME_RESULT proto = new GAME_RESULT(); proto.Read(packet_arr); recv_proto.Add(proto); break; }
+                    case pid.PID_VIEW_CLOSE_CARD: { VIEW_CLOSE_CARD proto = new VIEW_CLOSE_CARD(); proto.Read(packet_arr); recv_proto.Add(proto); break; }
+                    case pid.PID_GAME_SITUATION: { GAME_SITUATION proto = new GAME_SITUATION(); proto.Read(packet_arr); recv_proto.Add(proto); break; }
 
-                    case Proto_ROLLING_RES.id: { ROLLING_RES proto = new ROLLING_RES(); proto.Read(packet_arr); recv_proto.Add(proto); break; }
-                    case Proto_JACKPOT_CHIP.id: { JACKPOT_CHIP proto = new JACKPOT_CHIP(); proto.Read(packet_arr); recv_proto.Add(proto); break; }
+                    case pid.PID_ROLLING_RES: { ROLLING_RES proto = new ROLLING_RES(); proto.Read(packet_arr); recv_proto.Add(proto); break; }
+                    case pid.PID_JACKPOT_CHIP: { JACKPOT_CHIP proto = new JACKPOT_CHIP(); proto.Read(packet_arr); recv_proto.Add(proto); break; }
 
-                    case Proto_ROOM_INFO_RES.id: { ROOM_INFO_RES proto = new ROOM_INFO_RES(); proto.Read(packet_arr); recv_proto.Add(proto); break; }
-                    case Proto_DIV_CARD.id: { DIV_CARD proto = new DIV_CARD(); proto.Read(packet_arr); recv_proto.Add(proto); break; }
-                    case Proto_STAND_ABANDON_CARD_REQ.id: { STAND_ABANDON_CARD_REQ proto = new STAND_ABANDON_CARD_REQ(); proto.Read(packet_arr); recv_proto.Add(proto); break; }
-                    case Proto_ABANDON_CARD_RESULT.id: { ABANDON_CARD_RESULT proto = new ABANDON_CARD_RESULT(); proto.Read(packet_arr); recv_proto.Add(proto); break; }
+                    case pid.PID_ROOM_INFO_RES: { ROOM_INFO_RES proto = new ROOM_INFO_RES(); proto.Read(packet_arr); recv_proto.Add(proto); break; }
+                    case pid.PID_DIV_CARD: { DIV_CARD proto = new DIV_CARD(); proto.Read(packet_arr); recv_proto.Add(proto); break; }
+                    case pid.PID_STAND_ABANDON_CARD_REQ: { STAND_ABANDON_CARD_REQ proto = new STAND_ABANDON_CARD_REQ(); proto.Read(packet_arr); recv_proto.Add(proto); break; }
+                    case pid.PID_ABANDON_CARD_RESULT: { ABANDON_CARD_RESULT proto = new ABANDON_CARD_RESULT(); proto.Read(packet_arr); recv_proto.Add(proto); break; }
 
-                    case Proto_CHAT_RES.id: { CHAT_RES proto = new CHAT_RES(); proto.Read(packet_arr); recv_proto.Add(proto); break; }
-                    case Proto_VOTE_KICKOUT_REQ.id: { VOTE_KICKOUT_REQ proto = new VOTE_KICKOUT_REQ(); proto.Read(packet_arr); recv_proto.Add(proto); break; }
-                    case Proto_USER_AGREE_INVITE_REQ.id: { USER_AGREE_INVITE_REQ proto = new USER_AGREE_INVITE_REQ(); proto.Read(packet_arr); recv_proto.Add(proto); break; }
+                    case pid.PID_CHAT_RES: { CHAT_RES proto = new CHAT_RES(); proto.Read(packet_arr); recv_proto.Add(proto); break; }
+                    case pid.PID_VOTE_KICKOUT_REQ: { VOTE_KICKOUT_REQ proto = new VOTE_KICKOUT_REQ(); proto.Read(packet_arr); recv_proto.Add(proto); break; }
+                    case pid.PID_USER_AGREE_INVITE_REQ: { USER_AGREE_INVITE_REQ proto = new USER_AGREE_INVITE_REQ(); proto.Read(packet_arr); recv_proto.Add(proto); break; }
 
-                    case Proto_REG_RES.id: { REG_RES proto = new REG_RES(); proto.Read(packet_arr); recv_proto.Add(proto); break; }
+                    case pid.PID_REG_RES: { REG_RES proto = new REG_RES(); proto.Read(packet_arr); recv_proto.Add(proto); break; }
 
-                    case Proto_CHANGE_TRUMP_REQ.id: { CHANGE_TRUMP_REQ proto = new CHANGE_TRUMP_REQ(); proto.Read(packet_arr); recv_proto.Add(proto); break; }
-                    case Proto_CHANGE_TRUMP_RESULT.id: { CHANGE_TRUMP_RESULT proto = new CHANGE_TRUMP_RESULT(); proto.Read(packet_arr); recv_proto.Add(proto); break; }
+                    case pid.PID_CHANGE_TRUMP_REQ: { CHANGE_TRUMP_REQ proto = new CHANGE_TRUMP_REQ(); proto.Read(packet_arr); recv_proto.Add(proto); break; }
+                    case pid.PID_CHANGE_TRUMP_RESULT: { CHANGE_TRUMP_RESULT proto = new CHANGE_TRUMP_RESULT(); proto.Read(packet_arr); recv_proto.Add(proto); break; }
                     
-                    case Proto_REGAME_JOIN_REQ.id: { REGAME_JOIN_REQ proto = new REGAME_JOIN_REQ(); proto.Read(packet_arr); recv_proto.Add(proto); break; }
-                    case Proto_REGAME_JOIN_RESULT.id: { REGAME_JOIN_RESULT proto = new REGAME_JOIN_RESULT(); proto.Read(packet_arr); recv_proto.Add(proto); break; }
+                    case pid.PID_REGAME_JOIN_REQ: { REGAME_JOIN_REQ proto = new REGAME_JOIN_REQ(); proto.Read(packet_arr); recv_proto.Add(proto); break; }
+                    case pid.PID_REGAME_JOIN_RESULT: { REGAME_JOIN_RESULT proto = new REGAME_JOIN_RESULT(); proto.Read(packet_arr); recv_proto.Add(proto); break; }
                 }
             }
             else { break; }
@@ -487,7 +487,7 @@ public class Mng_TCP : MonoBehaviour
             // removes itself and continues, so it never reaches the second switch.
             switch (protoBase.id)
             {
-                case Proto_REG_RES.id:
+                case pid.PID_REG_RES:
                     {
                         REG_RES proto = (protoBase as REG_RES);
 
@@ -632,7 +632,7 @@ public class Mng_TCP : MonoBehaviour
                         continue;
                     }
 
-                case Proto_CHAT_RES.id:
+                case pid.PID_CHAT_RES:
                     {
                         CHAT_RES proto = (protoBase as CHAT_RES);
                         // Chat is routed by the current scene name, so it reaches whichever screen
@@ -650,7 +650,7 @@ public class Mng_TCP : MonoBehaviour
                         continue;
                     }
 
-                case Proto_ENTER_ROOM_RES.id:
+                case pid.PID_ENTER_ROOM_RES:
                     {
                         ENTER_ROOM_RES proto = (protoBase as ENTER_ROOM_RES);
                         Mng_UI.instance.Recv_ENTER_ROOM_RES(proto);
@@ -659,7 +659,7 @@ public class Mng_TCP : MonoBehaviour
                         continue;
                     }
 
-                case Proto_LEAVE_ROOM_RES.id:
+                case pid.PID_LEAVE_ROOM_RES:
                     {
                         LEAVE_ROOM_RES proto = (protoBase as LEAVE_ROOM_RES);
                         // Only a successful leave clears the seat table and returns to the lobby
@@ -691,7 +691,7 @@ public class Mng_TCP : MonoBehaviour
                         
             switch (protoBase.id)
             {
-                case Proto_REGAME_JOIN_REQ.id:
+                case pid.PID_REGAME_JOIN_REQ:
                     {
                         REGAME_JOIN_REQ proto = (protoBase as REGAME_JOIN_REQ);
 
@@ -705,7 +705,7 @@ public class Mng_TCP : MonoBehaviour
                         break;
                     }
 
-                case Proto_REGAME_JOIN_RESULT.id:
+                case pid.PID_REGAME_JOIN_RESULT:
                     {
                         REGAME_JOIN_RESULT proto = (protoBase as REGAME_JOIN_RESULT);
 
@@ -714,7 +714,7 @@ public class Mng_TCP : MonoBehaviour
                         break;
                     }
 
-                case Proto_CHANGE_TRUMP_REQ.id:
+                case pid.PID_CHANGE_TRUMP_REQ:
                     {
                         CHANGE_TRUMP_REQ proto = (protoBase as CHANGE_TRUMP_REQ);
 
@@ -724,7 +724,7 @@ public class Mng_TCP : MonoBehaviour
                         break;
                     }
 
-                case Proto_CHANGE_TRUMP_RESULT.id:
+                case pid.PID_CHANGE_TRUMP_RESULT:
                     {
                         CHANGE_TRUMP_RESULT proto = (protoBase as CHANGE_TRUMP_RESULT);
 
@@ -733,7 +733,7 @@ public class Mng_TCP : MonoBehaviour
                         break;
                     }
 
-                case Proto_USER_LOGIN_RES.id:
+                case pid.PID_USER_LOGIN_RES:
                     {
                         USER_LOGIN_RES proto = (protoBase as USER_LOGIN_RES);
                         Mng_UI.instance.Recv_USER_LOGIN_RES(proto);
@@ -744,7 +744,7 @@ public class Mng_TCP : MonoBehaviour
                         break;
                     }
 
-                case Proto_CHANNEL_INFO_RES.id:
+                case pid.PID_CHANNEL_INFO_RES:
                     {
                         CHANNEL_INFO_RES proto = (protoBase as CHANNEL_INFO_RES);
                         save_CHANNEL_INFO_RES = proto;
@@ -753,7 +753,7 @@ public class Mng_TCP : MonoBehaviour
                         break;
                     }
 
-                case Proto_USER_INFO_RES.id:
+                case pid.PID_USER_INFO_RES:
                     {
                         USER_INFO_RES proto = (protoBase as USER_INFO_RES);
                         // Only the player's own info, pushed by the server, replaces the cached
@@ -775,7 +775,7 @@ public class Mng_TCP : MonoBehaviour
                         break;
                     }
 
-                case Proto_USER_LIST_RES.id:
+                case pid.PID_USER_LIST_RES:
                     {
                         USER_LIST_RES proto = (protoBase as USER_LIST_RES);
 
@@ -824,7 +824,7 @@ public class Mng_TCP : MonoBehaviour
                         break;
                     }
 
-                case Proto_DELETE_USER_LIST.id:
+                case pid.PID_DELETE_USER_LIST:
                     {
                         DELETE_USER_LIST proto = (protoBase as DELETE_USER_LIST);
 
@@ -854,7 +854,7 @@ public class Mng_TCP : MonoBehaviour
                         break;
                     }
 
-                case Proto_ROOM_LIST.id:
+                case pid.PID_ROOM_LIST:
                     {
                         ROOM_LIST proto = (protoBase as ROOM_LIST);
 
@@ -901,7 +901,7 @@ public class Mng_TCP : MonoBehaviour
                         break;
                     }
 
-                case Proto_DELETE_ROOM_LIST.id:
+                case pid.PID_DELETE_ROOM_LIST:
                     {
                         DELETE_ROOM_LIST proto = (protoBase as DELETE_ROOM_LIST);
 
@@ -917,7 +917,7 @@ public class Mng_TCP : MonoBehaviour
                         break;
                     }
 
-                case Proto_FREE_CHARGE_RES.id:
+                case pid.PID_FREE_CHARGE_RES:
                     {
                         FREE_CHARGE_RES proto = (protoBase as FREE_CHARGE_RES);
                         Mng_UI.instance.Recv_FREE_CHARGE_RES(proto);
@@ -925,7 +925,7 @@ public class Mng_TCP : MonoBehaviour
                         break;
                     }
 
-                case Proto_STOREBOX_LIST_RES.id:
+                case pid.PID_STOREBOX_LIST_RES:
                     {
                         STOREBOX_LIST_RES proto = (protoBase as STOREBOX_LIST_RES);
 
@@ -955,7 +955,7 @@ public class Mng_TCP : MonoBehaviour
                         break;
                     }
 
-                case Proto_STOREBOX_RES.id:
+                case pid.PID_STOREBOX_RES:
                     {
                         STOREBOX_RES proto = (protoBase as STOREBOX_RES);
                         Mng_UI.instance.Recv_STOREBOX_RES(proto);
@@ -963,21 +963,21 @@ public class Mng_TCP : MonoBehaviour
                         break;
                     }
 
-                case Proto_NOTICE_RES.id:
+                case pid.PID_NOTICE_RES:
                     {
                         NOTICE_RES proto = (protoBase as NOTICE_RES);
                         Mng_UI.instance.Recv_NOTICE_RES(proto);
                         break;
                     }
 
-                case Proto_MEMO_RES.id:
+                case pid.PID_MEMO_RES:
                     {
                         MEMO_RES proto = (protoBase as MEMO_RES);
                         Mng_UI.instance.Recv_MEMO_RES(proto);
                         break;
                     }
 
-                case Proto_DELETE_USER_INFO.id:
+                case pid.PID_DELETE_USER_INFO:
                     {
                         DELETE_USER_INFO proto = (protoBase as DELETE_USER_INFO);
                         // Removing a position that is not present does nothing.
@@ -987,7 +987,7 @@ public class Mng_TCP : MonoBehaviour
                         break;
                     }
 
-                case Proto_DIV_FIRST_CARD.id:
+                case pid.PID_DIV_FIRST_CARD:
                     {
                         DIV_FIRST_CARD proto = (protoBase as DIV_FIRST_CARD);
 
@@ -997,7 +997,7 @@ public class Mng_TCP : MonoBehaviour
                         break;
                     }
 
-                case Proto_BETTING_REQ.id:
+                case pid.PID_BETTING_REQ:
                     {
                         BETTING_REQ proto = (protoBase as BETTING_REQ);
 
@@ -1007,7 +1007,7 @@ public class Mng_TCP : MonoBehaviour
                         break;
                     }
 
-                case Proto_BETTING_RESULT.id:
+                case pid.PID_BETTING_RESULT:
                     {
                         BETTING_RESULT proto = (protoBase as BETTING_RESULT);
                         // Here the pause is set after the coroutine starts. StartCoroutine runs
@@ -1019,7 +1019,7 @@ public class Mng_TCP : MonoBehaviour
                         break;
                     }
 
-                case Proto_GAME_RESULT.id:
+                case pid.PID_GAME_RESULT:
                     {
                         GAME_RESULT proto = (protoBase as GAME_RESULT);
                         Mng_TCP.instance.Pause(-1);
@@ -1028,7 +1028,7 @@ public class Mng_TCP : MonoBehaviour
                         break;
                     }
 
-                case Proto_VIEW_CLOSE_CARD.id:
+                case pid.PID_VIEW_CLOSE_CARD:
                     {
                         VIEW_CLOSE_CARD proto = (protoBase as VIEW_CLOSE_CARD);
 
@@ -1038,7 +1038,7 @@ public class Mng_TCP : MonoBehaviour
                         break;
                     }
 
-                case Proto_GAME_SITUATION.id:
+                case pid.PID_GAME_SITUATION:
                     {
                         GAME_SITUATION proto = (protoBase as GAME_SITUATION);
                         Mng_Game.instance.Recv_GAME_SITUATION(proto);
@@ -1046,7 +1046,7 @@ public class Mng_TCP : MonoBehaviour
                         break;
                     }
 
-                case Proto_ROLLING_RES.id:
+                case pid.PID_ROLLING_RES:
                     {
                         ROLLING_RES proto = (protoBase as ROLLING_RES);
                         Mng_TCP.instance.save_ROLLING_RES = proto;
@@ -1066,7 +1066,7 @@ public class Mng_TCP : MonoBehaviour
                         break;
                     }
 
-                case Proto_JACKPOT_CHIP.id:
+                case pid.PID_JACKPOT_CHIP:
                     {
                         JACKPOT_CHIP proto = (protoBase as JACKPOT_CHIP);
                         Mng_TCP.instance.save_JACKPOT_CHIP = proto;
@@ -1074,7 +1074,7 @@ public class Mng_TCP : MonoBehaviour
                         break;
                     }
 
-                case Proto_ROOM_INFO_RES.id:
+                case pid.PID_ROOM_INFO_RES:
                     {
                         ROOM_INFO_RES proto = (protoBase as ROOM_INFO_RES);
 
@@ -1083,7 +1083,7 @@ public class Mng_TCP : MonoBehaviour
                         break;
                     }
 
-                case Proto_DIV_CARD.id:
+                case pid.PID_DIV_CARD:
                     {
                         DIV_CARD proto = (protoBase as DIV_CARD);
 
@@ -1093,7 +1093,7 @@ public class Mng_TCP : MonoBehaviour
                         break;
                     }
 
-                case Proto_STAND_ABANDON_CARD_REQ.id:
+                case pid.PID_STAND_ABANDON_CARD_REQ:
                     {
                         STAND_ABANDON_CARD_REQ proto = (protoBase as STAND_ABANDON_CARD_REQ);
                         Mng_TCP.instance.Pause(-1);
@@ -1102,7 +1102,7 @@ public class Mng_TCP : MonoBehaviour
                         break;
                     }
 
-                case Proto_ABANDON_CARD_RESULT.id:
+                case pid.PID_ABANDON_CARD_RESULT:
                     {
                         ABANDON_CARD_RESULT proto = (protoBase as ABANDON_CARD_RESULT);
                         Mng_Game.instance.Recv_ABANDON_CARD_RESULT(proto);
@@ -1110,7 +1110,7 @@ public class Mng_TCP : MonoBehaviour
                         break;
                     }
 
-                case Proto_VOTE_KICKOUT_REQ.id:
+                case pid.PID_VOTE_KICKOUT_REQ:
                     {
                         VOTE_KICKOUT_REQ proto = (protoBase as VOTE_KICKOUT_REQ);
                         Mng_Game.instance.Recv_VOTE_KICKOUT_REQ(proto);
@@ -1118,7 +1118,7 @@ public class Mng_TCP : MonoBehaviour
                         break;
                     }
 
-                case Proto_USER_AGREE_INVITE_REQ.id:
+                case pid.PID_USER_AGREE_INVITE_REQ:
                     {
                         USER_AGREE_INVITE_REQ proto = (protoBase as USER_AGREE_INVITE_REQ);
                         Mng_Game.instance.Recv_USER_AGREE_INVITE_REQ(proto);

@@ -1,0 +1,59 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+/// <summary>
+/// Recycling list on a scroll view: a fixed set of rows (m_MaxItemCount at most) is refilled with
+/// whichever items are in view, so a long list needs no more objects than fit on screen.
+/// </summary>
+public class CUIListView : MonoBehaviour {
+	public delegate void UpdateItem(int index, GameObject go);
+	public delegate int GetItemCount();
+
+	public UpdateItem OnUpdateItem;
+	public GetItemCount OnGetItemCount;
+	public int m_MaxItemCount = 10;
+	public float m_ItemHeight = 60f;
+	public UIScrollBar m_Scrollbar;
+
+	private List<CListViewItem> m_Items = new List<CListViewItem>();
+	private int m_FirstIndex;		// item shown in the first row
+
+	//--------------------------------------------------------
+	public void Init() {
+		for (int i = m_Items.Count; i < m_MaxItemCount; i++) {
+			var go = new GameObject("Item" + i);
+			go.transform.parent = transform;
+			go.transform.localPosition = new Vector3(0, -i * m_ItemHeight, 0);
+			m_Items.Add(new CListViewItem { m_Index = i, m_GameObject = go });
+		}
+		m_FirstIndex = 0;
+		Refresh();
+	}
+	//--------------------------------------------------------
+	public void Refresh() {
+		int count = OnGetItemCount();
+		m_FirstIndex = Mathf_Clamp(m_FirstIndex, 0, count - m_Items.Count);
+		for (int i = 0; i < m_Items.Count; i++) {
+			CListViewItem item = m_Items[i];
+			item.m_Index = m_FirstIndex + i;
+			bool used = item.m_Index < count;
+			item.m_GameObject.SetActive(used);
+			if (used)
+				OnUpdateItem(item.m_Index, item.m_GameObject);
+		}
+		if (m_Scrollbar != null) {
+			m_Scrollbar.barSize = count <= m_Items.Count ? 1f : (float)m_Items.Count / count;
+			m_Scrollbar.value = count <= m_Items.Count ? 0f : (float)m_FirstIndex / (count - m_Items.Count);
+		}
+	}
+	//--------------------------------------------------------
+	// The view jumps to the index: there is no scroll animation, so the speed is not used.
+	public void SetFocus(int index, float speed) {
+		m_FirstIndex = index;
+		Refresh();
+	}
+
+	private static int Mathf_Clamp(int v, int min, int max) {
+		return v > max ? (max < min ? min : max) : (v < min ? min : v);
+	}
+}
