@@ -53,8 +53,11 @@ public class Mng_Event : MonoBehaviour
 	{
 	}
 
+	// The button sound of the Stand game.
 	void Play_SoundStand(string snd)
 	{
+		if (Mng_UI.instance.game_id == 3)
+			Mng_Sound.instance.Play(snd);
 	}
 
 	public void On_ButtonClick_RegameJoin(Transform t, Transform t2, Transform t3)

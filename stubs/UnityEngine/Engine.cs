@@ -79,6 +79,7 @@ namespace UnityEngine {
 			return AllComponents().OfType<MonoBehaviour>().ToList();
 		}
 
+		public static IEnumerable<GameObject> Objects() { return AllObjects(); }
 		internal static IEnumerable<GameObject> AllObjects() {
 			var stack = new Stack<Transform>(roots.ToArray().Reverse().Select(g => g.transform));
 			while (stack.Count > 0) {
