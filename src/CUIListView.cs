@@ -14,6 +14,7 @@ public class CUIListView : MonoBehaviour {
 	public int m_MaxItemCount = 10;
 	public float m_ItemHeight = 60f;
 	public UIScrollBar m_Scrollbar;
+	public GameObject m_ItemTemplate;	// each row is a copy of it; blank rows without one
 
 	private List<CListViewItem> m_Items = new List<CListViewItem>();
 	private int m_FirstIndex;		// item shown in the first row
@@ -21,8 +22,10 @@ public class CUIListView : MonoBehaviour {
 	//--------------------------------------------------------
 	public void Init() {
 		for (int i = m_Items.Count; i < m_MaxItemCount; i++) {
-			var go = new GameObject("Item" + i);
+			GameObject go = m_ItemTemplate != null ? (GameObject)Instantiate(m_ItemTemplate) : new GameObject();
+			go.name = "Item" + i;
 			go.transform.parent = transform;
+			go.SetActive(true);
 			go.transform.localPosition = new Vector3(0, -i * m_ItemHeight, 0);
 			m_Items.Add(new CListViewItem { m_Index = i, m_GameObject = go });
 		}
@@ -31,6 +34,8 @@ public class CUIListView : MonoBehaviour {
 	}
 	//--------------------------------------------------------
 	public void Refresh() {
+		if (OnGetItemCount == null)		// not yet initialised
+			return;
 		int count = OnGetItemCount();
 		m_FirstIndex = Mathf_Clamp(m_FirstIndex, 0, count - m_Items.Count);
 		for (int i = 0; i < m_Items.Count; i++) {

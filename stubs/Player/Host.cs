@@ -39,6 +39,10 @@ public class Host {
 			Apply(managers.AddComponent<Mng_UI>());
 			Apply(managers.AddComponent<Mng_TCP>());
 			Apply(managers.AddComponent<Mng_AssetBundles>());
+			// The atlases the inspector names: blank, as all art is here.
+			var model = managers.AddComponent<Mng_Model>();
+			model.atlas_baduk = new[] { managers.AddComponent<UIAtlas>() };
+			model.atlas_poker = new[] { managers.AddComponent<UIAtlas>() };
 		});
 		Engine.LoadLevel("Intro");
 		Engine.Frame(0);

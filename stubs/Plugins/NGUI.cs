@@ -62,7 +62,10 @@ public class UIToggle : UIWidgetContainer, IDumpable {
 	public List<EventDelegate> onChange = new List<EventDelegate>();
 	bool isOn;
 
-	// Turning one toggle of a group on turns the others off; each change runs onChange.
+	static UIToggle current;
+
+	// Turning one toggle of a group on turns the others off; a change runs onChange, except one
+	// made from inside another toggle's onChange.
 	public bool value {
 		get { return isOn; }
 		set {
@@ -70,7 +73,9 @@ public class UIToggle : UIWidgetContainer, IDumpable {
 			if (value && group != 0)
 				foreach (var t in All().Where(t => t != this && t.group == group && t.isOn)) t.value = false;
 			isOn = value;
-			EventDelegate.Execute(onChange);
+			if (current != null) return;
+			current = this;
+			try { EventDelegate.Execute(onChange); } finally { current = null; }
 		}
 	}
 	static IEnumerable<UIToggle> All() {

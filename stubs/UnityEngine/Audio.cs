@@ -9,7 +9,8 @@ namespace UnityEngine {
 
 	public class AudioSource : Behaviour, IDumpable {
 		public AudioClip clip;
-		public float volume = 1f;
+		float vol = 1f;
+		public float volume { get { return vol; } set { vol = value < 0 ? 0 : value > 1 ? 1 : value; } }	// 0..1, as Unity clamps it
 		public bool loop;
 		public bool playOnAwake = true;
 		public float spatialBlend;

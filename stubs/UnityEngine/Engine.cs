@@ -34,6 +34,7 @@ namespace UnityEngine {
 
 		// Clears every object and scene: a fresh engine, for the next run in the same process.
 		public static void Reset() {
+			foreach (var go in roots.ToArray()) Kill(go);
 			roots.Clear(); pendingDestroy.Clear(); coroutines.Clear(); guiText.Clear(); builtInScenes.Clear();
 			AssetBundle.scenes.Clear();
 			pendingScene = null; frameCount = 0; quitRequested = false; fixedTime = 0;
@@ -50,6 +51,7 @@ namespace UnityEngine {
 			frameCount++;
 			Time.deltaTime = dt * Time.timeScale;
 			Time.time += Time.deltaTime;
+			if (pendingScene != null) LoadPending();	// asked for in the last frame or between frames
 			var live = Behaviours();
 			foreach (var b in live)
 				if (!b.started && b.IsAlive && b.enabled && b.gameObject.activeInHierarchy) {
@@ -66,7 +68,6 @@ namespace UnityEngine {
 			coroutines.RemoveAll(co => co.done);
 			guiText.Clear();
 			Message(live, "OnGUI");
-			if (pendingScene != null) LoadPending();
 			DestroyPending();
 		}
 

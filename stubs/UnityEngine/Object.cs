@@ -40,14 +40,15 @@ namespace UnityEngine {
 			var go = obj is Component c ? c.gameObject : obj as GameObject;
 			if (go != null) go.transform.root.gameObject.persistent = true;
 		}
+		// Active objects only, as in Unity.
 		public static Object FindObjectOfType(Type type) {
-			return Engine.AllComponents().FirstOrDefault(type.IsInstanceOfType);
+			return FindObjectsOfType(type).FirstOrDefault();
 		}
 		public static T FindObjectOfType<T>() where T : Object {
 			return (T)FindObjectOfType(typeof(T));
 		}
 		public static Object[] FindObjectsOfType(Type type) {
-			return Engine.AllComponents().Where(type.IsInstanceOfType).ToArray();
+			return Engine.AllComponents().Where(c => type.IsInstanceOfType(c) && c.gameObject.activeInHierarchy).ToArray();
 		}
 		public static Object Instantiate(Object original) {
 			if (original is GameObject go) return Engine.Clone(go);
