@@ -96,7 +96,8 @@ namespace UnityEngine {
 		// Among the loaded assemblies and those they reference (the game's may not be loaded yet).
 		static Type FindType(string name) {
 			var all = AppDomain.CurrentDomain.GetAssemblies();
-			return all.Select(a => a.GetType(name)).FirstOrDefault(t => t != null)
+			return typeof(Object).Assembly.GetType("UnityEngine." + name)
+				?? all.Select(a => a.GetType(name)).FirstOrDefault(t => t != null)
 				?? all.SelectMany(a => a.GetReferencedAssemblies()).Select(n => Assembly.Load(n).GetType(name)).FirstOrDefault(t => t != null);
 		}
 

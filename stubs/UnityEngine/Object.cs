@@ -38,7 +38,8 @@ namespace UnityEngine {
 		}
 		public static void DontDestroyOnLoad(Object obj) {
 			var go = obj is Component c ? c.gameObject : obj as GameObject;
-			if (go != null) go.transform.root.gameObject.persistent = true;
+			// Root objects only: on a child it has no effect.
+			if (go != null && go.transform.parent == null) go.persistent = true;
 		}
 		// Active objects only, as in Unity.
 		public static Object FindObjectOfType(Type type) {

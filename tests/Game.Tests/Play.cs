@@ -9,10 +9,21 @@ public sealed class Play : IDisposable {
 	public readonly string data = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
 	public readonly Host host;
 
+	public GameServer.Server server;
+
 	public Play(params string[] overrides) {
 		Engine.Out = output;
 		host = new Host(Path.Combine(AppContext.BaseDirectory, "settings.txt"), overrides.Append("Player.data=" + data).ToArray());
 		host.Start();
+	}
+
+	// The game with the server stand-in in-process on free loopback ports.
+	public static Play WithServer(params string[] overrides) {
+		var server = new GameServer.Server(GameServer.Server.FindFreeBasePort());
+		server.Start();
+		var ports = new[] { "Mng_TCP.test_servicePort=" + server.BasePort, "Mng_TCP.server_port=" + server.BasePort,
+			"Mng_TCP.pc_servicePortStand=" + server.ChannelPort(0), "Mng_TCP.pc_servicePortBP=" + server.ChannelPort(0) };
+		return new Play(ports.Concat(overrides).ToArray()) { server = server };
 	}
 
 	// Frames until the condition holds (network replies come in real time), at most the given game time.
@@ -43,6 +54,7 @@ public sealed class Play : IDisposable {
 
 	public void Dispose() {
 		Mng_TCP.instance?.Disconnect();
+		server?.Stop();
 		Engine.Reset();
 		Engine.Out = Console.Out;
 		try { Directory.Delete(data, true); } catch (IOException) { }
