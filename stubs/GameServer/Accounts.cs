@@ -21,11 +21,14 @@ public sealed partial class Server
     long jackpot = 100_000_000;
 
     /// <summary>Adds an account directly (tests and the console may seed one).</summary>
-    public void AddAccount(string id, string password, string nickname)
+    public void AddAccount(string id, string password, string nickname, string google = "", string realName = "", string birthday = "")
     {
         lock (gate)
         {
-            NewAccount(id, password, nickname);
+            var a = NewAccount(id, password, nickname);
+            a.Google = google;
+            a.RealName = realName;
+            a.Birthday = birthday;
         }
     }
 

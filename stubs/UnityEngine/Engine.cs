@@ -217,6 +217,7 @@ namespace UnityEngine {
 			GameObject copy;
 			try {
 				copy = CloneTree(original, null, map);
+				copy.name = original.name + "(Clone)";
 				foreach (var pair in map)
 					if (pair.Key is Component src && !(src is Transform)) CopyFields(src, (Component)pair.Value, map);
 			} finally { loading = false; }
