@@ -2985,10 +2985,9 @@ public class Mng_Event : MonoBehaviour
 		long chip = basicChip*input_chip;		
 		if (t.name == "Combo_BoxNum")
 		{
-			// The check compares the unit count with the number shown in Label_CurLantevanChip,
-			// found by global name. That label must exist in the scene, and its text must parse as
-			// an int.
-			if (input_chip > int.Parse(GameObject.Find("Label_CurLantevanChip").GetComponent<UILabel>().text)) {
+			// The check compares the unit count with the store-box balance shown in
+			// Label_CurRaraChip, found by global name. Its text must parse as an int.
+			if (input_chip > int.Parse(GameObject.Find("Label_CurRaraChip").GetComponent<UILabel>().text)) {
 				Mng_UI.instance.Show_Msgbox("충전에 사용 할 라라칩이 부족합니다.", 2.0f);
 			}
 			inst.FindChild("Label_TotalChip").GetComponent<UILabel>().text = Mng_Util.instance.Chip(Mng_TCP.instance.save_USER_INFO_RES.chip);

@@ -32,6 +32,15 @@ public sealed partial class Server
         }
     }
 
+    /// <summary>An account by ID, or null (tests drive its chips and counts).</summary>
+    public Account AccountOf(string id)
+    {
+        lock (gate)
+        {
+            return accounts.GetValueOrDefault(id);
+        }
+    }
+
     Account NewAccount(string id, string password, string nickname)
     {
         var a = new Account { Number = nextNumber++, Id = id, Password = password, Nickname = nickname, Chips = StartChips };

@@ -161,12 +161,16 @@ public sealed partial class Server
         Send(c, new PacketWriter(Pid.MemoRes).U8(1).U8(0).U8(0).Str(m.From, 30).Str(m.Message, 200).U8(m.Sex));
     }
 
-    /// <summary>Result 253 at 100만 chips or more, 255 when the 20 charges are used up, else 0 and 100만 chips.</summary>
+    /// <summary>
+    /// Result 253 at 100만 chips or more, 254 while the store box holds units (라라칩), 255 when the
+    /// 20 charges are used up, else 0 and 100만 chips.
+    /// </summary>
     void OnFreeCharge(Conn c, PacketReader r)
     {
         byte type = r.U8();
         byte result = 0;
         if (c.Acc.Chips >= FreeChargeLimit) result = 253;
+        else if (c.Acc.StoreBox > 0) result = 254;
         else if (c.Acc.FreeChargesLeft <= 0) result = 255;
         else
         {
@@ -182,8 +186,9 @@ public sealed partial class Server
     }
 
     /// <summary>
-    /// Store box: 0 balance; 1 store N units (N × 1,030,000,000 chips, 255 if short); 2 charge N units
-    /// back (N × 1,000,000,000 chips, 255 if the box holds fewer); 3 leaving the box needs no answer.
+    /// Store box: 0 balance; 1 store N units (N × 1,030,000,000 chips, 255 if short, 254 when stored
+    /// already today, 253 after five stores in seven days); 2 charge N units back (N × 1,000,000,000
+    /// chips, 255 if the box holds fewer); 3 leaving the box needs no answer.
     /// </summary>
     void OnStoreBox(Conn c, PacketReader r)
     {
@@ -194,9 +199,18 @@ public sealed partial class Server
         if (type == 1 || type == 2)
         {
             bool ok = count > 0 && (type == 1 ? a.Chips >= StoreUnitCost * count : a.StoreBox >= count);
+            var stores = a.StoreHistory.Where(e => e.Status == "보관" && e.At > DateTime.Now.AddDays(-7)).ToList();
             if (!ok)
             {
                 result = 255;
+            }
+            else if (type == 1 && stores.Any(e => e.At.Date == DateTime.Now.Date))
+            {
+                result = 254;
+            }
+            else if (type == 1 && stores.Count >= 5)
+            {
+                result = 253;
             }
             else
             {
@@ -205,6 +219,7 @@ public sealed partial class Server
                 a.StoreHistory.Insert(0, new StoreEntry
                 {
                     Idx = nextStoreIdx++,
+                    At = DateTime.Now,
                     Date = DateTime.Now.ToString("yyyy-MM-dd HH:mm"),
                     Status = type == 1 ? "보관" : "충전",
                     Count = count,

@@ -13,6 +13,7 @@ public sealed class Memo
 public sealed class StoreEntry
 {
     public long Idx;
+    public DateTime At;
     public string Date;
     public string Status;
     public long Count;

@@ -3,12 +3,15 @@
 using System;
 using UnityEngine;
 
-public class WebViewObject : MonoBehaviour {
+public class WebViewObject : MonoBehaviour, IDumpable {
 	string url;
+	bool visible;
 	public void Init(Action<string> callback) { }
 	public void SetMargins(int left, int top, int right, int bottom) { }
 	public void LoadURL(string url) { this.url = url; Engine.Print("[webview] " + url); }
-	public void SetVisibility(bool visible) { Engine.Print("[webview] " + (visible ? "shown " : "hidden ") + url); }
+	public void SetVisibility(bool visible) { this.visible = visible; Engine.Print("[webview] " + (visible ? "shown " : "hidden ") + url); }
+	// On screen while the component lives and is visible (destroying it closes the view).
+	public string Describe() { return visible ? "web view " + url : null; }
 }
 
 public class OneSignal {
