@@ -2060,6 +2060,7 @@ public class Mng_Event : MonoBehaviour
 				}
 
 				user_menu.RemoveAt(i);
+				i--;
 			}
 		}
 		click_userMenu = null;

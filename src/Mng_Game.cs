@@ -1533,8 +1533,8 @@ public class Mng_Game : MonoBehaviour
 			float posX = -365f;
 			float adjstX = 0f;
 
-			// Contains() order matters: the plain straight test excludes the back-straight and
-			// straight-flush names, because they contain the same word.
+			// Contains() order matters: the plain straight and flush tests exclude the longer
+			// names (back straight, straight flush, royal) that contain the same word.
 			if (jokbo.Contains ("탑")) {
 				adjstX = 0f;
 				spr_jokboPoker.spriteName = "zb_top";
@@ -1556,7 +1556,7 @@ public class Mng_Game : MonoBehaviour
 			} else if (jokbo.Contains ("마운틴")) {
 				adjstX = 6f;
 				spr_jokboPoker.spriteName = "zb_mountain";
-			} else if (jokbo.Contains ("플러쉬")) {
+			} else if (jokbo.Contains ("플러쉬") && !jokbo.Contains("스트레이트플러쉬")) {
 				adjstX = 7f;
 				spr_jokboPoker.spriteName = "zb_flush";
 			} else if (jokbo.Contains ("풀하우스")) {
@@ -1565,7 +1565,7 @@ public class Mng_Game : MonoBehaviour
 			} else if (jokbo.Contains ("포커")) {
 				adjstX = 9f;
 				spr_jokboPoker.spriteName = "zb_fourCard";
-			} else if (jokbo.Contains ("스트레이트플러쉬")) {
+			} else if (jokbo.Contains ("스트레이트플러쉬") && !jokbo.Contains("로얄스트레이트플러쉬")) {
 				adjstX = 10f;
 				spr_jokboPoker.spriteName = "zb_straightFlush";
 			} else if (jokbo.Contains ("로얄스트레이트플러쉬")) {
@@ -2260,7 +2260,7 @@ public class Mng_Game : MonoBehaviour
 			if (user_slotNode [rpos].jokbo_text.text.Contains ("백스트레이트")) {
 				Play_SoundGameID ("backstraight");
 			} else {
-				if (user_slotNode [rpos].jokbo_text.text.Contains ("플러쉬")) {
+				if (user_slotNode [rpos].jokbo_text.text.Contains ("플러쉬") && !user_slotNode [rpos].jokbo_text.text.Contains ("스트레이트플러쉬")) {
 					Play_SoundGameID ("flush");
 				} else if (user_slotNode [rpos].jokbo_text.text.Contains ("포커")) {
 					Play_SoundGameID ("fourcard");
@@ -2375,6 +2375,7 @@ public class Mng_Game : MonoBehaviour
 		save_DIV_FIRST_CARD.base_chip = proto.base_chip;
 
 		cur_divCnt = proto.cur_divCnt;
+		status = PLAY;
 
         // The real pile size is unknown, so a random chip count of 300..499 fills the table
         // picture.

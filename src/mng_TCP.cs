@@ -728,6 +728,7 @@ public class Mng_TCP : MonoBehaviour
                     {
                         CHANGE_TRUMP_RESULT proto = (protoBase as CHANGE_TRUMP_RESULT);
 
+                        Mng_TCP.instance.Pause(-1);
                         StartCoroutine(Mng_Game.instance.Recv_CHANGE_TRUMP_RESULT(proto));
 
                         break;

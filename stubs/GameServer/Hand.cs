@@ -1,7 +1,8 @@
 // Stand-in for the game's server: one hand at a table, played out for the client's handlers.
 //
 // Flow per game (protocol.md §4.5/4.6, flows-table A3-A15):
-//   Stand, rule 0: deal 2 → bet → showdown. Rule 1: deal 2 → bet → third card, each discards one → bet → showdown.
+//   Stand, rule 0: deal 2 → bet → bet → showdown. Rule 1: deal 2 → bet → third card, each discards one → bet → showdown.
+//   (The client bets its first Stand round by itself; the second is the player's.)
 //   Baduk: deal 4 → bet → change (morning) → bet → change (afternoon) → bet → change (evening) → bet → showdown.
 //   Poker: deal 4 → each discards one and opens one → four times one more card (the last face down) and a bet → showdown.
 // Every dealt player antes the stake. Betting goes round from the boss seat: check when nothing is owed;
@@ -10,9 +11,13 @@
 // folds. A round ends when every live player has answered the last raise (all-in players are skipped).
 // The last live player, or the best hand at the showdown (Rules.cs), takes the whole pot; equal best
 // hands are a draw: everyone seated is asked to join a re-game (the tied for free, others for half the
-// pot), which is dealt again with the pot kept. Robots call or check, keep their first cards, pass their
-// changes and join re-games, each after a second. A member who does not answer in 90 seconds dies,
-// keeps, passes or stays out.
+// pot), which is dealt again with the pot kept. Robots call or check, keep their first cards, change the
+// cards outside their best Baduk set (or pass) and join re-games, each after a second; in Poker they
+// discard their fourth card and open their first once every member has opened. A member who does not
+// answer in 90 seconds dies, keeps, passes or stays out.
+// Jackpot: a Stand hand won at the showdown with 38광땡, or with the cards of 땡잡이 (3 and 7 brights)
+// or of 암행어사 (4 and 7 brights), pays the winner a tenth of the jackpot (jackpot_type 1, 2, 3).
+// Every hand adds its stake to the jackpot; every member is told the new amount.
 namespace GameServer;
 
 public sealed class Hand
@@ -23,7 +28,7 @@ public sealed class Hand
 
     readonly Server server;
     readonly Room room;
-    readonly Random rnd = new Random();
+    readonly Random rnd;
     readonly bool[] dealt = new bool[5];
     readonly bool[] live = new bool[5];
     readonly List<byte>[] cards = new List<byte>[5];
@@ -42,6 +47,7 @@ public sealed class Hand
     int turn = -1;
     int bettingRounds;
     int changeStep;
+    int jackpotType;
     int pokerRounds;
     int raises;
     bool roundFirst;
@@ -52,11 +58,13 @@ public sealed class Hand
     {
         this.server = server;
         this.room = room;
+        rnd = server.Seed is int seed ? new Random(seed) : new Random();
     }
 
     public bool Running => phase != Phase.Over;
 
-    public bool IsDealtIn(int seat) => Running && seat >= 0 && dealt[seat];
+    /// <summary>Whether the seat plays this hand; it stays so while the result is shown.</summary>
+    public bool IsDealtIn(int seat) => seat >= 0 && dealt[seat];
 
     Account Acc(int seat) => room.Seats[seat]?.Acc;
     int LiveCount => live.Count(x => x);
@@ -131,8 +139,9 @@ public sealed class Hand
 
     void Deal()
     {
-        var values = Enumerable.Range(0, room.GameId == 3 ? 20 : 52).Select(v => (byte)v).OrderBy(_ => rnd.Next());
-        deck = new Queue<byte>(values);
+        var stacked = server.NextDeck();
+        var values = Enumerable.Range(0, room.GameId == 3 ? 20 : 52).Select(v => (byte)v).Where(v => !stacked.Contains(v)).OrderBy(_ => rnd.Next());
+        deck = new Queue<byte>(stacked.Concat(values));
         Array.Clear(changes);
         changeStep = bettingRounds = pokerRounds = 0;
         for (int i = 0; i < 5; i++)
@@ -311,6 +320,10 @@ public sealed class Hand
         {
             StandThirdCard();
         }
+        else if (room.GameId == 3 && bettingRounds == 1)
+        {
+            StartBetting();
+        }
         else if (room.GameId == 0 && changeStep < 3)
         {
             StartChange();
@@ -387,19 +400,23 @@ public sealed class Hand
             if (live[i]) pending.Add(i);
         }
         version++;
-        foreach (int i in pending.ToList())
-        {
-            int seat = i;
-            if (room.Seats[seat].IsRobot)
-            {
-                server.After(server.RobotDelay, () => { if (room.Hand == this) { PokerPick(seat, 0, 3); PokerPick(seat, 1, 0); } });
-            }
-        }
+        RobotsPick();
         Later(AnswerWait, () => pending.ToList().ForEach(s =>
         {
             PokerPick(s, 0, 3);
             PokerPick(s, 1, pokerDiscard[s] == 0 ? 1 : 0);
         }));
+    }
+
+    /// <summary>Once only robots are left to choose (members' screens are past the deal), each discards its fourth card and opens its first.</summary>
+    void RobotsPick()
+    {
+        if (pending.Any(i => !room.Seats[i].IsRobot)) return;
+        foreach (int i in pending.ToList())
+        {
+            int seat = i;
+            server.After(server.RobotDelay, () => { if (room.Hand == this) { PokerPick(seat, 0, 3); PokerPick(seat, 1, 0); } });
+        }
     }
 
     /// <summary>Type 0 discards card sel of the four dealt; type 1 opens card sel (same indices).</summary>
@@ -424,6 +441,10 @@ public sealed class Hand
             if (pending.Count == 0)
             {
                 PokerCard();
+            }
+            else if (!room.Seats[seat].IsRobot)
+            {
+                RobotsPick();
             }
         }
     }
@@ -472,7 +493,7 @@ public sealed class Hand
         ToAll(new PacketWriter(Pid.ChangeTrumpReq).U8(s).U8(firstChangeTurn ? 1 : 0).U8(changeStep));
         firstChangeTurn = false;
         var pass = new byte[] { 255, 255, 255, 255 };
-        Await(s, () => Change(s, pass), () => Change(s, pass));
+        Await(s, () => Change(s, Rules.BadukSuggestion(cards[s])), () => Change(s, pass));
     }
 
     /// <summary>The cards named (by value) are replaced from the deck; others learn only which slots changed (254).</summary>
@@ -524,7 +545,8 @@ public sealed class Hand
         var rated = seats.ToDictionary(i => i, i => Rate(i, true));
         var best = seats.Where(i => seats.All(j => rated[i].CompareTo(rated[j]) >= 0)).ToList();
         int winner = best.Count == 1 ? best[0] : 255;
-        var p = new PacketWriter(Pid.ViewCloseCard).U8(winner).U8(0);
+        jackpotType = winner == 255 || room.GameId != 3 ? 0 : Rules.StandJackpot(cards[winner]);
+        var p = new PacketWriter(Pid.ViewCloseCard).U8(winner).U8(jackpotType > 0 ? 1 : 0);
         for (int i = 0; i < 5; i++)
         {
             var shown = !live[i] ? new List<byte>() : room.GameId == 1 ? new List<byte> { cards[i][0], cards[i][1], cards[i][6] } : cards[i];
@@ -575,16 +597,23 @@ public sealed class Hand
             if (winners.Contains(i)) Acc(i).Wins++;
             else Acc(i).Losses++;
         }
-        server.AddJackpot(room.BaseChip);
-        var p = new PacketWriter(Pid.GameResult).U8(0).U8(LiveCount).U8(0);
+        long jackpotWin = jackpotType > 0 ? server.Jackpot / 10 : 0;
+        if (jackpotWin > 0)
+        {
+            Acc(winners[0]).Chips += jackpotWin;
+            won[winners[0]] += jackpotWin;
+        }
+        server.AddJackpot(room.BaseChip - jackpotWin);
+        var p = new PacketWriter(Pid.GameResult).U8(0).U8(LiveCount).U8(jackpotType);
         for (int k = 0; k < 5; k++) p.U8(k < winners.Count ? winners[k] : 255);
         for (int k = 0; k < 5; k++) p.I64(k < winners.Count ? won[winners[k]] : 0);
-        p.I64(0);
+        p.I64(jackpotWin);
         for (int i = 0; i < 5; i++) p.I64(dealt[i] && Acc(i) != null ? won[i] - total[i] : 0);
         for (int i = 0; i < 5; i++) p.I64(Acc(i) != null ? Acc(i).Chips : -1);
         for (int i = 0; i < 5; i++) p.I64(0);
         ToAll(p);
-        server.Log($"Room {room.Number}: hand won by seat(s) {string.Join(",", winners)}, pot {pot}");
+        server.TellJackpot();
+        server.Log($"Room {room.Number}: hand won by seat(s) {string.Join(",", winners)}, pot {pot}" + (jackpotWin > 0 ? $", jackpot {jackpotWin}" : ""));
         phase = Phase.Over;
         pot = 0;
         room.HandsPlayed++;
@@ -729,6 +758,10 @@ public sealed class Hand
         {
             if (phase == Phase.StandDiscard) StartBetting();
             else if (phase == Phase.PokerChoice) PokerCard();
+        }
+        else if (waited && phase == Phase.PokerChoice)
+        {
+            RobotsPick();
         }
     }
 

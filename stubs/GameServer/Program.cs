@@ -1,4 +1,5 @@
 // Stand-in for the game's server: the console program. Usage: GameServer [basePort] (default 9000).
+// Typed "deck 4,14,1,3" stacks the first cards of the next hand (Server.StackDeck).
 using GameServer;
 
 int basePort = args.Length > 0 && int.TryParse(args[0], out int p) ? p : 9000;
@@ -21,6 +22,10 @@ new Thread(() =>
         {
             stop.Set();
             return;
+        }
+        if (line.StartsWith("deck "))
+        {
+            server.StackDeck(line.Substring(5).Split(',').Select(byte.Parse).ToArray());
         }
     }
 }) { IsBackground = true }.Start();

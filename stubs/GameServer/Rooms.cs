@@ -3,11 +3,42 @@ namespace GameServer;
 
 public sealed partial class Server
 {
-    /// <summary>A fresh room waits this long for its author's start click before the auto poll may start it.</summary>
-    const double FreshRoomWait = 10;
+    /// <summary>Seconds a fresh room waits for its author's start click before the auto poll may start it.</summary>
+    public double FreshRoomWait { get; set; } = 10;
 
     readonly List<Room> rooms = new List<Room>();
+    readonly List<byte[]> decks = new List<byte[]>();
     uint nextRobot = 2000;
+
+    /// <summary>
+    /// Stacks the first cards of a coming hand's deck, dealt in seat order (tests and the console
+    /// use it); the rest of that deck is shuffled. Hands without a stacked deck are all shuffled.
+    /// </summary>
+    public void StackDeck(params byte[] cards)
+    {
+        lock (gate)
+        {
+            decks.Add(cards);
+        }
+    }
+
+    internal byte[] NextDeck()
+    {
+        var d = decks.Count > 0 ? decks[0] : new byte[0];
+        decks.Remove(d);
+        return d;
+    }
+
+    internal long Jackpot => jackpot;
+
+    /// <summary>JACKPOT_CHIP with the current amount to every member.</summary>
+    internal void TellJackpot()
+    {
+        foreach (var o in conns.Where(o => o.Acc != null))
+        {
+            Send(o, new PacketWriter(Pid.JackpotChip).I64(jackpot));
+        }
+    }
 
     Account NewRobot()
     {
@@ -80,7 +111,7 @@ public sealed partial class Server
         };
         rooms.Add(room);
         room.Seats[1] = new Seat { Acc = NewRobot() };
-        Log($"Room {room.Number} made on channel {room.Channel}: game {gameId}, rule {room.Rule}, stake {baseChip}");
+        Log($"Room {room.Number} made on channel {room.Channel}: game {gameId}, rule {room.Rule}, stake {baseChip}" + (die > 0 ? $", die entry {die}" : ""));
         BroadcastUser(room.Channel, room.Seats[1].Acc, room.Number);
         return room;
     }
@@ -165,7 +196,10 @@ public sealed partial class Server
         BroadcastRoom(room);
     }
 
-    /// <summary>During a hand the player's leave is a reservation (1), asked again it is withdrawn (2).</summary>
+    /// <summary>
+    /// During a hand, and while its result is shown, the player's leave is a reservation (1), asked
+    /// again it is withdrawn (2); reserved leaves are done after the result (HandOver).
+    /// </summary>
     void OnLeaveRoom(Conn c)
     {
         var room = c.Room;

@@ -11,7 +11,8 @@
 //   down. Text "K] 메이드" (the set's top card first; A-2-3-4 is 골프, A-2-3-5 세컨드, A-2-4-5 서드).
 // Poker: the best five cards (A high, and low in A-2-3-4-5), in the order 탑, 원페어, 투페어, 트리플,
 //   스트레이트, 플러쉬, 풀하우스, 포커, 스트레이트플러쉬, 로얄스트레이트플러쉬; ties go to the higher
-//   numbers. Fewer than five cards (the open cards) are rated by pairs only.
+//   numbers. Fewer than five cards (the open cards) are rated by pairs only. The straights A-K-Q-J-10
+//   and 5-4-3-2-A are named 마운틴 and 백스트레이트 (ranked as straights topped by A and by 5).
 // Equal hands are a draw.
 namespace GameServer;
 
@@ -65,6 +66,14 @@ public static class Rules
             h.Text = h.Category == 9 ? "갑오" : h.Category == 0 ? "망통" : h.Category + "끗";
         }
         return h;
+    }
+
+    /// <summary>The jackpot_type a Stand winner's two cards earn: 1 for 38광땡, 2 for 3-7 brights, 3 for 4-7 brights, else 0.</summary>
+    public static int StandJackpot(IList<byte> cards)
+    {
+        bool Has(int month) => cards.Any(v => Bright(v, month));
+        if (cards.Count != 2) return 0;
+        return Has(3) && Has(8) ? 1 : Has(3) && Has(7) ? 2 : Has(4) && Has(7) ? 3 : 0;
     }
 
     /// <summary>The best two of up to three Stand cards.</summary>
@@ -154,7 +163,7 @@ public static class Rules
         else if (groups[0].Count() == 4) { h.Category = 7; h.Text = Names[top] + " 포커"; }
         else if (groups[0].Count() == 3 && groups.Count > 1 && groups[1].Count() == 2) { h.Category = 6; h.Text = Names[top] + " 풀하우스"; }
         else if (flush) { h.Category = 5; h.Text = Names[top] + " 플러쉬"; }
-        else if (straightTop > 0) { h.Category = 4; h.Keys = new[] { straightTop }; h.Text = Names[straightTop] + " 스트레이트"; }
+        else if (straightTop > 0) { h.Category = 4; h.Keys = new[] { straightTop }; h.Text = straightTop == 14 ? "마운틴" : straightTop == 5 ? "백스트레이트" : Names[straightTop] + " 스트레이트"; }
         else if (groups[0].Count() == 3) { h.Category = 3; h.Text = Names[top] + " 트리플"; }
         else if (groups[0].Count() == 2 && groups.Count > 1 && groups[1].Count() == 2) { h.Category = 2; h.Text = Names[top] + " 투페어"; }
         else if (groups[0].Count() == 2) { h.Category = 1; h.Text = Names[top] + " 원페어"; }

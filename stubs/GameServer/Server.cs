@@ -32,6 +32,9 @@ public sealed partial class Server
     /// <summary>Seconds a robot takes to answer.</summary>
     public double RobotDelay { get; set; } = 1.0;
 
+    /// <summary>Seed of every hand's shuffle (tests); unset, each hand shuffles at random.</summary>
+    public int? Seed { get; set; }
+
     /// <summary>Seconds the result is shown before the table may start again (the client shows it for 6).</summary>
     public double ResultDelay { get; set; } = 6.5;
 

@@ -101,6 +101,7 @@ public class Host {
 	}
 
 	// Buttons that the game's scenes wire to Mng_Event: HANDLER(NAME, ARG…), each a named object.
+	// A disabled UIButton does not fire, as with a click.
 	void Handler(string[] words) {
 		var m = typeof(Mng_Event).GetMethod(words[2]);
 		if (m == null) { Engine.Error("Mng_Event has no " + words[2]); return; }
@@ -110,6 +111,10 @@ public class Host {
 			var go = Find(names[i]);
 			if (go == null) return;
 			args[i] = go.transform;
+		}
+		if (((Transform)args[0]).GetComponent(typeof(UIButton)) is UIButton b && !b.enabled) {
+			Engine.Print(words[1] + " is disabled");
+			return;
 		}
 		try { m.Invoke(Mng_Event.instance, args); } catch (TargetInvocationException e) { Engine.Exception(e.InnerException); }
 	}

@@ -26,7 +26,7 @@ public class UISprite : UIWidget, IDumpable {
 public class UILabel : UIWidget, IDumpable {
 	public string text = "";
 	public Color color = new Color(1, 1, 1);
-	public string Describe() { return enabled ? "\"" + text.Replace("\n", "\\n") + "\"" : null; }
+	public string Describe() { return enabled ? "\"" + (text ?? "").Replace("\n", "\\n") + "\"" : null; }
 }
 
 public class UIAtlas : MonoBehaviour { }
