@@ -12,12 +12,12 @@ public class CUIListView : MonoBehaviour {
 	public UpdateItem OnUpdateItem;
 	public GetItemCount OnGetItemCount;
 	public int m_MaxItemCount = 10;
-	public float m_ItemHeight = 60f;
 	public UIScrollBar m_Scrollbar;
 	public GameObject m_ItemTemplate;	// each row is a copy of it; blank rows without one
 
 	private List<CListViewItem> m_Items = new List<CListViewItem>();
 	private int m_FirstIndex;		// item shown in the first row
+	private const float ITEM_HEIGHT = 60f;
 
 	//--------------------------------------------------------
 	public void Init() {
@@ -26,7 +26,7 @@ public class CUIListView : MonoBehaviour {
 			go.name = "Item" + i;
 			go.transform.parent = transform;
 			go.SetActive(true);
-			go.transform.localPosition = new Vector3(0, -i * m_ItemHeight, 0);
+			go.transform.localPosition = new Vector3(0, -i * ITEM_HEIGHT, 0);
 			m_Items.Add(new CListViewItem { m_Index = i, m_GameObject = go });
 		}
 		m_FirstIndex = 0;

@@ -58,11 +58,6 @@ public class Host {
 		}
 	}
 
-	// Frames of simulated (or real) time.
-	public void Run(float seconds, float step = 1f / 30f) {
-		for (float t = 0; t < seconds; t += step) Engine.Frame(step);
-	}
-
 	public bool Waiting { get { return waitLeft > 0; } }
 	public void Tick(float dt) {
 		waitLeft -= dt;

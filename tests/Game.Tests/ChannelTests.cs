@@ -43,17 +43,7 @@ public class ChannelTests {
 	[Fact]
 	public void Multi_id_is_refused_when_absent_then_made_and_logged_in_as() {
 		using var play = Play.WithServer();
-		play.server.AddAccount("kim01", "secret99", "김");
-		play.UntilScene("Stand_Menu");
-		play.Do("click Btn_Login On_ButtonClick_Menu");
-		play.UntilScene("Stand_Login");
-		play.Do("type Input_ID kim01");
-		play.Do("type Input_Password secret99");
-		play.Do("check Check_BoxAutoLogin");
-		play.Do("click Btn_Login On_ButtonClick_Login Input_ID Input_Password");
-		play.Until(() => GameObject.Find("Google_Agree") != null);
-		play.Do("click Btn_Comfirm");
-		play.UntilScene("TotalMain");
+		play.LogIn("kim01", "secret99", "김", remember: true);
 		play.Do("click Btn_Stand On_ButtonClick_TotalMain");
 		play.UntilScene("Stand_Channel");
 

@@ -77,13 +77,14 @@ public sealed class Play : IDisposable {
 	}
 
 	// Menu → Login → (Google_Agree) → TotalMain, as a user does, for an account the server knows.
-	public void LogIn(string account, string password = "secret99", string nickname = null) {
+	public void LogIn(string account, string password = "secret99", string nickname = null, bool remember = false) {
 		if (nickname != null) server.AddAccount(account, password, nickname);
 		Assert.True(UntilScene(Mng_UI.instance.game_id == 3 ? "Stand_Menu" : "BP_Menu"));
 		Do("click Btn_Login On_ButtonClick_Menu");
 		Assert.True(UntilScene("_Login"));
 		Do("type Input_ID " + account);
 		Do("type Input_Password " + password);
+		if (remember) Do("check Check_BoxAutoLogin");
 		Do("click Btn_Login On_ButtonClick_Login Input_ID Input_Password");
 		Until(() => GameObject.Find("Google_Agree") != null || Application.loadedLevelName == "TotalMain");
 		if (GameObject.Find("Google_Agree") != null) Do("click Btn_Comfirm");
