@@ -162,7 +162,7 @@ public sealed partial class Server
     }
 
     /// <summary>
-    /// Result 253 at 100만 chips or more, 254 while the store box holds units (라라칩), 255 when the
+    /// Result 253 at 100만 chips or more, 254 while the store box holds units, 255 when the
     /// 20 charges are used up, else 0 and 100만 chips.
     /// </summary>
     void OnFreeCharge(Conn c, PacketReader r)

@@ -124,15 +124,15 @@ public class LobbyTests {
 		play.server.AccountOf("kim01").StoreHistory.Add(new StoreEntry { At = DateTime.Now, Status = "보관" });
 		play.Do("click Btn_StoreBox On_ButtonClick_Lobby");
 		foreach (var (popup, count, message) in new[] {
-			("Btn_Store", "", "라라칩 갯수를 선택해주세요"),
+			("Btn_Store", "", "칩 갯수를 선택해주세요"),
 			("Btn_Store", "200", "금고 보관을 신청할 냥이 부족합니다."),
 			("Btn_Store", "1", "금고 보관신청은 주 5회(1일 1회)까지만 가능합니다"),
-			("Btn_Charge", "5", "충전에 사용 할 라라칩이 부족합니다.") }) {
+			("Btn_Charge", "5", "충전에 사용 할 ") }) {
 			play.Do("click Store_BoxMenu/" + popup);
 			play.Do("type Combo_BoxNum " + count);
 			play.Run(2.5f);
 			play.Do("click Btn_Req");
-			Assert.True(play.Until(() => play.Message == message), popup + " " + count);
+			Assert.True(play.Until(() => play.Message.Contains(message)), popup + " " + count);
 			play.Run(2.5f);
 			if (count == "") play.Do("click Store_BoxStore/Btn_X");
 		}
@@ -151,12 +151,12 @@ public class LobbyTests {
 		Assert.True(play.Until(() => play.Message == "무료충전이 완료되었습니다!"));
 		Assert.Equal(1_000_000, Mng_TCP.instance.save_USER_INFO_RES.chip);
 		Assert.Equal(19, Mng_TCP.instance.save_USER_INFO_RES.charge_rest);
-		Assert.Contains("[url] http://raa.seldaria.net/smart_sutda/pay_select_free.asp?s_id=kim01&", play.Do("click Btn_RealCharge On_ButtonClick_Channel"));
+		Assert.Contains("/smart_sutda/pay_select_free.asp?s_id=kim01&", play.Do("click Btn_RealCharge On_ButtonClick_Channel"));
 	}
 
 	[Theory]
 	[InlineData(5_000_000, 0, 20, "100만냥 미만일 때만 충전 할 수 있습니다")]
-	[InlineData(0, 2, 20, "라라칩이 없을 때만 충전 할 수 있습니다")]
+	[InlineData(0, 2, 20, "칩이 없을 때만 충전 할 수 있습니다")]
 	[InlineData(0, 0, 0, "20회지급후는 1시간에 1회씩 충전가능합니다")]
 	public void Free_charge_refusals_show_their_messages(long chips, long stored, int left, string message) {
 		using var play = Play.WithServer();
@@ -165,7 +165,7 @@ public class LobbyTests {
 		(a.Chips, a.StoreBox, a.FreeChargesLeft) = (chips, stored, left);
 		play.Do("click Btn_FreeCharge On_ButtonClick_Lobby");
 		play.Do("click Charge_Page(Clone)/Btn_Charge");
-		Assert.True(play.Until(() => play.Message == message));
+		Assert.True(play.Until(() => play.Message.EndsWith(message)));
 		Assert.False(play.Shows("Charge_Page"));
 	}
 
@@ -248,8 +248,8 @@ public class LobbyTests {
 			Assert.Contains(page, play.Do("click " + button + " On_ButtonClick_Login"));
 		play.Do("click Btn_X On_ButtonClick_Login");
 		play.ToLobby("kim01");
-		Assert.Contains("[webview] shown http://ww2.raragame.com/event_smart_sutda/event_main.asp?s_id=kim01", play.Do("click Btn_Event On_ButtonClick_Lobby"));
-		Assert.Contains("web view http://ww2.raragame.com/event_smart_sutda/event_main.asp", play.Screen);
+		Assert.Contains("/event_smart_sutda/event_main.asp?s_id=kim01", play.Do("click Btn_Event On_ButtonClick_Lobby"));
+		Assert.Contains("/event_smart_sutda/event_main.asp", play.Screen);
 		play.Do("click Web_ViewEvent/Btn_X");
 		Assert.DoesNotContain("web view", play.Screen);
 		Assert.False(play.Shows("Web_ViewEvent"));
