@@ -37,7 +37,7 @@ public class CUIListView : MonoBehaviour {
 		if (OnGetItemCount == null)		// not yet initialised
 			return;
 		int count = OnGetItemCount();
-		m_FirstIndex = Mathf_Clamp(m_FirstIndex, 0, count - m_Items.Count);
+		m_FirstIndex = System.Math.Max(0, System.Math.Min(m_FirstIndex, count - m_Items.Count));
 		for (int i = 0; i < m_Items.Count; i++) {
 			CListViewItem item = m_Items[i];
 			item.m_Index = m_FirstIndex + i;
@@ -56,9 +56,5 @@ public class CUIListView : MonoBehaviour {
 	public void SetFocus(int index, float speed) {
 		m_FirstIndex = index;
 		Refresh();
-	}
-
-	private static int Mathf_Clamp(int v, int min, int max) {
-		return v > max ? (max < min ? min : max) : (v < min ? min : v);
 	}
 }

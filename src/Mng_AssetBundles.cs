@@ -47,6 +47,8 @@ public class Mng_AssetBundles : MonoBehaviour {
 			if (bundleName == string.Empty || bundleName.StartsWith("#"))
 				continue;
 			WWW www = new WWW(down_url + bundleName);
+			while (!www.isDone)
+				yield return null;
 			if (www.error != null)
 				UnityEngine.Debug.LogError("patch " + bundleName + ": " + www.error);
 			else

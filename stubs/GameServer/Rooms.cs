@@ -43,7 +43,7 @@ public sealed partial class Server
     Account NewRobot()
     {
         uint n = nextRobot++;
-        return new Account { Number = n, Id = "robot" + n, Nickname = "로봇" + (n - 1999), Sex = (byte)(n % 2 == 0 ? 1 : 2), Chips = StartChips, IsRobot = true };
+        return new Account { Number = n, Id = "robot" + n, Nickname = "로봇" + (n - 1999), Sex = (byte)(n % 2 == 0 ? 1 : 2), Chips = StartChips };
     }
 
     static PacketWriter EnterRoomRes(int result, int gameId, long gameCnt)

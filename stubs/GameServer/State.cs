@@ -40,7 +40,6 @@ public sealed class Account
     public List<StoreEntry> StoreHistory = new List<StoreEntry>();
     public Queue<Memo> Memos = new Queue<Memo>();
     public string MultiId = "";
-    public bool IsRobot;
 }
 
 /// <summary>One client connection. Channel is -1 on a main port, else 0..2.</summary>

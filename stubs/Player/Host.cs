@@ -6,7 +6,6 @@ using UnityEngine;
 
 public class Host {
 	public readonly Dictionary<string, string> settings = new Dictionary<string, string>();
-	string pendingWait;
 	float waitLeft;
 
 	public Host(string settingsPath, params string[] overrides) {

@@ -166,7 +166,7 @@ namespace UnityEngine {
 			}
 		}
 
-		internal static void StopCoroutinesIn(GameObject go) {
+		internal static void StopInactiveCoroutines() {
 			foreach (var co in coroutines)
 				if (co.owner.IsAlive && !co.owner.gameObject.activeInHierarchy) co.done = true;
 		}

@@ -29,7 +29,7 @@ namespace UnityEngine {
 			if (activeSelfValue == value) return;
 			activeSelfValue = value;
 			if (value) Engine.AwakeTree(this);
-			else Engine.StopCoroutinesIn(this);
+			else Engine.StopInactiveCoroutines();
 		}
 
 		public Component GetComponent(Type type) {

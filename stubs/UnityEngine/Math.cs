@@ -33,7 +33,6 @@ namespace UnityEngine {
 
 	public struct Quaternion {
 		internal Vector3 euler;
-		public static Quaternion identity { get { return new Quaternion(); } }
 		public static Quaternion Euler(Vector3 e) { return new Quaternion { euler = e }; }
 		public Vector3 eulerAngles {
 			get { return new Vector3(Wrap(euler.x), Wrap(euler.y), Wrap(euler.z)); }

@@ -25,7 +25,6 @@ namespace UnityEngine {
 				if (gameObject.activeInHierarchy) Engine.AwakeTree(gameObject);
 			}
 		}
-		public Transform root { get { return parentValue == null ? this : parentValue.root; } }
 
 		public Vector3 position {
 			get { return parentValue == null ? localPosition : parentValue.position + localPosition; }

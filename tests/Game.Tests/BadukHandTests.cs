@@ -6,7 +6,7 @@ public class BadukHandTests {
 	// A new Baduk room from the Lobby and the author's start, as a person does.
 	static Play Table() {
 		var play = Play.WithServer();
-		play.server.RobotDelay = 0.05; play.server.ResultDelay = 0.3;
+		play.server.RobotDelay = 0.05; play.server.ResultDelay = 0.3; play.server.Seed = 3;
 		play.ToLobby("kim01", game: "Baduk");
 		play.Do("click Btn_MakeRoom On_ButtonClick_Lobby");
 		play.Do("click Btn_Comfirm");

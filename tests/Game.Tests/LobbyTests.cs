@@ -7,37 +7,6 @@ using Xunit;
 // The Lobby: lists, chat and admin notices, store box, charge, user info, options, memos, links
 // (jobs #12, #13, #17–#19, #21–#23). The second party is a raw client of the server stand-in.
 public class LobbyTests {
-	// A second player that speaks the protocol, logged in on a channel; it keeps what it receives.
-	sealed class Raw : IDisposable {
-		readonly Socket socket = new Socket(SocketType.Stream, ProtocolType.Tcp);
-		readonly List<(short id, string text)> got = new List<(short, string)>();
-
-		public Raw(Play play, string account, int channel = 0) {
-			play.server.AddAccount(account, "secret99", account);
-			socket.Connect("127.0.0.1", play.server.ChannelPort(channel));
-			new Thread(Receive) { IsBackground = true }.Start();
-			Send(new PacketWriter(Pid.UserLoginReq).U32(69).Str(account, 30).Str("secret99", 20).U8(0).U8(3).Str("", 250));
-			Assert.True(play.Until(() => Has(Pid.UserLoginRes, "")));
-		}
-		public void Send(PacketWriter p) { socket.Send(p.ToFrame()); }
-		public void MakeRoom(string title, long stake, int rule = 0) {
-			Send(new PacketWriter(Pid.CreateRoomReq).U8(3).U8(rule).U8(0).Str(title, 30).Str("", 5).I64(stake));
-		}
-		public bool Has(short id, string text) {
-			lock (got) return got.Any(g => g.id == id && g.text.Contains(text));
-		}
-		void Receive() {
-			try {
-				var r = new BinaryReader(new NetworkStream(socket));
-				while (true) {
-					byte[] payload = r.ReadBytes(r.ReadInt16());
-					lock (got) got.Add((BitConverter.ToInt16(payload, 0), Encoding.UTF8.GetString(payload, 4, payload.Length - 4)));
-				}
-			} catch (Exception) { }
-		}
-		public void Dispose() { socket.Close(); }
-	}
-
 	// The texts of one label in the shown rows of a list, top to bottom.
 	static string[] Rows(string list, string label) {
 		var t = GameObject.Find(list).transform;

@@ -1,3 +1,6 @@
+using System.Net.Sockets;
+using System.Text;
+using GameServer;
 using UnityEngine;
 using Xunit;
 
@@ -108,4 +111,48 @@ public sealed class Play : IDisposable {
 		Engine.Out = Console.Out;
 		try { Directory.Delete(data, true); } catch (IOException) { }
 	}
+}
+
+// Another player beside the Player: a raw socket logged in on a channel, sending the game's own
+// request classes or the server stand-in's packets, and keeping every reply's payload.
+public sealed class Raw : IDisposable {
+	readonly Socket socket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
+	readonly List<byte[]> got = new List<byte[]>();
+
+	public Raw(Play play, string account, string nickname = null, int channel = 0) {
+		play.server.AddAccount(account, "secret99", nickname ?? account);
+		socket.Connect("127.0.0.1", play.server.ChannelPort(channel));
+		new Thread(Receive) { IsBackground = true }.Start();
+		Send(new USER_LOGIN_REQ { version = 69, account = account, password = "secret99", game_id = 3 });
+		Assert.True(play.Until(() => Has(Pid.UserLoginRes, "")));
+	}
+	public void Send(Proto_Base p) { socket.Send(p.Write()); }
+	public void Send(PacketWriter p) { socket.Send(p.ToFrame()); }
+	public void MakeRoom(string title, long stake, int rule = 0) {
+		Send(new CREATE_ROOM_REQ { game_id = 3, play_rule = (byte)rule, title = title, password = "", base_money = stake });
+	}
+
+	void Receive() {
+		try {
+			var r = new BinaryReader(new NetworkStream(socket));
+			while (true) {
+				byte[] payload = r.ReadBytes(r.ReadInt16());
+				lock (got) got.Add(payload);
+			}
+		} catch (Exception) { }
+	}
+
+	// Whether a reply of that id came whose text holds the given one.
+	public bool Has(short id, string text) {
+		lock (got) return got.Any(p => BitConverter.ToInt16(p, 0) == id && Encoding.UTF8.GetString(p, 4, p.Length - 4).Contains(text));
+	}
+	// The replies of one packet id received so far, read by the game's own class.
+	public List<T> Got<T>(short id) where T : Proto_Base, new() {
+		lock (got) return got.Where(p => BitConverter.ToInt16(p, 0) == id).Select(p => {
+			var t = new T();
+			typeof(T).GetMethod("Read", new[] { typeof(byte[]) }).Invoke(t, new object[] { p });
+			return t;
+		}).ToList();
+	}
+	public void Dispose() { socket.Close(); }
 }

@@ -3,45 +3,6 @@ using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-// A second player beside the Player: a raw socket on channel 0 that sends the game's own request
-// classes and keeps every reply's payload.
-public sealed class Raw : IDisposable {
-	readonly Socket s = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
-	readonly List<byte[]> got = new List<byte[]>();
-
-	public Raw(Play play, string account, string nickname) {
-		play.server.AddAccount(account, "secret99", nickname);
-		s.Connect("127.0.0.1", play.server.ChannelPort(0));
-		new Thread(Receive) { IsBackground = true }.Start();
-		Send(new USER_LOGIN_REQ { version = 69, account = account, password = "secret99", game_id = 3 });
-	}
-	public void Send(Proto_Base p) { s.Send(p.Write()); }
-
-	void Receive() {
-		var buf = new List<byte>();
-		var chunk = new byte[4096];
-		try {
-			for (int n; (n = s.Receive(chunk)) > 0;) {
-				buf.AddRange(chunk.Take(n));
-				for (int len; buf.Count >= 2 && buf.Count >= (len = BitConverter.ToInt16(buf.ToArray(), 0)) + 2;) {
-					lock (got) got.Add(buf.Skip(2).Take(len).ToArray());
-					buf.RemoveRange(0, len + 2);
-				}
-			}
-		} catch (SocketException) { } catch (ObjectDisposedException) { }
-	}
-
-	// The replies of one packet id received so far, read by the game's own class.
-	public List<T> Got<T>(short id) where T : Proto_Base, new() {
-		lock (got) return got.Where(p => BitConverter.ToInt16(p, 0) == id).Select(p => {
-			var t = new T();
-			typeof(T).GetMethod("Read", new[] { typeof(byte[]) }).Invoke(t, new object[] { p });
-			return t;
-		}).ToList();
-	}
-	public void Dispose() { s.Close(); }
-}
-
 // Rooms and seats (jobs #14–#16, #25, #26, #40).
 public class RoomTests {
 	// The dump lines of one object and what it holds on screen ("" when it is not shown).
