@@ -7,10 +7,7 @@ public class BadukHandTests {
 	static Play Table() {
 		var play = Play.WithServer();
 		play.server.RobotDelay = 0.05; play.server.ResultDelay = 0.3; play.server.Seed = 3;
-		play.ToLobby("kim01", game: "Baduk");
-		play.Do("click Btn_MakeRoom On_ButtonClick_Lobby");
-		play.Do("click Btn_Comfirm");
-		Assert.True(play.UntilScene("BP_Game"));
+		play.ToRoom("kim01", "Baduk");
 		play.Do("click Btn_Start On_ButtonClick_Game");
 		return play;
 	}

@@ -71,6 +71,16 @@ public sealed class Play : IDisposable {
 		return Engine.Objects().Any(g => (g.name == name || g.name == name + "(Clone)") && g.activeInHierarchy);
 	}
 
+	// The dump lines of one object and what it holds on screen ("" when it is not shown).
+	public string Part(string name) {
+		var lines = Screen.Split('\n');
+		int i = Array.FindIndex(lines, l => l.Trim() == name || l.TrimStart().StartsWith(name + "  "));
+		if (i < 0) return "";
+		int depth = lines[i].Length - lines[i].TrimStart().Length;
+		var part = lines.Skip(i).TakeWhile((l, k) => k == 0 || l.Length - l.TrimStart().Length > depth);
+		return string.Join("\n", part);
+	}
+
 	// The text of the newest message box on screen ("" when none).
 	public string Message {
 		get {
@@ -102,6 +112,15 @@ public sealed class Play : IDisposable {
 		Until(() => Mng_TCP.instance.save_CHANNEL_INFO_RES != null);
 		Do("click Btn_CH" + channel + " On_ButtonClick_Channel");
 		Assert.True(UntilScene("_Lobby"));
+	}
+
+	// … then Btn_MakeRoom, a toggle of the popup if given, and Btn_Comfirm: my new room.
+	public void ToRoom(string account, string game = "Stand", string nickname = null, string choose = null) {
+		ToLobby(account, game, nickname: nickname);
+		Do("click Btn_MakeRoom On_ButtonClick_Lobby");
+		if (choose != null) Do("check " + choose);
+		Do("click Btn_Comfirm");
+		Assert.True(UntilScene("_Game"));
 	}
 
 	public void Dispose() {

@@ -12,10 +12,7 @@ public class PokerHandTests {
 	static Play ToPokerRoom() {
 		var play = Play.WithServer();
 		play.server.RobotDelay = 0.02; play.server.ResultDelay = 0.3; play.server.Seed = 9;
-		play.ToLobby("poker01", game: "Poker");
-		play.Do("click Btn_MakeRoom On_ButtonClick_Lobby");
-		play.Do("click Btn_Comfirm");
-		Assert.True(play.UntilScene("BP_Game"));
+		play.ToRoom("poker01", "Poker");
 		return play;
 	}
 

@@ -5,16 +5,6 @@ using Xunit;
 
 // Rooms and seats (jobs #14–#16, #25, #26, #40).
 public class RoomTests {
-	// The dump lines of one object and what it holds on screen ("" when it is not shown).
-	public static string Part(Play play, string name) {
-		var lines = play.Screen.Split('\n');
-		int i = Array.FindIndex(lines, l => l.Trim() == name || l.TrimStart().StartsWith(name + "  "));
-		if (i < 0) return "";
-		int depth = lines[i].Length - lines[i].TrimStart().Length;
-		var part = lines.Skip(i).TakeWhile((l, k) => k == 0 || l.Length - l.TrimStart().Length > depth);
-		return string.Join("\n", part);
-	}
-
 	static Raw Host(Play play, string id, string nickname, long stake) {
 		var raw = new Raw(play, id, nickname);
 		raw.Send(new CREATE_ROOM_REQ { game_id = 3, title = nickname + "의 방", password = "", base_money = stake });
@@ -39,20 +29,20 @@ public class RoomTests {
 		Assert.Contains("Room 0 made on channel 0: game 3, rule 0, stake 100", play.ServerLog);
 		Assert.Contains("[sound] Enter", play.Said);
 
-		var me = Part(play, "User_Slot0");
+		var me = play.Part("User_Slot0");
 		Assert.Contains("Label_NickName  \"김철수\"", me);
 		Assert.Contains("Label_Chip  \"100억냥\"", me);
 		Assert.Contains("Sprite_Avatar  sprite=avatar_m", me);
 		Assert.Contains("Sprite_Author", me);
-		var robot = Part(play, "User_Slot1");
+		var robot = play.Part("User_Slot1");
 		Assert.Contains("Label_NickName  \"로봇1\"", robot);
 		Assert.DoesNotContain("Sprite_Author", robot);
 		Assert.Contains("Label_RoomInfoChip  \"100냥\"", play.Screen);
 		Assert.Contains("Label_RoomInfoRule  \"2장\"", play.Screen);
 
 		Assert.True(play.Until(() => play.ServerLog.Contains("hand dealt"), 60));
-		Assert.True(play.Until(() => Part(play, "User_Slot1").Contains("Card1  sprite=card_back"), 10));
-		Assert.Contains("Card0  sprite=card_", Part(play, "User_Slot0"));
+		Assert.True(play.Until(() => play.Part("User_Slot1").Contains("Card1  sprite=card_back"), 10));
+		Assert.Contains("Card0  sprite=card_", play.Part("User_Slot0"));
 	}
 
 	[Fact]
@@ -67,7 +57,7 @@ public class RoomTests {
 
 		play.Do("click Btn_MakeRoom On_ButtonClick_Lobby");
 		Assert.True(play.Until(() => play.Shows("Make_RoomDie")));
-		Assert.Contains("Label_ChipMax  \"3\"", Part(play, "Make_RoomDie(Clone)"));
+		Assert.Contains("Label_ChipMax  \"3\"", play.Part("Make_RoomDie(Clone)"));
 		play.Do("type Input_Chip 5");
 		play.Do("click Btn_Comfirm");
 		Assert.Equal("방입장금액을 정확하게 입력 해 주십시오.", play.Message);
@@ -84,10 +74,10 @@ public class RoomTests {
 		using var lee = Host(play, "lee01", "이순신", 100);
 		play.ToLobby("kim01");
 		play.Do("click Btn_RoomInSpeed On_ButtonClick_Lobby");
-		Assert.Contains("Label  \"100냥방 입장\"", Part(play, "Btn_Enter0"));
+		Assert.Contains("Label  \"100냥방 입장\"", play.Part("Btn_Enter0"));
 		play.Do("click Btn_Enter0");
 		Assert.True(play.UntilScene("Stand_Game"));
-		Assert.Contains("Label_NickName  \"이순신\"", Part(play, "User_Slot3"));
+		Assert.Contains("Label_NickName  \"이순신\"", play.Part("User_Slot3"));
 
 		var said = play.Do("click Btn_X On_ButtonClick_Game");
 		Assert.True(play.UntilScene("Stand_Lobby"));
@@ -98,8 +88,8 @@ public class RoomTests {
 		play.Do("click Btn_Enter1");
 		Assert.True(play.UntilScene("Stand_Game"));
 		Assert.Contains("Label_RoomInfoChip  \"500냥\"", play.Screen);
-		Assert.Contains("로봇2", Part(play, "User_Slot1"));
-		Assert.Equal("", Part(play, "User_Slot3"));
+		Assert.Contains("로봇2", play.Part("User_Slot1"));
+		Assert.Equal("", play.Part("User_Slot3"));
 	}
 
 	[Fact]
@@ -110,29 +100,29 @@ public class RoomTests {
 		play.ToLobby("kim01");
 
 		play.Do("click " + Row(play, "박문수의 방"));
-		Assert.Contains("Btn_Close", Part(play, "Room_Info"));
-		Assert.DoesNotContain("Btn_Enter", Part(play, "Room_Info"));
+		Assert.Contains("Btn_Close", play.Part("Room_Info"));
+		Assert.DoesNotContain("Btn_Enter", play.Part("Room_Info"));
 		play.Do("click " + Row(play, "박문수의 방"));
 		Assert.Equal("게임방을 선택할수 없습니다\n바로시작 버튼을 눌러주세요", play.Message);
 
 		play.Do("click " + Row(play, "이순신의 방"));
-		var info = Part(play, "Room_Info");
+		var info = play.Part("Room_Info");
 		Assert.Contains("Label_Nickname1  \"USER2\"", info);
 		Assert.Contains("Label_Chip0  \"100억냥\"", info);
 		play.Do("click Room_Info/Btn_Enter");
 		Assert.True(play.UntilScene("Stand_Game"));
 		// Seats 0 (author) and 1 (robot); I am at seat 2, so they are slots 3 and 4.
-		Assert.Contains("Label_NickName  \"kim01\"", Part(play, "User_Slot0"));
-		Assert.Contains("Sprite_Author", Part(play, "User_Slot3"));
-		Assert.Contains("로봇1", Part(play, "User_Slot4"));
+		Assert.Contains("Label_NickName  \"kim01\"", play.Part("User_Slot0"));
+		Assert.Contains("Sprite_Author", play.Part("User_Slot3"));
+		Assert.Contains("로봇1", play.Part("User_Slot4"));
 		Assert.True(play.Until(() => lee.Got<USER_INFO_RES>(pid.PID_USER_INFO_RES).Any(u => u.account == "kim01" && u.position == 2)));
 
 		park.Send(new LEAVE_ROOM_REQ());
 		park.Send(new ENTER_ROOM_REQ { number = 0, password = "" });
-		Assert.True(play.Until(() => Part(play, "User_Slot1").Contains("박문수")));
+		Assert.True(play.Until(() => play.Part("User_Slot1").Contains("박문수")));
 		lee.Send(new LEAVE_ROOM_REQ());
-		Assert.True(play.Until(() => Part(play, "User_Slot3") == ""));
-		Assert.Contains("Sprite_Author", Part(play, "User_Slot0"));
+		Assert.True(play.Until(() => play.Part("User_Slot3") == ""));
+		Assert.Contains("Sprite_Author", play.Part("User_Slot0"));
 	}
 
 	[Fact]
@@ -148,11 +138,11 @@ public class RoomTests {
 		Assert.True(play.Until(() => play.ServerLog.Contains("hand dealt")));
 
 		play.Do("click Btn_X On_ButtonClick_Game");
-		Assert.True(play.Until(() => Part(play, "User_Slot0").Contains("Sprite_Exit")));
+		Assert.True(play.Until(() => play.Part("User_Slot0").Contains("Sprite_Exit")));
 		play.Do("click Btn_X On_ButtonClick_Game");
-		Assert.True(play.Until(() => !Part(play, "User_Slot0").Contains("Sprite_Exit")));
+		Assert.True(play.Until(() => !play.Part("User_Slot0").Contains("Sprite_Exit")));
 		play.Do("click Btn_X On_ButtonClick_Game");
-		Assert.True(play.Until(() => Part(play, "User_Slot0").Contains("Sprite_Exit")));
+		Assert.True(play.Until(() => play.Part("User_Slot0").Contains("Sprite_Exit")));
 		Assert.True(play.Until(() => Application.loadedLevelName == "Stand_Lobby", 60));
 		Assert.Contains("hand won by", play.ServerLog);
 	}

@@ -4,16 +4,11 @@ using Xunit;
 // At the table with others (jobs #19 at the table, #35–#38): chat and macros, invite, the kick-out
 // vote, user info, a hand joined in progress. The others are raw clients (RoomTests' Raw).
 public class SocialTests {
-	static string Part(Play play, string name) => RoomTests.Part(play, name);
-
 	// My new room (author, seat 0) with its robot at seat 1; no hand starts.
 	static Play Table(string game = "Stand") {
 		var play = Play.WithServer("Mng_UI.game_idEnum=" + game);
 		play.server.FreshRoomWait = 1000;
-		play.ToLobby("kim01", game, nickname: "김철수");
-		play.Do("click Btn_MakeRoom On_ButtonClick_Lobby");
-		play.Do("click Btn_Comfirm");
-		Assert.True(play.UntilScene("_Game"));
+		play.ToRoom("kim01", game, "김철수");
 		return play;
 	}
 
@@ -22,7 +17,7 @@ public class SocialTests {
 		var raw = new Raw(play, id, nickname);
 		play.server.AccountOf(id).Sex = sex;
 		raw.Send(new ENTER_ROOM_REQ { number = 0, game_id = 3, password = "" });
-		Assert.True(play.Until(() => Part(play, "User_Slot" + slot).Contains(nickname)));
+		Assert.True(play.Until(() => play.Part("User_Slot" + slot).Contains(nickname)));
 		return raw;
 	}
 
@@ -32,13 +27,13 @@ public class SocialTests {
 		using var lee = Joins(play, "lee01", "이순신", 2);
 		play.Do("type Input_Chat 반갑습니다");
 		play.Do("click Btn_Chat On_ButtonClick_Game");
-		Assert.True(play.Until(() => Part(play, "Label_Chat").Contains("김철수:반갑습니다")));
+		Assert.True(play.Until(() => play.Part("Label_Chat").Contains("김철수:반갑습니다")));
 		Assert.True(play.Until(() => lee.Got<CHAT_RES>(pid.PID_CHAT_RES).Any(c => c.type == 0 && c.account == "김철수" && c.message == "반갑습니다")));
 
 		play.Do("click Btn_Macro On_ButtonClick_Game");
 		var said = play.Do("click Btn_Macro6");
 		Assert.False(play.Shows("Macro"));
-		Assert.True(play.Until(() => Part(play, "Macro_Text(Clone)").Contains("김철수:아깝다~")));
+		Assert.True(play.Until(() => play.Part("Macro_Text(Clone)").Contains("김철수:아깝다~")));
 		Assert.Contains("[sound] Macro6", said + play.Said);
 		Assert.True(play.Until(() => lee.Got<CHAT_RES>(pid.PID_CHAT_RES).Any(c => c.type == 1 && c.message == "아깝다~")));
 
@@ -53,13 +48,13 @@ public class SocialTests {
 		using var lee = new Raw(play, "lee01", "이순신");
 		play.Run(0.5f);
 		play.Do("click Btn_Invite On_ButtonClick_Game");
-		Assert.Contains("Label_Account  \"lee01\"", Part(play, "Scroll_ViewInviteList"));
+		Assert.Contains("Label_Account  \"lee01\"", play.Part("Scroll_ViewInviteList"));
 		play.Do("click Scroll_ViewInviteList/Item0");
 		play.Do("click Invite_List/Btn_Invite");
 		Assert.False(play.Shows("Invite_List"));
 		Assert.True(play.Until(() => lee.Got<USER_AGREE_INVITE_REQ>(pid.PID_USER_AGREE_INVITE_REQ).Any(i => i.account == "kim01" && i.nickname == "김철수")));
 		lee.Send(new USER_AGREE_INVITE_RES { agree = 1, account = "kim01" });
-		Assert.True(play.Until(() => Part(play, "User_Slot2").Contains("이순신")));
+		Assert.True(play.Until(() => play.Part("User_Slot2").Contains("이순신")));
 	}
 
 	[Fact]
@@ -71,7 +66,7 @@ public class SocialTests {
 		play.Run(0.5f);
 		lee.Send(new USER_INVITE_REQ { account = "kim01" });
 		Assert.True(play.Until(() => play.Shows("Invite_Agree")));
-		var popup = Part(play, "Invite_Agree(Clone)");
+		var popup = play.Part("Invite_Agree(Clone)");
 		foreach (var shown in new[] { "Label_ID  \"lee01\"", "Label_NickName  \"이순신\"", "Label_RoomTitle  \"한판\"", "Label_BaseChip  \"500냥\"", "Label_Chip  \"100억냥\"" })
 			Assert.Contains(shown, popup);
 		play.Do("click Btn_DisAgree");
@@ -83,7 +78,7 @@ public class SocialTests {
 		Assert.True(play.Until(() => play.Shows("Invite_Agree")));
 		play.Do("click Btn_Agree");
 		Assert.True(play.UntilScene("Stand_Game"));
-		Assert.True(play.Until(() => Part(play, "User_Slot3").Contains("이순신")));
+		Assert.True(play.Until(() => play.Part("User_Slot3").Contains("이순신")));
 	}
 
 	// Only users in the lobby (room 255) are listed: not those at a table, mine included, nor robots.
@@ -96,7 +91,7 @@ public class SocialTests {
 		park.Send(new CREATE_ROOM_REQ { game_id = 3, title = "", password = "", base_money = 100 });
 		play.Run(0.5f);
 		play.Do("click Btn_Invite On_ButtonClick_Game");
-		var list = Part(play, "Scroll_ViewInviteList");
+		var list = play.Part("Scroll_ViewInviteList");
 		Assert.Equal(new[] { "lee01", "choi01" }, list.Split('\n').Where(l => l.Contains("Label_Account")).Select(l => l.Split('"')[1]));
 		Assert.Contains("Label_Pos  \"대기실\"", list);
 	}
@@ -107,14 +102,14 @@ public class SocialTests {
 		using var lee = Joins(play, "lee01", "이순신", 2);
 		using var park = Joins(play, "park01", "박문수", 3);
 		play.Do("click User_Slot3/Sprite_AvatarBG On_ButtonClick_Game");
-		Assert.Contains("Label  \"박문수\"", Part(play, "User_Menu박문수"));
+		Assert.Contains("Label  \"박문수\"", play.Part("User_Menu박문수"));
 		play.Do("click User_Menu박문수/Btn_KickOut");
 		Assert.False(play.Shows("User_Menu박문수"));
 		Assert.True(play.Until(() => lee.Got<VOTE_KICKOUT_REQ>(pid.PID_VOTE_KICKOUT_REQ).Any(v => v.nickname == "박문수" && v.position == 3)));
 		Assert.Empty(park.Got<VOTE_KICKOUT_REQ>(pid.PID_VOTE_KICKOUT_REQ));
 		lee.Send(new VOTE_KICKOUT_RES { agree = 1 });
 		Assert.True(play.Until(() => park.Got<LEAVE_ROOM_RES>(pid.PID_LEAVE_ROOM_RES).Any(l => l.result == 0)));
-		Assert.True(play.Until(() => Part(play, "User_Slot3") == ""));
+		Assert.True(play.Until(() => play.Part("User_Slot3") == ""));
 	}
 
 	// The others' side of a vote: the popup names the player, and my agree makes the majority.
@@ -130,11 +125,11 @@ public class SocialTests {
 		using var park = Joins(play, "park01", "박문수", 1);
 		lee.Send(new KICKOUT_USER_REQ { nickname = "박문수", reason = " " });
 		Assert.True(play.Until(() => play.Shows("Kick_Out")));
-		Assert.Contains("Label_NickName  \"박문수님의\"", Part(play, "Kick_Out(Clone)"));
+		Assert.Contains("Label_NickName  \"박문수님의\"", play.Part("Kick_Out(Clone)"));
 		play.Do("click Btn_Agree");
 		Assert.False(play.Shows("Kick_Out"));
 		Assert.True(play.Until(() => park.Got<LEAVE_ROOM_RES>(pid.PID_LEAVE_ROOM_RES).Any(l => l.result == 0)));
-		Assert.True(play.Until(() => Part(play, "User_Slot1") == ""));
+		Assert.True(play.Until(() => play.Part("User_Slot1") == ""));
 	}
 
 	// Job #19 at the table: a tap on an avatar asks for that user's info (the author's menu has it too).
@@ -143,7 +138,7 @@ public class SocialTests {
 		using var play = Table();
 		play.Do("click User_Slot1/Sprite_AvatarBG On_ButtonClick_Game");
 		Assert.True(play.Until(() => play.Shows("User_Info")));
-		var info = Part(play, "User_Info");
+		var info = play.Part("User_Info");
 		foreach (var shown in new[] { "Label_Nickname  \"로봇1\"", "Label_Grade  \"초보\"", "Label_TotalPlay  \"0승 0패\"", "Label_Chip  \"100억냥\"" })
 			Assert.Contains(shown, info);
 		play.Do("click User_Info/Btn_X");
@@ -151,7 +146,7 @@ public class SocialTests {
 		using var lee = Joins(play, "lee01", "이순신", 2);
 		play.Do("click User_Slot2/Sprite_AvatarBG On_ButtonClick_Game");
 		play.Do("click User_Menu이순신/Btn_Info");
-		Assert.True(play.Until(() => Part(play, "User_Info").Contains("Label_ID  \"lee01\"")));
+		Assert.True(play.Until(() => play.Part("User_Info").Contains("Label_ID  \"lee01\"")));
 	}
 
 	// Job #35: entering while a hand runs lays out its cards, boss and pot from GAME_SITUATION; the
@@ -168,18 +163,18 @@ public class SocialTests {
 		play.Do("click Btn_RoomInSpeed On_ButtonClick_Lobby");
 		play.Do("click Btn_Enter0");
 		Assert.True(play.UntilScene("Stand_Game"));
-		Assert.True(play.Until(() => Part(play, "User_Slot4").Contains("Card1  sprite=card_back")));
-		var author = Part(play, "User_Slot3");
+		Assert.True(play.Until(() => play.Part("User_Slot4").Contains("Card1  sprite=card_back")));
+		var author = play.Part("User_Slot3");
 		Assert.Contains("Card1  sprite=card_back", author);
 		Assert.Contains("Sprite_Boss", author);
-		Assert.DoesNotContain("Card0", Part(play, "User_Slot0"));
+		Assert.DoesNotContain("Card0", play.Part("User_Slot0"));
 		Assert.Contains("Label_TableChip  \"200\"", play.Screen);
 
-		for (int k = 0; k < 30 && !Part(play, "User_Slot4").Contains("Card2"); k++) {
+		for (int k = 0; k < 30 && !play.Part("User_Slot4").Contains("Card2"); k++) {
 			lee.Send(new BETTING_RES { type = 1 });
 			play.Run(0.2f);
 		}
-		Assert.True(play.Until(() => !Part(play, "User_Slot4").Contains("Card2")));
+		Assert.True(play.Until(() => !play.Part("User_Slot4").Contains("Card2")));
 		Assert.DoesNotContain("kim01: StartGameReq", play.ServerLog);
 	}
 

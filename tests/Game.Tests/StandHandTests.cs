@@ -4,7 +4,6 @@ using Xunit;
 // The Stand hand (jobs #26–#31, #34, #39, #41). Card values: month = v / 2 + 1, even = bright;
 // a stacked deck is dealt in seat order (me at seat 0, the robot at 1), third cards after.
 public class StandHandTests {
-	static string Part(Play play, string name) => RoomTests.Part(play, name);
 	static int Count(Play play, string text) => play.Said.Split(text).Length - 1;
 
 	// A fresh Stand room of mine with its robot; the auto start deals at once unless freshWait.
@@ -14,11 +13,7 @@ public class StandHandTests {
 		play.server.ResultDelay = 0.2;
 		play.server.FreshRoomWait = freshWait;
 		foreach (var d in decks) play.server.StackDeck(d);
-		play.ToLobby("kim01");
-		play.Do("click Btn_MakeRoom On_ButtonClick_Lobby");
-		if (threeCards) play.Do("check Check_BoxCardNum1");
-		play.Do("click Btn_Comfirm");
-		Assert.True(play.UntilScene("Stand_Game"));
+		play.ToRoom("kim01", choose: threeCards ? "Check_BoxCardNum1" : null);
 		return play;
 	}
 
@@ -34,7 +29,7 @@ public class StandHandTests {
 		play.Do("click Btn_Start On_ButtonClick_Game");
 		Assert.DoesNotContain("Btn_Start", play.Screen);
 		Assert.True(play.Until(() => play.ServerLog.Contains("hand dealt"), 30));
-		Assert.True(play.Until(() => Part(play, "User_Slot1").Contains("Card1  sprite=card_back"), 30));
+		Assert.True(play.Until(() => play.Part("User_Slot1").Contains("Card1  sprite=card_back"), 30));
 	}
 
 	[Fact]
@@ -47,10 +42,10 @@ public class StandHandTests {
 		Assert.DoesNotContain("Btn_Call", play.Screen);
 		Assert.Contains("Label_TableChip  \"400\"", play.Screen);
 		Assert.Contains("[sound] Bet_Half", play.Do("click Btn_Half On_ButtonClick_Game"));
-		Assert.Contains("Sprite_Betting  sprite=half", Part(play, "User_Slot0"));
+		Assert.Contains("Sprite_Betting  sprite=half", play.Part("User_Slot0"));
 		Assert.True(play.Until(() => play.Shows("Pop_Result"), 60));
 		Assert.Contains("Label_TableChip  \"800\"", play.Screen);
-		var robot = Part(play, "User_Slot1");
+		var robot = play.Part("User_Slot1");
 		Assert.Contains("Card0  sprite=card_10_01", robot);
 		Assert.Contains("Sprite_Jokbo  sprite=10", robot);
 		Assert.Contains("Sprite_Win", robot);
@@ -61,57 +56,57 @@ public class StandHandTests {
 			GameObject.Find("Result_Log").transform.FindChild("Label").GetComponent<UILabel>().text);
 
 		// The robot won, so it bets first next hand: a die pressed in its second-round turn waits for mine.
-		Assert.True(play.Until(() => Part(play, "Btn_Die").Contains("[button]") && Part(play, "User_Slot1").Contains("Sprite_TurnTime"), 60));
+		Assert.True(play.Until(() => play.Part("Btn_Die").Contains("[button]") && play.Part("User_Slot1").Contains("Sprite_TurnTime"), 60));
 		play.Do("click Btn_Die On_ButtonClick_Game");
 		Assert.Contains("Btn_Die  [button disabled]", play.Screen);
-		Assert.True(play.Until(() => Part(play, "User_Slot0").Contains("Sprite_CardClose"), 60));
-		Assert.DoesNotContain("Sprite_Timeout", Part(play, "User_Slot0"));
+		Assert.True(play.Until(() => play.Part("User_Slot0").Contains("Sprite_CardClose"), 60));
+		Assert.DoesNotContain("Sprite_Timeout", play.Part("User_Slot0"));
 		Assert.True(play.Until(() => play.ServerLog.Split("hand won by seat(s) 1").Length == 3, 60));
 	}
 
 	[Fact]
 	public void Pressing_the_peek_card_shows_my_hand_and_auto_open_turns_it_by_itself() {
 		using var play = Table(decks: new byte[][] { new byte[] { 1, 3, 18, 19 }, new byte[] { 16, 17, 0, 2 } });
-		Assert.True(play.Until(() => Part(play, "User_Slot0").Contains("Card_Zzoigi"), 30));
-		var me = Part(play, "User_Slot0");
+		Assert.True(play.Until(() => play.Part("User_Slot0").Contains("Card_Zzoigi"), 30));
+		var me = play.Part("User_Slot0");
 		Assert.Contains("Card1  sprite=card_back", me);
-		Assert.Contains("Sprite_Card  sprite=card_2_02", Part(play, "Card_Zzoigi"));
+		Assert.Contains("Sprite_Card  sprite=card_2_02", play.Part("Card_Zzoigi"));
 		play.Do("press Card_Zzoigi");
-		me = Part(play, "User_Slot0");
+		me = play.Part("User_Slot0");
 		Assert.DoesNotContain("Card_Zzoigi", me);
 		Assert.Contains("Card1  sprite=card_2_02", me);
 		Assert.Contains("Sprite_Jokbo  sprite=12", me);
 		MyTurn(play, 1);
 		play.Do("click Btn_Die On_ButtonClick_Game");
 
-		Assert.True(play.Until(() => Part(play, "User_Slot0").Contains("Sprite_Card  sprite=card_9_02"), 60));
+		Assert.True(play.Until(() => play.Part("User_Slot0").Contains("Sprite_Card  sprite=card_9_02"), 60));
 		play.Do("click Btn_Option On_ButtonClick_Game");
 		play.Do("check Check_BoxAutoOpen0");
 		play.Do("click Option_InGame(Clone)/Btn_Comfirm");
-		Assert.True(play.Until(() => Part(play, "User_Slot0").Contains("Sprite_Jokbo  sprite=9"), 5));
-		Assert.DoesNotContain("Card_Zzoigi", Part(play, "User_Slot0"));
+		Assert.True(play.Until(() => play.Part("User_Slot0").Contains("Sprite_Jokbo  sprite=9"), 5));
+		Assert.DoesNotContain("Card_Zzoigi", play.Part("User_Slot0"));
 	}
 
 	[Fact]
 	public void The_three_card_rule_suggests_a_pair_and_a_second_tap_discards_on_both_sides() {
 		using var play = Table(threeCards: true, decks: new byte[][] { new byte[] { 1, 5, 9, 11, 3, 13 } });
 		Assert.True(play.Until(() => play.Shows("Sel_Card"), 60));
-		var sel = Part(play, "Sel_Card");
+		var sel = play.Part("Sel_Card");
 		Assert.Contains("Sprite_Jokbo  sprite=12", sel);
 		Assert.Equal("Btn_Card1", Lit(play));
 		play.Do("click Sel_Card/Btn_Card0");
 		Assert.Equal("Btn_Card0", Lit(play));
-		Assert.Contains("Sprite_Jokbo  sprite=5kkeut", Part(play, "Sel_Card"));
+		Assert.Contains("Sprite_Jokbo  sprite=5kkeut", play.Part("Sel_Card"));
 		play.Do("click Sel_Card/Btn_Card1");
 		var said = play.Do("click Sel_Card/Btn_Card1");
 		Assert.Contains("[sound] Abandon", said);
 		Assert.False(play.Shows("Sel_Card"));
-		Assert.True(play.Until(() => play.ServerLog.Contains("AbandonCardRes") && !Part(play, "User_Slot1").Contains("Card2"), 30));
-		var me = Part(play, "User_Slot0");
+		Assert.True(play.Until(() => play.ServerLog.Contains("AbandonCardRes") && !play.Part("User_Slot1").Contains("Card2"), 30));
+		var me = play.Part("User_Slot0");
 		Assert.Contains("Card0  sprite=card_1_02", me);
 		Assert.Contains("Card1  sprite=card_2_02", me);
 		Assert.DoesNotContain("Card2", me);
-		Assert.Contains("Card1  sprite=card_back", Part(play, "User_Slot1"));
+		Assert.Contains("Card1  sprite=card_back", play.Part("User_Slot1"));
 	}
 
 	// The Sel_Card button whose blend is lit (the card to discard).
@@ -127,11 +122,11 @@ public class StandHandTests {
 		play.Do("click Btn_PPing On_ButtonClick_Game");
 		Assert.True(play.Until(() => play.Shows("Regame_Join"), 60));
 		Assert.Contains("[sound] Draw", play.Said);
-		Assert.Contains("Label_Chip  \"0냥\"", Part(play, "Regame_Join"));
+		Assert.Contains("Label_Chip  \"0냥\"", play.Part("Regame_Join"));
 		play.Do("click Regame_Join/Btn_Comfirm");
 		Assert.False(play.Shows("Regame_Join"));
 		Assert.True(play.Until(() => play.ServerLog.Contains("hand dealt again (re-game)"), 30));
-		Assert.True(play.Until(() => Part(play, "User_Slot0").Contains("Card0  sprite=card_10_01"), 30));
+		Assert.True(play.Until(() => play.Part("User_Slot0").Contains("Card0  sprite=card_10_01"), 30));
 		Assert.Contains("[sound] Re_Music", play.Said);
 	}
 
@@ -140,23 +135,23 @@ public class StandHandTests {
 		using var play = Table(decks: new byte[][] { new byte[] { 4, 14, 18, 19 } });
 		MyTurn(play, 1);
 		play.Do("click Btn_Half On_ButtonClick_Game");
-		Assert.True(play.Until(() => Part(play, "Sprite_JackpotWin2").Contains("sprite=jp_38_tx_01"), 60));
+		Assert.True(play.Until(() => play.Part("Sprite_JackpotWin2").Contains("sprite=jp_38_tx_01"), 60));
 		Assert.Contains("Sprite_JackpotWin0  sprite=jp_38", play.Screen);
 		Assert.Contains("[sound] Jackpot", play.Said);
 		Assert.Contains("hand won by seat(s) 0, pot 800, jackpot 10000000", play.ServerLog);
 		Assert.True(play.Until(() => Mng_TCP.instance.save_JACKPOT_CHIP.chip == 90_000_100, 30));
 		play.Do("click Btn_X On_ButtonClick_Game");
-		Assert.True(play.Until(() => Part(play, "Label_Jackpot").Contains("\"90,000,100\""), 60));
+		Assert.True(play.Until(() => play.Part("Label_Jackpot").Contains("\"90,000,100\""), 60));
 	}
 
 	[Fact]
 	public void A_turn_left_to_run_out_dies_and_the_second_time_out_leaves_the_room() {
 		using var play = Table();
 		MyTurn(play, 1);
-		Assert.True(play.Until(() => Part(play, "User_Slot0").Contains("Sprite_Timeout"), 10));
+		Assert.True(play.Until(() => play.Part("User_Slot0").Contains("Sprite_Timeout"), 10));
 		Assert.True(play.Until(() => play.ServerLog.Contains("hand won by seat(s) 1")));
 		MyTurn(play, 2);
-		Assert.True(play.Until(() => Part(play, "User_Slot0").Contains("Sprite_Exit"), 30));
+		Assert.True(play.Until(() => play.Part("User_Slot0").Contains("Sprite_Exit"), 30));
 		Assert.True(play.Until(() => Application.loadedLevelName == "Stand_Lobby", 60));
 		Assert.Contains("[sound] Exit", play.Said);
 		Assert.DoesNotContain("error:", play.Said);
@@ -229,7 +224,7 @@ public class StandHandTests {
 			game.StartCoroutine(game.Recv_BETTING_REQ(new BETTING_REQ { position = game.my_pos, betting_cnt = 3,
 				is_possibleCheck = r.check, is_possibleRaise = r.raise, is_possibleBing = r.bing, is_possibleDadang = r.dadang, is_possibleCall = r.call }));
 			Assert.Equal(r.buttons, string.Join(" ", new[] { "Check", "DDadang", "Call", "PPing", "Half", "Die" }.Select(b => {
-				var line = Part(play, "Btn_" + b);
+				var line = play.Part("Btn_" + b);
 				return b + " " + (line == "" ? "-" : line.Contains("disabled") ? "off" : "on");
 			})));
 			play.Do("click Btn_Die On_ButtonClick_Game");
