@@ -172,10 +172,7 @@ public sealed partial class Server
         if (c.Acc != null && c.Acc != a)
         {
             if (c.Room != null) RemoveFromRoom(c.Room, c.Room.SeatOf(c.Acc), false);
-            if (c.InLobby)
-            {
-                foreach (var o in ChannelConns(c.Channel).Where(o => o != c)) Send(o, new PacketWriter(Pid.DeleteUserList).U32(c.Acc.Number));
-            }
+            if (c.InLobby) TellUserGone(c.Channel, c.Acc, c);
         }
         c.Acc = a;
         Log($"#{c.Id}: '{id}' logged in" + (c.Channel >= 0 ? $" to channel {c.Channel}" : ""));
@@ -201,7 +198,7 @@ public sealed partial class Server
     void SendOwnInfo(Conn c)
     {
         int seat = c.Room != null ? c.Room.SeatOf(c.Acc) : -1;
-        Send(c, UserInfo(c.Acc, seat >= 0 ? seat : 255, c.Room != null ? c.Room.Number : 255, 0));
+        Send(c, UserInfo(c.Acc, seat >= 0 ? seat : 255, c.RoomNumber, 0));
     }
 
     void OnRolling(Conn c, PacketReader r)

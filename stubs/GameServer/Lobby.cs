@@ -33,6 +33,15 @@ public sealed partial class Server
         }
     }
 
+    /// <summary>Tells the channel (but one connection) that a user has gone from its lists.</summary>
+    void TellUserGone(int channel, Account a, Conn except = null)
+    {
+        foreach (var o in ChannelConns(channel).Where(o => o != except))
+        {
+            Send(o, new PacketWriter(Pid.DeleteUserList).U32(a.Number));
+        }
+    }
+
     void BroadcastRoom(Room room)
     {
         foreach (var o in ChannelConns(room.Channel))
@@ -181,7 +190,7 @@ public sealed partial class Server
         if (result == 0)
         {
             SendOwnInfo(c);
-            BroadcastUser(c.Channel, c.Acc, c.Room != null ? c.Room.Number : 255);
+            BroadcastUser(c.Channel, c.Acc, c.RoomNumber);
         }
     }
 
@@ -234,7 +243,7 @@ public sealed partial class Server
         if (type != 0 && result == 0)
         {
             SendOwnInfo(c);
-            BroadcastUser(c.Channel, a, c.Room != null ? c.Room.Number : 255);
+            BroadcastUser(c.Channel, a, c.RoomNumber);
         }
     }
 

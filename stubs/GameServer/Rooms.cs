@@ -251,7 +251,7 @@ public sealed partial class Server
         }
         if (s.IsRobot)
         {
-            foreach (var o in ChannelConns(room.Channel)) Send(o, new PacketWriter(Pid.DeleteUserList).U32(s.Acc.Number));
+            TellUserGone(room.Channel, s.Acc);
         }
         if (!room.Humans.Any())
         {
@@ -272,12 +272,12 @@ public sealed partial class Server
         room.Hand = null;
         rooms.Remove(room);
         Log($"Room {room.Number} on channel {room.Channel} closed");
+        foreach (var s in room.Seats.Where(s => s != null && s.IsRobot))
+        {
+            TellUserGone(room.Channel, s.Acc);
+        }
         foreach (var o in ChannelConns(room.Channel))
         {
-            foreach (var s in room.Seats.Where(s => s != null && s.IsRobot))
-            {
-                Send(o, new PacketWriter(Pid.DeleteUserList).U32(s.Acc.Number));
-            }
             Send(o, new PacketWriter(Pid.DeleteRoomList).U8(room.GameId).U32(room.Number));
         }
     }

@@ -283,10 +283,7 @@ public sealed partial class Server
         }
         if (c.InLobby)
         {
-            foreach (var o in ChannelConns(c.Channel))
-            {
-                Send(o, new PacketWriter(Pid.DeleteUserList).U32(c.Acc.Number));
-            }
+            TellUserGone(c.Channel, c.Acc);
         }
         c.Acc = null;
     }

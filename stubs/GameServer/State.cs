@@ -50,6 +50,7 @@ public sealed class Conn
     public int Channel;
     public Account Acc;
     public Room Room;
+    public int RoomNumber => Room != null ? Room.Number : 255;
     public Room InvitedTo;
     public string InvitedBy;
     public bool Closed;
