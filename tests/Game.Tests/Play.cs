@@ -49,12 +49,7 @@ public sealed class Play : IDisposable {
 		return ok;
 	}
 	// Game time in frames, each with a moment of real time for the network.
-	public void Run(float seconds) {
-		for (float t = 0; t < seconds; t += 1f / 30f) {
-			Engine.Frame(1f / 30f);
-			Thread.Sleep(1);
-		}
-	}
+	public void Run(float seconds) { Until(() => false, seconds); }
 
 	// A typed command; returns what it printed in the next half second.
 	public string Do(string command) {
