@@ -97,6 +97,15 @@ public sealed class Hand
         });
     }
 
+    /// <summary>Each robot among the pending seats answers after RobotDelay, while this hand runs.</summary>
+    void RobotsAnswer(Action<int> answer)
+    {
+        foreach (int seat in pending.Where(i => room.Seats[i].IsRobot).ToList())
+        {
+            server.After(server.RobotDelay, () => { if (room.Hand == this) answer(seat); });
+        }
+    }
+
     /// <summary>Asks seat for an answer: a robot answers itself, a member gets AnswerWait seconds.</summary>
     void Await(int seat, Action robot, Action timeout)
     {
@@ -364,11 +373,7 @@ public sealed class Hand
         pending.Clear();
         pending.AddRange(Enumerable.Range(0, 5).Where(i => live[i]));
         version++;
-        foreach (int i in pending.ToList())
-        {
-            int seat = i;
-            if (room.Seats[seat].IsRobot) server.After(server.RobotDelay, () => { if (room.Hand == this) StandDiscard(seat, 2); });
-        }
+        RobotsAnswer(seat => StandDiscard(seat, 2));
         Later(AnswerWait, () => pending.ToList().ForEach(s => StandDiscard(s, 2)));
     }
 
@@ -412,11 +417,7 @@ public sealed class Hand
     void RobotsPick()
     {
         if (pending.Any(i => !room.Seats[i].IsRobot)) return;
-        foreach (int i in pending.ToList())
-        {
-            int seat = i;
-            server.After(server.RobotDelay, () => { if (room.Hand == this) { PokerPick(seat, 0, 3); PokerPick(seat, 1, 0); } });
-        }
+        RobotsAnswer(seat => { PokerPick(seat, 0, 3); PokerPick(seat, 1, 0); });
     }
 
     /// <summary>Type 0 discards card sel of the four dealt; type 1 opens card sel (same indices).</summary>
@@ -648,11 +649,7 @@ public sealed class Hand
         ToAll(join);
         Array.Clear(dealt);
         version++;
-        foreach (int i in pending.ToList())
-        {
-            int seat = i;
-            if (room.Seats[seat].IsRobot) server.After(server.RobotDelay, () => { if (room.Hand == this) RegameAnswer(seat, 1); });
-        }
+        RobotsAnswer(seat => RegameAnswer(seat, 1));
         Later(AnswerWait, () => pending.ToList().ForEach(s => RegameAnswer(s, 0)));
     }
 
