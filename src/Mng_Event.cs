@@ -1959,7 +1959,7 @@ public class Mng_Event : MonoBehaviour
 		{
 			string bgm = "0";
 			string sound = "0";
-			string auto_open = "True";
+			string auto_open = "False";
 
 			// In game 3 the choices come from toggle groups 1 (sound), 2 (BGM) and 3 (auto-open).
 			// Other games read Check_BoxSound0 and Check_BoxBGM0 by global name. A value of "100"

@@ -63,6 +63,7 @@ public class Mng_Sound : MonoBehaviour {
     		audio_s[i].Stop();
     		audio_s[i].loop = false;
     		audio_s[i].playOnAwake = false;
+    		audio_s[i].volume = vol_sound;
         }
         
         var obj = new GameObject("bgm");
@@ -72,6 +73,7 @@ public class Mng_Sound : MonoBehaviour {
         audio_bgm.Stop();
         audio_bgm.loop = false;
         audio_bgm.playOnAwake = false;
+        audio_bgm.volume = vol_bgm;
     }
     //--------------------------------------------------------
 	public void StopAll(){

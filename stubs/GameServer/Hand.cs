@@ -11,7 +11,8 @@
 // folds. A round ends when every live player has answered the last raise (all-in players are skipped).
 // The last live player, or the best hand at the showdown (Rules.cs), takes the whole pot; equal best
 // hands are a draw: everyone seated is asked to join a re-game (the tied for free, others for half the
-// pot), which is dealt again with the pot kept. Robots call or check, keep their first cards, change the
+// pot), which is dealt again with the pot kept; a Stand 구사 re-game (Rules.cs, winner_pos 100) counts
+// every live hand as tied. Robots call or check, keep their first cards, change the
 // cards outside their best Baduk set (or pass) and join re-games, each after a second; in Poker they
 // discard their fourth card and open their first once every member has opened. A member who does not
 // answer in 90 seconds dies, keeps, passes or stays out.
@@ -546,7 +547,12 @@ public sealed class Hand
         var rated = seats.ToDictionary(i => i, i => Rate(i, true));
         var best = seats.Where(i => seats.All(j => rated[i].CompareTo(rated[j]) >= 0)).ToList();
         int winner = best.Count == 1 ? best[0] : 255;
-        jackpotType = winner == 255 || room.GameId != 3 ? 0 : Rules.StandJackpot(cards[winner]);
+        if (room.GameId == 3 && seats.Any(i => Rules.StandRegame(cards[i], seats.Where(j => j != i).Select(j => rated[j]))))
+        {
+            winner = 100;
+            best = seats;
+        }
+        jackpotType = winner >= 5 || room.GameId != 3 ? 0 : Rules.StandJackpot(cards[winner]);
         var p = new PacketWriter(Pid.ViewCloseCard).U8(winner).U8(jackpotType > 0 ? 1 : 0);
         for (int i = 0; i < 5; i++)
         {
@@ -562,7 +568,7 @@ public sealed class Hand
         for (int i = 0; i < 5; i++) p.U8(live[i] ? rated[i].Hi : 0);
         for (int i = 0; i < 5; i++) p.U8(live[i] ? rated[i].Low : 0);
         ToAll(p);
-        if (best.Count == 1)
+        if (winner < 5)
         {
             Finish(best);
         }

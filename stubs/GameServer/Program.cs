@@ -1,5 +1,5 @@
 // Stand-in for the game's server: the console program. Usage: GameServer [basePort] (default 9000).
-// Typed "deck 4,14,1,3" stacks the first cards of the next hand (Server.StackDeck).
+// Typed "deck 4,14,1,3" stacks the first cards of the next hand; "chips ACCOUNT AMOUNT" sets an account's chips (Server.Command).
 using GameServer;
 
 int basePort = args.Length > 0 && int.TryParse(args[0], out int p) ? p : 9000;
@@ -23,10 +23,7 @@ new Thread(() =>
             stop.Set();
             return;
         }
-        if (line.StartsWith("deck "))
-        {
-            server.StackDeck(line.Substring(5).Split(',').Select(byte.Parse).ToArray());
-        }
+        server.Command(line);
     }
 }) { IsBackground = true }.Start();
 

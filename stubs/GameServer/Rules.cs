@@ -5,7 +5,9 @@
 //   Baduk and Poker: 0..51, suit = value / 13 (clover, heart, diamond, spade), number = value % 13 + 1 (1 = A).
 //
 // Stand (two cards): 38광땡 > 13광땡 = 18광땡 > 땡 (장땡 > 9땡 > … > 일땡) > 알리 > 독사 > 구삥 > 장삥 > 장사 > 세륙
-//   > 끗 by month sum mod 10 (9 = 갑오 … 0 = 망통). 구사, 땡잡이 and 암행어사 count as their plain points.
+//   > 끗 by month sum mod 10 (9 = 갑오 … 0 = 망통). 구사, 땡잡이 and 암행어사 count as their plain points,
+//   but at the showdown 구사 (4 and 9) calls a re-game when no other live hand is a 땡 or better, and
+//   멍텅구리구사 (the even cards of 4 and 9) when none is 장땡 or better; it then runs as after a draw.
 // Baduk: the largest set of cards with distinct suits and distinct numbers (A is low); four cards is
 //   메이드, three 베이스, two 투베이스, one 원베이스. More cards win, then the lower numbers from the top
 //   down. Text "K] 메이드" (the set's top card first; A-2-3-4 is 골프, A-2-3-5 세컨드, A-2-4-5 서드).
@@ -66,6 +68,14 @@ public static class Rules
             h.Text = h.Category == 9 ? "갑오" : h.Category == 0 ? "망통" : h.Category + "끗";
         }
         return h;
+    }
+
+    /// <summary>Whether these two Stand cards, 구사 or 멍텅구리구사, call a re-game against the other live hands.</summary>
+    public static bool StandRegame(IList<byte> cards, IEnumerable<HandValue> others)
+    {
+        if (cards.Count != 2 || cards.Min(Month) != 4 || cards.Max(Month) != 9) return false;
+        int beaten = cards.All(v => v % 2 == 0) ? 80 : 71; // 장땡, 일땡
+        return others.All(h => h.Category < beaten);
     }
 
     /// <summary>The jackpot_type a Stand winner's two cards earn: 1 for 38광땡, 2 for 3-7 brights, 3 for 4-7 brights, else 0.</summary>

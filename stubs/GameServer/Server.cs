@@ -65,9 +65,7 @@ public sealed partial class Server
     }
 
     /// <summary>
-    /// Closes the listeners and every client socket. The client sockets are reset (linger 0): the
-    /// client does not treat a plain close (Receive returning 0) as lost, but a reset fails its next
-    /// Receive and clears Socket.Connected.
+    /// Closes the listeners and every client socket, plainly, as when the process exits.
     /// </summary>
     public void Stop()
     {
@@ -82,13 +80,32 @@ public sealed partial class Server
             foreach (var c in conns)
             {
                 c.Closed = true;
-                try { c.Socket.LingerState = new LingerOption(true, 0); } catch (SocketException) { } catch (ObjectDisposedException) { }
-                c.Socket.Close();
+                // Its receiving thread closes the socket once the end is seen: closing it under a
+                // pending receive would reset the connection instead.
+                try { c.Socket.Shutdown(SocketShutdown.Both); } catch (SocketException) { } catch (ObjectDisposedException) { }
             }
             conns.Clear();
             timers.Clear();
         }
         Log("Stopped");
+    }
+
+    /// <summary>A console line: "deck 4,14,1,3" stacks the next hand's first cards; "chips ACCOUNT AMOUNT" sets an account's chips.</summary>
+    public void Command(string line)
+    {
+        var words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+        if (words.Length == 2 && words[0] == "deck")
+        {
+            StackDeck(words[1].Split(',').Select(byte.Parse).ToArray());
+        }
+        else if (words.Length == 3 && words[0] == "chips" && long.TryParse(words[2], out long amount))
+        {
+            lock (gate)
+            {
+                if (accounts.TryGetValue(words[1], out var a)) a.Chips = amount;
+                Log(a != null ? $"'{a.Id}' now has {amount} chips" : $"No account '{words[1]}'");
+            }
+        }
     }
 
     /// <summary>A base port whose 7 main and 3 channel ports are all free (tries random bases in 20000-60000).</summary>
@@ -270,12 +287,12 @@ public sealed partial class Server
     /// <summary>Connection gone: leave the room and the lobby, tell the others.</summary>
     void Drop(Conn c)
     {
+        c.Closed = true;
+        try { c.Socket.Close(); } catch (ObjectDisposedException) { }
         if (!conns.Remove(c))
         {
             return;
         }
-        c.Closed = true;
-        try { c.Socket.Close(); } catch (ObjectDisposedException) { }
         Log($"Connection #{c.Id} ({c.Name}) closed");
         if (c.Room != null)
         {

@@ -38,6 +38,7 @@ public class Host {
 			Apply(managers.AddComponent<Mng_UI>());
 			Apply(managers.AddComponent<Mng_TCP>());
 			Apply(managers.AddComponent<Mng_AssetBundles>());
+			Apply(managers.AddComponent<Mng_Android>());
 			// The atlases the inspector names: blank, as all art is here.
 			var model = managers.AddComponent<Mng_Model>();
 			model.atlas_baduk = new[] { managers.AddComponent<UIAtlas>() };

@@ -21,7 +21,7 @@ public class AccountTests {
 
 	[Fact]
 	public void Linking_an_existing_account_registers_it_once() {
-		using var play = Play.WithServer();
+		using var play = Play.WithServer("Mng_Android.account_google=kim@example.com");
 		OpenSignUp(play);
 		play.Do("click Btn_RegNormal");
 		Assert.Equal("아이디와 비밀번호를 입력 해 주십시오", play.Message);
@@ -34,6 +34,9 @@ public class AccountTests {
 
 		SignUpLinking(play, "kim01", "pw1234");
 		Assert.StartsWith("이미 가입된 회원입니다", play.Message);
+		play.Run(2.5f);
+		SignUpLinking(play, "kim02", "pw1234");
+		Assert.StartsWith("이미 가입된 구글계정 입니다", play.Message);
 	}
 
 	static void OpenForm(Play play) {
@@ -109,7 +112,7 @@ public class AccountTests {
 
 	[Fact]
 	public void Find_by_google_account_fills_the_login_inputs_and_an_unknown_one_is_refused() {
-		using var play = Play.WithServer();
+		using var play = Play.WithServer("Mng_Android.account_google=kim@example.com");
 		play.UntilScene("Stand_Menu");
 		play.Do("click Btn_Login On_ButtonClick_Menu");
 		play.UntilScene("Stand_Login");
@@ -118,7 +121,6 @@ public class AccountTests {
 		Assert.True(play.Until(() => play.Message == "회원정보가 존재하지 않습니다"));
 
 		play.server.AddAccount("kim01", "pw1234", "김", google: "kim@example.com");
-		Mng_Android.instance.account_google = "kim@example.com";	// the device's Google account
 		play.Do("click Reg_FindIDPass/Btn_Find");
 		Assert.True(play.Until(() => play.Screen.Contains("Label_ID  \"kim01\"")));
 		Assert.Contains("Input_ID  input=\"kim01\"", play.Screen);

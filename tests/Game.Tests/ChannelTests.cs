@@ -118,8 +118,8 @@ public class ChannelTests {
 	public void A_lost_server_is_told_and_confirming_quits() {
 		using var play = Play.WithServer();
 		play.ToLobby("kim01");
-		play.server.Stop();
-		Assert.True(play.Until(() => play.Message == "접속이 끊겼습니다"));
+		play.server.Stop();	// a plain close, as when the server exits
+		Assert.True(play.Until(() => play.Message == "접속이 끊겼습니다", 1));
 		play.Do("click Btn_Comfirm");
 		Assert.Contains("[quit]", play.Said);
 	}

@@ -112,14 +112,18 @@ public class LobbyTests {
 	public void Free_charge_tops_up_from_the_channel_and_the_paid_page_opens() {
 		using var play = Play.WithServer();
 		play.LogIn("kim01", "secret99", "김");
-		play.server.AccountOf("kim01").Chips = 0;
+		play.server.Command("chips kim01 0");
 		play.Do("click Btn_Stand On_ButtonClick_TotalMain");
 		play.UntilScene("Stand_Channel");
 		play.Do("click Btn_Charge On_ButtonClick_Channel");
 		play.Do("click Charge_Page(Clone)/Btn_Charge");
 		Assert.True(play.Until(() => play.Message == "무료충전이 완료되었습니다!"));
-		Assert.Equal(1_000_000, Mng_TCP.instance.save_USER_INFO_RES.chip);
+		Assert.Contains("Label_Chip  \"100만냥\"", play.Screen);
 		Assert.Equal(19, Mng_TCP.instance.save_USER_INFO_RES.charge_rest);
+		play.Run(3);
+		play.Do("click Btn_Charge On_ButtonClick_Channel");
+		play.Do("click Charge_Page(Clone)/Btn_Charge");
+		Assert.True(play.Until(() => play.Message == "100만냥 미만일 때만 충전 할 수 있습니다"));
 		Assert.Contains("/smart_sutda/pay_select_free.asp?s_id=kim01&", play.Do("click Btn_RealCharge On_ButtonClick_Channel"));
 	}
 
@@ -180,12 +184,21 @@ public class LobbyTests {
 		play.Do("click Btn_Option On_ButtonClick_Channel");
 		Assert.Contains("Check_BoxSound0  [x]", play.Screen);
 		play.Do("check Check_BoxSound1");
+		play.Do("check Check_BoxAutoOpen1");
 		play.Do("click Option_Window(Clone)/Btn_Comfirm");
-		Assert.Equal(new[] { "100", "0" }, File.ReadAllLines(Path.Combine(play.data, "option.dat")).Take(2));
+		var saved = File.ReadAllLines(Path.Combine(play.data, "option.dat"));
+		Assert.Equal(new[] { "100", "0", "False" }, new[] { saved[0], saved[1], saved[5] });
 		Assert.Contains("[sound] BTN volume 0.00", play.Do("click Btn_Help On_ButtonClick_Channel"));
 
+		// Sound off lasts through the next start and the Channel's music.
+		play.host.Start();
+		play.LogIn("kim01");
+		play.Do("click Btn_Stand On_ButtonClick_TotalMain");
+		play.UntilScene("Stand_Channel");
+		Assert.Contains("[sound] BTN volume 0.00", play.Do("click Btn_Help On_ButtonClick_Channel"));
 		play.Do("click Btn_Option On_ButtonClick_Channel");
 		Assert.Contains("Check_BoxSound1  [x]", play.Screen);
+		Assert.Contains("Check_BoxAutoOpen1  [x]", play.Screen);
 		Assert.Contains("smart_sutda_option/op_limit.asp?s_id=kim01", play.Do("click Option_Window(Clone)/Btn_Limit0"));
 		Assert.False(play.Shows("Option_Window"));
 	}

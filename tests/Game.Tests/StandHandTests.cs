@@ -115,9 +115,10 @@ public class StandHandTests {
 			.Where(b => b.name.StartsWith("Btn_Card") && b.FindChild("Sprite_Blend").gameObject.activeSelf).Select(b => b.name));
 	}
 
+	// The re-game deals 구사 (4 and 9) against 7끗: it opens last with its voice and calls another re-game.
 	[Fact]
 	public void A_draw_asks_to_join_the_re_game_which_is_dealt_again() {
-		using var play = Table(decks: new byte[][] { new byte[] { 3, 5, 2, 4 }, new byte[] { 18, 19, 0, 3 } });
+		using var play = Table(decks: new byte[][] { new byte[] { 3, 5, 2, 4 }, new byte[] { 6, 17, 2, 9 } });
 		MyTurn(play, 1);
 		play.Do("click Btn_PPing On_ButtonClick_Game");
 		Assert.True(play.Until(() => play.Shows("Regame_Join"), 60));
@@ -126,8 +127,16 @@ public class StandHandTests {
 		play.Do("click Regame_Join/Btn_Comfirm");
 		Assert.False(play.Shows("Regame_Join"));
 		Assert.True(play.Until(() => play.ServerLog.Contains("hand dealt again (re-game)"), 30));
-		Assert.True(play.Until(() => play.Part("User_Slot0").Contains("Card0  sprite=card_10_01"), 30));
+		Assert.True(play.Until(() => play.Part("User_Slot0").Contains("Card0  sprite=card_4_01"), 30));
 		Assert.Contains("[sound] Re_Music", play.Said);
+
+		int from = play.Said.Length;
+		for (int turn = 2; turn <= 3; turn++) {	// a re-game's both rounds are mine to bet
+			MyTurn(play, turn);
+			play.Do("click Btn_PPing On_ButtonClick_Game");
+		}
+		Assert.True(play.Until(() => play.Shows("Regame_Join"), 60));
+		Assert.Matches(@"(?s)7kkeut.*\[sound\] 94 .*\[sound\] Draw", play.Said.Substring(from));
 	}
 
 	[Fact]
