@@ -366,10 +366,11 @@ public class Mng_TCP : MonoBehaviour
         foreach (Socket socket in arraylist_sockets)
         {
             byte[] recv_array = new byte[2000];
-            // A read of 0 means the peer closed the connection. The socket is closed, so the next
-            // frame's Connected check handles it.
+            // A read of 0 means the peer closed the connection. The socket is disconnected (not
+            // disposed, so a Disconnect before then still works), and the next frame's Connected
+            // check handles it.
             int recv = socket.Receive(recv_array);
-            if (recv == 0) { socket.Close(); }
+            if (recv == 0) { socket.Disconnect(false); }
             for (int i = 0; i < recv; i++)
             {
                 byte_buffer.Add(recv_array[i]);
