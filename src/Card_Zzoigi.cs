@@ -129,7 +129,7 @@ public class Card_Zzoigi : MonoBehaviour
 						auto_openDelay	= 0f;
 						is_use			= false;
 
-						Mng_Game.instance.Show_DivJokbo(true, string.Empty);
+						Mng_Game.instance.Show_DivJokbo(true, rank_text);
 					}
 				}
 			}

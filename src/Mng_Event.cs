@@ -582,11 +582,12 @@ public class Mng_Event : MonoBehaviour
 	int GetStringLengthWithHangul(string str)
 	{
 		string tempStr = str;
-		// The count is in bytes of the runtime's default encoding, not in characters. The limit of
-		// 10 and its "5 Hangul or 10 Latin" message assume two bytes per Hangul syllable. Under a
-		// different default encoding the same nickname measures differently.
-		byte[] byte_arr = System.Text.Encoding.Default.GetBytes(tempStr);
-		return byte_arr.Length;
+		// Two per Hangul syllable (or any other non-ASCII character) and one per Latin letter or
+		// digit, as the limit of 10 and its "5 Hangul or 10 Latin" message assume, whatever the
+		// runtime's default encoding.
+		int length = 0;
+		foreach (char c in tempStr) length += c < 0x80 ? 1 : 2;
+		return length;
 	}
 
 	public void On_ButtonClick_MultiIDCreateComplete(Transform t, Transform t2, Transform t3)

@@ -1716,7 +1716,7 @@ public class Mng_Game : MonoBehaviour
 			amount += 0.05f;
 
 			// Blinks the turn marker about once a second.
-			turnAni += Time.deltaTime;
+			turnAni += 0.05f;
 			if (turnAni >= 1.0f) {
 				turnAni -= 1f;
 				node.turn.gameObject.SetActive(!node.turn.gameObject.activeSelf);
@@ -2704,8 +2704,8 @@ public class Mng_Game : MonoBehaviour
 			yield break;
 		}
 
-		// Finds the largest power of ten not above the pot, starting at 10^12. A pot under 10
-		// leaves the label unchanged.
+		// Finds the largest power of ten not above the pot, starting at 10^12. A pot under 10 is
+		// written as it is.
 		long unit = 1000000000000;
 		
 		long chip = tableChip;
@@ -2718,6 +2718,7 @@ public class Mng_Game : MonoBehaviour
 			unit /= 10;
 
 			if (unit < 10) {
+				table_chip.text = Mng_Util.instance.Chip_Comma (tableChip);
 				yield break;
 			}
 		}
@@ -2802,13 +2803,13 @@ public class Mng_Game : MonoBehaviour
 		cur_TC [0] += (addChip % 10);
 		cur_TC [1] += ((addChip % 100) / 10);
 		if (addChip > 100) {
-			cur_TC [2] += ((addChip % 1000) / 10);
+			cur_TC [2] += ((addChip % 1000) / 100);
 		}
 		if (addChip > 1000) {
-			cur_TC [3] += ((addChip % 10000) / 10);
+			cur_TC [3] += ((addChip % 10000) / 1000);
 		}
 		if (addChip > 10000) {
-			cur_TC [4] += ((addChip % 100000) / 10);
+			cur_TC [4] += ((addChip % 100000) / 10000);
 		}
 		cur_TC [5] += (addChip / 100000);
 		
@@ -3865,7 +3866,7 @@ public class Mng_Game : MonoBehaviour
 
 		StopCoroutine ("Turn_TimeGageCo");
 		for(byte i = 0 ; i < gid.Max_UserCnt ; i++) {
-			user_slotNode[i].Turn(false);
+			user_slotNode[Relative_Pos (i)].Turn(false);
 			if(proto.is_live[i] == 1) {
 				
 				int rpos = Relative_Pos (i);

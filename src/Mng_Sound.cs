@@ -140,7 +140,7 @@ public class Mng_Sound : MonoBehaviour {
 
         // load clip 
         if(is_useAB)
-            clip = (AudioClip)Mng_Model.instance.Get_Object(sname, true);     // 프리팹에 여기스트립트 추가하지 말것..이름 비교
+            clip = (AudioClip)Mng_Model.instance.Get_Object(sname, false);     // 프리팹에 여기스트립트 추가하지 말것..이름 비교
 
         if (clip == null || clip.loadState == AudioDataLoadState.Failed)
             yield break;
@@ -171,7 +171,7 @@ public class Mng_Sound : MonoBehaviour {
 	}
     //--------------------------------------------------------
     private IEnumerator Play_BGMCo(string sname) {
-        AudioClip clip = (AudioClip)Mng_Model.instance.Get_Object(sname, true);           /// prefab이름을 변경하지 말것...(bundle name과 동일)
+        AudioClip clip = (AudioClip)Mng_Model.instance.Get_Object(sname, false);           /// prefab이름을 변경하지 말것...(bundle name과 동일)
         if (clip == null || clip.loadState == AudioDataLoadState.Failed)
             yield break;
 

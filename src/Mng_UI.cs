@@ -574,8 +574,7 @@ public class Mng_UI : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Resets game_id from the inspector enum after a game switch. Only Baduk and Poker differ
-	/// here; every other enum value becomes 3.
+	/// Resets game_id from the inspector enum after a game switch, as Awake set it (Stand is 3).
 	/// </summary>
 	public void Restore_GameIDOrigin()
 	{
@@ -587,6 +586,10 @@ public class Mng_UI : MonoBehaviour {
 		else if (game_idEnum == Game_Type.Poker)
 		{
 			game_id=(byte)1; 
+		}
+		else if (game_idEnum == Game_Type.Matgo)
+		{
+			game_id=(byte)2; 
 		}
 
 	}

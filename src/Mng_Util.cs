@@ -149,14 +149,14 @@ public class Mng_Util : MonoBehaviour {
 	/// </summary>
 	public IEnumerator Chip_Co(long tableChip, UILabel labelChip){
 		// Start at 10^12 and step down to the largest power of ten that is not above tableChip. If
-		// tableChip is below 10, the loop exits without touching the label.
+		// tableChip is below 10, it is written as it is.
 		long unit = (long)Math.Pow(10f, 12f);
 		long chip = tableChip;
 		do
 		{
 			if(chip >= unit) break;
 			unit/=10;
-			if(unit <10) yield break;
+			if(unit <10) { labelChip.text = Chip_Comma(tableChip); yield break; }
 		}while(true);
 		
 		long value = 0;

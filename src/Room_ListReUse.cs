@@ -80,6 +80,8 @@ public class Room_ListReUse : Scroll_ViewListReUse
 
         if (item.current_userCnt < 5)
             _Row.FindChild("Label_Status").GetComponent<UILabel>().text = "가능";
+        else
+            _Row.FindChild("Label_Status").GetComponent<UILabel>().text = string.Empty;
 
         _Row.FindChild("Label_BaseMoney").GetComponent<UILabel>().text = Mng_Util.instance.Chip(item.base_money);
 

@@ -169,7 +169,7 @@ public class CHANGE_TRUMP_RESULT:Proto_Base
     public String rank_text;    /*30*/
     public byte[] cutting_trump = new byte[4];	
     public byte[] arrange_trump = new byte[4];	
-    public override Int16 fixsize(){return 53;}
+    public override Int16 fixsize(){return 52;}
     /// <summary>
     /// Read order must match the server layout exactly. The fixed-width rank_text sits between the
     /// replace and cutting card arrays.
@@ -891,7 +891,7 @@ public class DIV_FIRST_CARD:Proto_Base
     public long base_chip;
     public String rank_text;    /*30*/
     
-    public override Int16 fixsize(){return 71;}
+    public override Int16 fixsize(){return 101;}
     public void Read(byte[] input)	
     {
         Read_Header(input);	

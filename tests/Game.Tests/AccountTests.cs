@@ -65,7 +65,8 @@ public class AccountTests {
 		Fill(play, "홍길동", "taken1");
 		play.Do("click Btn_DuplCheckAccount");
 		Assert.True(play.Until(() => play.Message == "중복된 아이디 입니다"));
-		Fill(play, "홍길동", "hong01", "secret99", "길동이", "19900101", "hong@example.com", "taken1", "secret99");
+		// A nickname of five Hangul syllables is within the limit.
+		Fill(play, "홍길동", "hong01", "secret99", "날쌘홍길동", "19900101", "hong@example.com", "taken1", "secret99");
 		play.Do("click Btn_DuplCheckAccount");
 		Assert.True(play.Until(() => play.Message == "사용 가능한 아이디 입니다"));
 		play.Do("click Btn_DuplCheckNickname");

@@ -256,7 +256,13 @@ public class LobbyTests {
 		guest.Send(new PacketWriter(Pid.EnterRoomReq).U8(2).U8(3).I64(500).Str("", 5));
 		Assert.True(play.Until(() => Rows("Scroll_ViewRoomList", "Label_UserNum")[2] == "3/5"));
 		Assert.Equal(new[] { "4.방3", "2.방1", "3.방2", "1.방0" }, Rows("Scroll_ViewRoomList", "Label_Title"));
-		owners.ForEach(o => o.Dispose());
+		Assert.Equal("가능", Rows("Scroll_ViewRoomList", "Label_Status")[2]);
+		// Full, the same row no longer says it can be joined.
+		var more = new[] { "guest2", "guest3" }.Select(id => new Raw(play, id)).ToList();
+		more.ForEach(g => g.Send(new PacketWriter(Pid.EnterRoomReq).U8(2).U8(3).I64(500).Str("", 5)));
+		Assert.True(play.Until(() => Rows("Scroll_ViewRoomList", "Label_UserNum")[2] == "5/5"));
+		Assert.Equal("", Rows("Scroll_ViewRoomList", "Label_Status")[2]);
+		owners.Concat(more).ToList().ForEach(o => o.Dispose());
 	}
 
 	// Robots (numbers from 2000) are kept apart from the shown user list, and deleted from their own.

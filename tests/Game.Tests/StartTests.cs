@@ -34,4 +34,12 @@ public class StartTests {
 		Assert.Contains("smart_poker_help.asp", said);
 		Assert.DoesNotContain("[sound]", said);
 	}
+
+	// The main screen sets the game back to the one the build was started for, as Awake did.
+	[Fact]
+	public void Main_screen_keeps_the_game_of_a_Matgo_build() {
+		using var play = Play.WithServer("Mng_UI.game_idEnum=Matgo");
+		play.LogIn("kim01", "secret99", "김");
+		Assert.Equal(2, Mng_UI.instance.game_id);
+	}
 }
