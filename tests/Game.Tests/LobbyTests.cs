@@ -1,5 +1,3 @@
-using System.Net.Sockets;
-using System.Text;
 using GameServer;
 using UnityEngine;
 using Xunit;
