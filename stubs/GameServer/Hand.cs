@@ -1,6 +1,6 @@
 // Stand-in for the game's server: one hand at a table, played out for the client's handlers.
 //
-// Flow per game (protocol.md §4.5/4.6, flows-table A3-A15):
+// Flow per game:
 //   Stand, rule 0: deal 2 → bet → bet → showdown. Rule 1: deal 2 → bet → third card, each discards one → bet → showdown.
 //   (The client bets its first Stand round by itself; the second is the player's.)
 //   Baduk: deal 4 → bet → change (morning) → bet → change (afternoon) → bet → change (evening) → bet → showdown.

@@ -1,4 +1,4 @@
-// Stand-in for the game's server: packet ids and the little-endian reader/writer (shared/protocol.md §1).
+// Stand-in for the game's server: packet ids and the little-endian reader/writer.
 using System.Text;
 
 namespace GameServer;

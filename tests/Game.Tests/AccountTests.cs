@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Sign-up, finding an account, logging in and the Google agreement (jobs #4–#8).
+// Sign-up, finding an account, logging in and the Google agreement.
 public class AccountTests {
 	static void OpenSignUp(Play play) {
 		play.UntilScene("Stand_Menu");

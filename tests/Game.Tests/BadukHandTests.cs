@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// The Baduk hand (job #32): deal, three change steps, betting, showdown and the result log.
+// The Baduk hand: deal, three change steps, betting, showdown and the result log.
 public class BadukHandTests {
 	// A new Baduk room from the Lobby and the author's start, as a person does.
 	static Play Table() {

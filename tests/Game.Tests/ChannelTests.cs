@@ -2,7 +2,7 @@ using System.Diagnostics;
 using UnityEngine;
 using Xunit;
 
-// TotalMain, the Channel scene, multi-IDs, the PC start and the server's notices (jobs #2, #9–#11, #20, #24).
+// TotalMain, the Channel scene, multi-IDs, the PC start and the server's notices.
 public class ChannelTests {
 	[Fact]
 	public void TotalMain_choices_lead_to_each_games_channel_scene() {

@@ -2,8 +2,8 @@ using GameServer;
 using UnityEngine;
 using Xunit;
 
-// The Lobby: lists, chat and admin notices, store box, charge, user info, options, memos, links
-// (jobs #12, #13, #17–#19, #21–#23). The second party is a raw client of the server stand-in.
+// The Lobby: lists, chat and admin notices, store box, charge, user info, options, memos, links.
+// The second party is a raw client of the server stand-in.
 public class LobbyTests {
 	// The texts of one label in the shown rows of a list, top to bottom.
 	static string[] Rows(string list, string label) {

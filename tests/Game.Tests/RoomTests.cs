@@ -3,7 +3,7 @@ using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-// Rooms and seats (jobs #14–#16, #25, #26, #40).
+// Rooms and seats.
 public class RoomTests {
 	static Raw Host(Play play, string id, string nickname, long stake) {
 		var raw = new Raw(play, id, nickname);

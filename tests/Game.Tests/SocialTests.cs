@@ -1,8 +1,8 @@
 using UnityEngine;
 using Xunit;
 
-// At the table with others (jobs #19 at the table, #35–#38): chat and macros, invite, the kick-out
-// vote, user info, a hand joined in progress. The others are raw clients (RoomTests' Raw).
+// At the table with others: chat and macros, invite, the kick-out
+// vote, user info, a hand joined in progress. The others are raw clients (Play.cs's Raw).
 public class SocialTests {
 	// My new room (author, seat 0) with its robot at seat 1; no hand starts.
 	static Play Table(string game = "Stand") {
@@ -132,7 +132,7 @@ public class SocialTests {
 		Assert.True(play.Until(() => play.Part("User_Slot1") == ""));
 	}
 
-	// Job #19 at the table: a tap on an avatar asks for that user's info (the author's menu has it too).
+	// User info at the table: a tap on an avatar asks for that user's info (the author's menu has it too).
 	[Fact]
 	public void An_avatar_tap_shows_that_users_info() {
 		using var play = Table();
@@ -149,7 +149,7 @@ public class SocialTests {
 		Assert.True(play.Until(() => play.Part("User_Info").Contains("Label_ID  \"lee01\"")));
 	}
 
-	// Job #35: entering while a hand runs lays out its cards, boss and pot from GAME_SITUATION; the
+	// Entering while a hand runs lays out its cards, boss and pot from GAME_SITUATION; the
 	// joiner then follows the hand (here the robot's discard of the three-card rule) and stops polling for a start.
 	[Fact]
 	public void Entering_during_a_hand_lays_out_the_table_and_follows_the_hand() {

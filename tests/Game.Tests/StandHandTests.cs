@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// The Stand hand (jobs #26–#31, #34, #39, #41). Card values: month = v / 2 + 1, even = bright;
+// The Stand hand. Card values: month = v / 2 + 1, even = bright;
 // a stacked deck is dealt in seat order (me at seat 0, the robot at 1), third cards after.
 public class StandHandTests {
 	static int Count(Play play, string text) => play.Said.Split(text).Length - 1;
