@@ -289,13 +289,13 @@ public class Mng_Game : MonoBehaviour
 			btn_pass = GameObject.Find ("Btn_Pass").GetComponent<UIButton> ();
 		}
 
-		if (game_id == 0) {
+		if (game_id == gid.Baduk) {
 			cutting_ani = GameObject.Find ("Sprite_Cutting").GetComponent<UISprite> ();
 			cutting_ani2 = GameObject.Find ("Sprite_Cutting2").GetComponent<UISprite> ();
 
 			Mng_Util.instance.HideZ (GameObject.Find ("Sprite_BackgroundPoker").transform);
 			Mng_Util.instance.HideZ (GameObject.Find ("Sprite_GameTitlePoker").transform);
-		} else if (game_id == 1) {
+		} else if (game_id == gid.Poker) {
 			Mng_Util.instance.HideZ (GameObject.Find ("Sprite_BackgroundBaduk").transform);
 			Mng_Util.instance.HideZ (GameObject.Find ("Sprite_GameTitleBaduk").transform);
 
@@ -334,7 +334,7 @@ public class Mng_Game : MonoBehaviour
 		jokbo_info = GameObject.Find ("Jokbo_Info").transform;
 		Jokbo_Info ("");
 
-		if (game_id == 1) {
+		if (game_id == gid.Poker) {
 			Mng_Sound.instance.Play ("Sound/BP/Enter_Poker");
 		} else {
 			Play_SoundGameID ("Enter");
@@ -360,7 +360,7 @@ public class Mng_Game : MonoBehaviour
 			jackpot_win [i].transform.localPosition = new Vector3 (jackpot_win [i].transform.localPosition.x, jackpot_win [i].transform.localPosition.y, 0f);
 		}
 
-		if (game_id != 3) {
+		if (game_id != gid.Stand) {
 			label_jackpotWin = GameObject.Find ("Label_JackpotWin").GetComponent<UILabel> ();
 
 			// One EventDelegate is shared. Each Add stores the parameter as set just before it, so
@@ -462,7 +462,7 @@ public class Mng_Game : MonoBehaviour
 
 		save_DIV_FIRST_CARD = proto;
 
-		if (game_id == 3) {
+		if (game_id == gid.Stand) {
 			if (reserve_schoolSnd) {
 				reserve_schoolSnd = false;
 				Mng_Sound.instance.Play ("Sound/F/Go_School");
@@ -522,7 +522,7 @@ public class Mng_Game : MonoBehaviour
 
 				if (i == proto.first_pos) {
 
-					if (game_id != 1) {
+					if (game_id != gid.Poker) {
 						// ポーカー以外
 						user_slotNode[rpos].boss.gameObject.SetActive(true);
 					}
@@ -552,7 +552,7 @@ public class Mng_Game : MonoBehaviour
 			Chip_Table (true, proto.table_chip, Get_LiveUserCnt ());
 		}
 
-		if (game_id == 3) {
+		if (game_id == gid.Stand) {
             // First deal size: 2 cards for game 3, 4 for the others. Later deals add one card at a
             // time through Recv_DIV_CARD.
             cur_divCnt = 2;
@@ -569,7 +569,7 @@ public class Mng_Game : MonoBehaviour
 
 		// Game 3 deals all of one player's cards before moving on. The other games deal one card
 		// per player per round.
-		if ( game_id == 3) {
+		if ( game_id == gid.Stand) {
 
 			byte divPos = proto.first_pos;
 			
@@ -604,7 +604,7 @@ public class Mng_Game : MonoBehaviour
                             yield return new WaitForSeconds(Wait_Sec(Mng_UI.instance.test_divSpeed));
 
 							// Voice cue when my first card is the month-3 or month-8 bright card.
-							if (game_id == 3 && divPos == my_pos && j == 0) {
+							if (game_id == gid.Stand && divPos == my_pos && j == 0) {
 								// 3光か8光であれば
 								if (Is_ValidCard (divNum, 3, true) || Is_ValidCard (divNum, 8, true)) {
 									Play_SoundRandSex ("Assa", Relative_Pos (my_pos), 3);
@@ -626,7 +626,7 @@ public class Mng_Game : MonoBehaviour
 				byte divPos = proto.first_pos;
 				// In game 0 dealing starts at the seat after first_pos. In game 1 it starts at
 				// first_pos.
-				if (game_id == 0) {
+				if (game_id == gid.Baduk) {
 					divPos++;
 					if (divPos >= gid.Max_UserCnt) {
 						divPos = 0;
@@ -668,8 +668,8 @@ public class Mng_Game : MonoBehaviour
 
 			// Shows my hand now, except in game 3 with two cards under rule 0, where the second
 			// card is still hidden for peeking.
-			if ( !(cur_divCnt == 2 && save_ROOM_INFO_RES.play_rule == 0 && game_id == 3) ) {
-				if (game_id != 1) {
+			if ( !(cur_divCnt == 2 && save_ROOM_INFO_RES.play_rule == 0 && game_id == gid.Stand) ) {
+				if (game_id != gid.Poker) {
 					Show_DivJokbo (false, proto.rank_text);
 				}
 			}
@@ -677,11 +677,11 @@ public class Mng_Game : MonoBehaviour
 		}
 
 		// カードカッティング
-		if (game_id == 0) {
+		if (game_id == gid.Baduk) {
 			
 			StartCoroutine (Show_CuttingTrump (proto.cutting, 1.0f));
 			
-		} else if (game_id == 1) {
+		} else if (game_id == gid.Poker) {
 			
 			// Poker opens the 4-card pick popup for me and starts a type 1 timer. On expiry the
 			// timer auto-picks cards.
@@ -729,7 +729,7 @@ public class Mng_Game : MonoBehaviour
 	/// Game 3 shows the call amount with commas. The other games use the Chip_ChunMan unit format.
 	/// </summary>
 	void Chip_Call(long chip) {
-		if (game_id == 3) {
+		if (game_id == gid.Stand) {
 			call_chip.text = Mng_Util.instance.Chip_Comma (chip);
 		} else {
 			call_chip.text = Mng_Util.instance.Chip_ChunMan (chip, true);
@@ -1023,7 +1023,7 @@ public class Mng_Game : MonoBehaviour
 			// through the peek view. The hand name then waits until the peek ends.
 			if (proto.cutting_step >= 3 && changeNum > 0) {
 				
-				if (game_id != 0) {
+				if (game_id != gid.Baduk) {
 					Play_SoundGameID ("Hidden_Card");
 				}
 				
@@ -1478,7 +1478,7 @@ public class Mng_Game : MonoBehaviour
 	// ジョボ表記
 	public void Jokbo_Info(string jokbo) {
 
-		if (game_id == 3) {
+		if (game_id == gid.Stand) {
 
 			for(int i = 0 ; i < 17 ; i++) {
 				jokbo_info.FindChild("Sprite" + i).gameObject.SetActive(false);
@@ -1524,7 +1524,7 @@ public class Mng_Game : MonoBehaviour
 					jokbo_info.FindChild("Sprite16").gameObject.SetActive(true);
 				}
 			}
-		} else if (game_id == 1) {
+		} else if (game_id == gid.Poker) {
 
 			if (!is_jokboChatUI) {
 				return;
@@ -1599,7 +1599,7 @@ public class Mng_Game : MonoBehaviour
 		// Full bar width depends on the slot. Outside game 3 the bar grows from 0 to full, while
 		// in game 3 it shrinks from full to 0.
 		float widthO = 0f;
-		if (Mng_Game.instance.game_id != 3) {
+		if (Mng_Game.instance.game_id != gid.Stand) {
 			if (node.pos == my_pos) {
 				widthO = 745;
 			} else {
@@ -1618,7 +1618,7 @@ public class Mng_Game : MonoBehaviour
 
 			if (amount >= time) {
 
-				if (game_id != 3) {
+				if (game_id != gid.Stand) {
 					node.turn_timeSpr.width = (int)widthO;
 				} else {
 					node.turn_timeSpr.width = 0;
@@ -1650,7 +1650,7 @@ public class Mng_Game : MonoBehaviour
 
 							// For game 3, every card still shown blended is sent as the card to
 							// abandon.
-							if (game_id == 3) {
+							if (game_id == gid.Stand) {
 								for (byte i = 0; i < 3; i++) {
 									if (inst.FindChild ("Btn_Card" + i).FindChild ("Sprite_Blend").gameObject.activeSelf) {
 										
@@ -1706,7 +1706,7 @@ public class Mng_Game : MonoBehaviour
 
 			// Example outside game 3: with amount 1.75 of 3.5, the width is widthO - widthO*0.5,
 			// which is half full.
-			if (game_id != 3) {
+			if (game_id != gid.Stand) {
 				node.turn_timeSpr.width = (int)(widthO) - (int)(widthO * ((time - amount) / time));
 			} else {
 				node.turn_timeSpr.width = (int)(widthO * ((time - amount) / time));
@@ -1764,7 +1764,7 @@ public class Mng_Game : MonoBehaviour
 		node.turn = user_slotNode [rpos].turn;
 		StartCoroutine ("Turn_TimeGageCo", node);
 		
-		if (save_DIV_FIRST_CARD.is_regame == 0 && proto.betting_cnt == 2 && game_id == 3) {
+		if (save_DIV_FIRST_CARD.is_regame == 0 && proto.betting_cnt == 2 && game_id == gid.Stand) {
 
 			if (my_pos == proto.position) {
 				if (bet_raiseCnt == 0) {
@@ -1795,20 +1795,20 @@ public class Mng_Game : MonoBehaviour
 			Play_SoundGameID("My_Turn");
 
 			if (proto.is_possibleDadang == 1) {
-                if (game_id == 3) {
+                if (game_id == gid.Stand) {
                     btn_check.gameObject.SetActive(false);
                 }
                 Btn_Enable (btn_dadang, true);
 			} else if (proto.is_possibleCheck == 1) {
 				
-				if (game_id == 3) {
+				if (game_id == gid.Stand) {
 					btn_dadang.gameObject.SetActive(false);
 					btn_check.gameObject.SetActive(true);
 				}
 				
 				// On the first turn, check is offered only when neither raise nor bing is
 				// possible. Poker always allows check when the server does.
-				if (!is_firstTurn || game_id == 1) {
+				if (!is_firstTurn || game_id == gid.Poker) {
 					Btn_Enable (btn_check, true);
 				} else {
 					if (proto.is_possibleRaise == 0 && proto.is_possibleBing == 0) {
@@ -1820,7 +1820,7 @@ public class Mng_Game : MonoBehaviour
 
 			} else {
 				// チェック不可
-				if (game_id == 3) {
+				if (game_id == gid.Stand) {
 					btn_dadang.gameObject.SetActive(true);
 					btn_check.gameObject.SetActive(false);
 				}
@@ -1853,7 +1853,7 @@ public class Mng_Game : MonoBehaviour
 			}
 			
 			// Die is disabled on the first turn under play_rule 1, except in poker.
-			if (!is_firstTurn || save_ROOM_INFO_RES.play_rule == 0 || game_id == 1) {
+			if (!is_firstTurn || save_ROOM_INFO_RES.play_rule == 0 || game_id == gid.Poker) {
 				Btn_Enable (btn_die, true);
 			} else {
 				Btn_Enable (btn_die, false);
@@ -1880,7 +1880,7 @@ public class Mng_Game : MonoBehaviour
 			if (user_slotNode [0].is_betReserved [3] && proto.is_possibleDadang == 1) {
 				Betting (btn_dadang.transform);
 			}
-		}else if(user_slotNode [0].is_live && !user_slotNode [0].is_betReserved [8] && game_id == 3) {
+		}else if(user_slotNode [0].is_live && !user_slotNode [0].is_betReserved [8] && game_id == gid.Stand) {
 			Btn_Enable (btn_die, true);
 		}
 		
@@ -1953,7 +1953,7 @@ public class Mng_Game : MonoBehaviour
 			int curRankLowNum = 10000;
 			int selPos = -1; // none
 
-			if (game_id == 0) {
+			if (game_id == gid.Baduk) {
 				curRankHiNum = -10000;
 				curRankLowNum = -10000;
 			}
@@ -1966,7 +1966,7 @@ public class Mng_Game : MonoBehaviour
 
                         bool sel = false;
 
-						if(game_id == 3) {
+						if(game_id == gid.Stand) {
 							string jokboStr = Get_JokboStand (proto.card [i, 0], proto.card [i, 1], G.NOT_USE_CELL, ref rank, ref isCardUse);
 							
 							if (jokboStr == "94"
@@ -2000,7 +2000,7 @@ public class Mng_Game : MonoBehaviour
 								sel = true;
 							} else if(proto.rank[i] == curRank) {
 
-								if(game_id == 1) { // ポーカー
+								if(game_id == gid.Poker) { // ポーカー
 									
 									if(proto.rank_hiNum[i] < curRankHiNum) {
 										sel = true;
@@ -2042,7 +2042,7 @@ public class Mng_Game : MonoBehaviour
 
 			user_slotNode [rpos].Turn (false);
 
-			if (game_id == 1) {
+			if (game_id == gid.Poker) {
 
 				// Poker: the server's two hidden cards fill slots 0 and 1 and its third fills slot
 				// 6. Slots 2..5 were already face up.
@@ -2057,7 +2057,7 @@ public class Mng_Game : MonoBehaviour
 				
 				user_slotNode[rpos].card[6].Open_CloseCard(proto.card[selPos, 2], selPos, proto.is_rankCard);
 
-			} else if(game_id == 0) {
+			} else if(game_id == gid.Baduk) {
 				for(int i = 0 ; i < 4 ; i++) {
 					user_slotNode[rpos].card[i].Open_CloseCard(proto.card[selPos, i], selPos, proto.is_rankCard);
 				}
@@ -2083,7 +2083,7 @@ public class Mng_Game : MonoBehaviour
 
 			save_VIEW_CLOSE_CARD = proto;
 			
-			if (game_id == 1) {
+			if (game_id == gid.Poker) {
 
 				yield return new WaitForSeconds(Wait_Sec(0.6f));
 
@@ -2118,7 +2118,7 @@ public class Mng_Game : MonoBehaviour
 
 		int rpos = Relative_Pos (pos);
 		
-		if (game_id == 3) {
+		if (game_id == gid.Stand) {
 			if (user_slotNode[rpos].jokbo.spriteName == "38") {
 				Play_SoundSex ("38kwangddang", rpos);
 			} else if (user_slotNode[rpos].jokbo.spriteName == "13") {
@@ -2202,7 +2202,7 @@ public class Mng_Game : MonoBehaviour
 					Play_SoundSex ("1kkeut", rpos);
 				}
 			}
-		} else if (game_id == 0) {
+		} else if (game_id == gid.Baduk) {
 
 			if (user_slotNode [rpos].jokbo_text.text.Contains("골프")) {
 				Play_SoundGameID ("golf");
@@ -2253,7 +2253,7 @@ public class Mng_Game : MonoBehaviour
 			} else if(user_slotNode [rpos].jokbo_text.text.Contains("K]")) {			
 				Play_SoundGameID ("Ktop");			
 			}
-		} else if (game_id == 1) {
+		} else if (game_id == gid.Poker) {
 
 			// Back straight is tested first, and the flush family before straight, so longer names
 			// win.
@@ -2298,7 +2298,7 @@ public class Mng_Game : MonoBehaviour
 
         int rpos = Relative_Pos(i);
 
-		if (game_id == 3) {
+		if (game_id == gid.Stand) {
 
 			int jokboRank = 0;
 			
@@ -2334,7 +2334,7 @@ public class Mng_Game : MonoBehaviour
 					user_slotNode [rpos].jokbo_text.color = new Color (255 / 255f, 255 / 255f, 255 / 255f, 1f);
 				}
 
-				if (game_id == 1 && i == my_pos) {
+				if (game_id == gid.Poker && i == my_pos) {
 					Jokbo_Info (rankText);
 				}
 			}
@@ -2397,7 +2397,7 @@ public class Mng_Game : MonoBehaviour
 
 				for (int j = 0; j < cur_divCnt; j++) {
 					
-					if (game_id == 1) {
+					if (game_id == gid.Poker) {
 						// Poker: slots 2..5 are the face-up cards and come from card_div columns
 						// 0..3. The rest stay face down.
 						if (j >= 2 && j < 6) {
@@ -2405,7 +2405,7 @@ public class Mng_Game : MonoBehaviour
 						} else {
 							user_slotNode [rpos].card [j].Game_Situation (save_ROOM_INFO_RES.play_rule, G.NOT_USE_CELL);
                         }
-                    } else if (game_id == 3) {
+                    } else if (game_id == gid.Stand) {
 
                         if (save_ROOM_INFO_RES.play_rule == 1) {
                             if (j == 0) {
@@ -2421,7 +2421,7 @@ public class Mng_Game : MonoBehaviour
 					}
 				}
 
-				if (game_id == 0) {
+				if (game_id == gid.Baduk) {
 					// Restores the change marker for each finished cutting step.
 					for (int j = 0; j < proto.cutting_step; j++) {
 
@@ -2446,7 +2446,7 @@ public class Mng_Game : MonoBehaviour
 	/// Sound paths: game 3 under "Sound/", others under "Sound/BP/".
 	/// </summary>
 	public void Play_SoundGameID(string sound) {
-		if (game_id == 3) {
+		if (game_id == gid.Stand) {
 			sound = "Sound/" + sound;
 		} else {
 			sound = "Sound/BP/" + sound;
@@ -2510,7 +2510,7 @@ public class Mng_Game : MonoBehaviour
 		if (save_DIV_FIRST_CARD.is_regame == 0 && proto.betting_roundCnt == 2) {
 			// Game 3, first round: the chip animation for any bet other than check or die is sized
 			// to 10x base chip. This does not use the server amount.
-			if (game_id == 3 && proto.type != 0 && proto.type != 8) {
+			if (game_id == gid.Stand && proto.type != 0 && proto.type != 8) {
 				proto.betting_chip = save_DIV_FIRST_CARD.base_chip * 10;
 			}
 		}
@@ -2518,7 +2518,7 @@ public class Mng_Game : MonoBehaviour
 		StartCoroutine (Chip_User (rpos, proto.table_chip, proto.betting_chip, proto.type));
 		
 		//sound
-		if (game_id == 3) {
+		if (game_id == gid.Stand) {
 
 			if (save_DIV_FIRST_CARD.is_regame == 0) {
 				if (proto.type == 5) {
@@ -2699,7 +2699,7 @@ public class Mng_Game : MonoBehaviour
 	/// </summary>
 	IEnumerator Chip_TableCo(long tableChip) {
 
-		if (game_id != 3) {
+		if (game_id != gid.Stand) {
 			table_chip.text = Mng_Util.instance.Chip_ChunMan(tableChip, true);
 			yield break;
 		}
@@ -2773,7 +2773,7 @@ public class Mng_Game : MonoBehaviour
 					if (table_chipCenter [i, j] != null) {
 						table_chipCenter [i, j].gameObject.SetActive (false);
 						
-						if (game_id != 3) {
+						if (game_id != gid.Stand) {
 							if (i == 0) {
 								table_chipCenter [i, j].spriteName = "Baduki_chip01_1";
 							} else if (i == 1) {
@@ -2794,7 +2794,7 @@ public class Mng_Game : MonoBehaviour
 		}
 
 		// Outside game 3, later additions count double.
-		if (game_id != 3 && !isFirst) {
+		if (game_id != gid.Stand && !isFirst) {
 			addChip = (int)(addChip * 2f);
 		}
 		
@@ -2869,7 +2869,7 @@ public class Mng_Game : MonoBehaviour
 	/// </summary>
 	void Play_SoundSex(string sname, int rpos) {
 
-		if (game_id == 3) {
+		if (game_id == gid.Stand) {
 
 			if (user_slotNode [rpos].user_info.sex == gid.Male) {
 				
@@ -2880,7 +2880,7 @@ public class Mng_Game : MonoBehaviour
 				sname = "Sound/F/" + sname;
 			}
 
-		} else if (game_id == 0) {
+		} else if (game_id == gid.Baduk) {
 			// ボード
 
 			if (user_slotNode [rpos].user_info.sex == gid.Male) {
@@ -2892,7 +2892,7 @@ public class Mng_Game : MonoBehaviour
 				sname = "Sound/BP/F/" + sname;
 			}
 
-		} else if (game_id == 1) {
+		} else if (game_id == gid.Poker) {
 			// ポーカー
 
 			if (user_slotNode [rpos].user_info.sex == gid.Male) {
@@ -2952,7 +2952,7 @@ public class Mng_Game : MonoBehaviour
 
 		Transform inst = null;
 		
-		if (game_id == 3) {
+		if (game_id == gid.Stand) {
 			inst = Mng_Model.instance.Get_Model("UI/Result_Window", Mng_UI.instance.ui_root);
 			inst.name = "Pop_Result";
 		}
@@ -3012,7 +3012,7 @@ public class Mng_Game : MonoBehaviour
 			if(inst != null) {
 				inst.FindChild ("Sprite_Jokbo").gameObject.SetActive(false);
 			}
-			if (proto.jackpot_winMoney == 0 && game_id == 3) {
+			if (proto.jackpot_winMoney == 0 && game_id == gid.Stand) {
 				Mng_Sound.instance.Play ("Sound/Draw");
 				Mng_Sound.instance.Play ("Sound/F/Re_Game");
 			}
@@ -3033,7 +3033,7 @@ public class Mng_Game : MonoBehaviour
 				retRankStr = "다이";
 
 				if (user_slotNode [rpos].card [0].div_card != G.NOT_USE_CELL) {
-					if (game_id == 3) {
+					if (game_id == gid.Stand) {
 						if (user_slotNode [rpos].is_live) {
 							Get_JokboStand (user_slotNode [rpos].card [0].div_card, user_slotNode [rpos].card [1].div_card, ref retRank, ref retRankStr);
 						}
@@ -3119,7 +3119,7 @@ public class Mng_Game : MonoBehaviour
 			
             Chip_Call(0);
 
-			if (game_id == 1) {
+			if (game_id == gid.Poker) {
 				Mng_Util.instance.HideZ (spr_jokboPoker.transform);
 			}
 		}
@@ -3149,11 +3149,11 @@ public class Mng_Game : MonoBehaviour
 	/// </summary>
 	IEnumerator Show_JackpotWinAni(long jackpotWinMoney, int jackType, Transform inst, int winPos) {
 
-		if (game_id == 3) {
+		if (game_id == gid.Stand) {
 			
 			Mng_Sound.instance.Play ("Sound/Jackpot");
 
-			if (game_id == 3) {
+			if (game_id == gid.Stand) {
 
 				inst.localPosition = new Vector3 (10000, 0, 0);
 
@@ -3316,7 +3316,7 @@ public class Mng_Game : MonoBehaviour
 			}
 
 
-			if (instance.game_id == 3) {
+			if (instance.game_id == gid.Stand) {
 
 				if (proto.message == "날새겠다.") {
 					Mng_Sound.instance.Play ("Sound/" + sexHead + "Macro0");
@@ -3612,7 +3612,7 @@ public class Mng_Game : MonoBehaviour
 
 		GameObject.Find ("Label_RoomInfoChip").GetComponent<UILabel> ().text = Mng_Util.instance.Chip(proto.base_chip);
 
-		if (game_id == 3) {
+		if (game_id == gid.Stand) {
 			if (proto.play_rule == 0) {
 				GameObject.Find ("Label_RoomInfoRule").GetComponent<UILabel> ().text = 2 + "장";
 				user_slotNode [0].timeout.transform.localPosition = new Vector3 (165, user_slotNode [0].timeout.transform.localPosition.y, user_slotNode [0].timeout.transform.localPosition.z);
@@ -3632,7 +3632,7 @@ public class Mng_Game : MonoBehaviour
 	/// </summary>
 	public void Show_DivJokbo(bool isHiddenOpen, string rankText) {
 
-		if (game_id == 3) {
+		if (game_id == gid.Stand) {
 
 			int jokboRank = Show_Jokbo (my_pos, null);
 			
@@ -3649,7 +3649,7 @@ public class Mng_Game : MonoBehaviour
             
             Hide_CardZzoigi();
 			
-			if (game_id == 0) {
+			if (game_id == gid.Baduk) {
 				StartCoroutine (Arrange_ChangeCard (save_MyCHANGE_TRUMP_RESULT, 0f, false, 1));
 			}
 		}
@@ -3698,7 +3698,7 @@ public class Mng_Game : MonoBehaviour
 
 		byte bossPos = proto.first_pos;
 
-		if (game_id == 1) {
+		if (game_id == gid.Poker) {
 
 			divPos = (byte)(proto.first_pos % 10);
 			bossPos = (byte)(proto.first_pos / 10);
@@ -3713,13 +3713,13 @@ public class Mng_Game : MonoBehaviour
 				if (divPos == my_pos) {
 
 					// Game 3 rule 1 shifts the existing cards before the third card lands.
-					if (save_ROOM_INFO_RES.play_rule == 1 && game_id == 3) {
+					if (save_ROOM_INFO_RES.play_rule == 1 && game_id == gid.Stand) {
 						user_slotNode [rpos].card [0].Stand_DivArrange ();
 						user_slotNode [rpos].card [1].Stand_DivArrange ();
 					}
 
 					user_slotNode [rpos].card [cur_divCnt].Div (proto.div [divPos], save_ROOM_INFO_RES.play_rule, true);
-                    if (game_id == 3)
+                    if (game_id == gid.Stand)
                     {
                         yield return new WaitForSeconds(Wait_Sec(Mng_UI.instance.test_divSpeed));
                     }
@@ -3730,7 +3730,7 @@ public class Mng_Game : MonoBehaviour
 					
 					bool cardzzoigi = false;
 
-					if (game_id == 3) {
+					if (game_id == gid.Stand) {
 						
 						// The card that goes to the peek view: game 3 third card under rule 1 or
 						// second under rule 0, and poker's seventh card.
@@ -3738,7 +3738,7 @@ public class Mng_Game : MonoBehaviour
 							cardzzoigi = true;
 						}
 
-					} else if (game_id == 1) { // ポーカー
+					} else if (game_id == gid.Poker) { // ポーカー
 
 						if (cur_divCnt == 6) {
 							cardzzoigi = true;
@@ -3749,7 +3749,7 @@ public class Mng_Game : MonoBehaviour
 
 						user_slotNode [0].card_zzoigi.Show_ZzoigiCard (proto.div [divPos], proto.rank_text[divPos]);
 						user_slotNode [0].card [cur_divCnt].card_zzoigi.Show_ZzoigiDivCard (proto.div [divPos], proto.rank_text[divPos]);
-						if (game_id != 0) {
+						if (game_id != gid.Baduk) {
 							Play_SoundGameID ("Hidden_Card");
 						}
 					} else {
@@ -3759,12 +3759,12 @@ public class Mng_Game : MonoBehaviour
 
 				} else {
 
-					if (save_ROOM_INFO_RES.play_rule == 1 && game_id == 3) {
+					if (save_ROOM_INFO_RES.play_rule == 1 && game_id == gid.Stand) {
 						user_slotNode [rpos].card [1].Stand_DivArrange ();
 					}
 
 					user_slotNode [rpos].card [cur_divCnt].Div (proto.div [divPos], save_ROOM_INFO_RES.play_rule, true);
-                    if (game_id == 3)
+                    if (game_id == gid.Stand)
                     {
                         yield return new WaitForSeconds(Wait_Sec(Mng_UI.instance.test_divSpeed));
                     }
@@ -3773,7 +3773,7 @@ public class Mng_Game : MonoBehaviour
                         yield return new WaitForSeconds(Wait_Sec(Mng_UI.instance.test_divSpeedBP));
                     }
 
-					if (game_id == 1) {
+					if (game_id == gid.Poker) {
 						
 						Show_Jokbo (divPos, proto.rank_text[divPos]);
 					}
@@ -3791,7 +3791,7 @@ public class Mng_Game : MonoBehaviour
 		bet_raiseCnt = 0;
 		bet_call = 0;
 
-		if (game_id == 1) {
+		if (game_id == gid.Poker) {
 			
 			for (byte i = 0; i < gid.Max_UserCnt; i++) {
 				
@@ -3954,7 +3954,7 @@ public class Mng_Game : MonoBehaviour
 
 		int rpos = Relative_Pos (proto.position);
 
-		if(game_id == 3) {
+		if(game_id == gid.Stand) {
 		
 				// Type 0 in game 3: the two kept cards stay, and card 2 is cleared. Only my own
 				// values are known.
