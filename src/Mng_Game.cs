@@ -538,7 +538,7 @@ public class Mng_Game : MonoBehaviour
 					user_slotNode [rpos].is_play = true;
 					
 					if (proto.is_regame == 0) {
-						StartCoroutine (Chip_User (rpos, -1, proto.base_chip, 4));
+						StartCoroutine (Chip_User (rpos, -1, proto.base_chip, BETTING_RES.PPING));
 					}
 					
 				} else {
@@ -1633,7 +1633,7 @@ public class Mng_Game : MonoBehaviour
 						if (node.time_type == 0) { // ベッティング
 
                             BETTING_RES betting_res = new BETTING_RES();
-							betting_res.type = 8;
+							betting_res.type = BETTING_RES.DIE;
 
 
 							Mng_TCP.instance.Send (betting_res);
@@ -1862,25 +1862,25 @@ public class Mng_Game : MonoBehaviour
 			// Reserved bets use is_betReserved indices equal to the BETTING_RES type codes: 8 die,
 			// 5 half, 2 quarter, 6 raise, 1 call, 3 dadang. Each fires only if the server still
 			// allows it.
-			if (user_slotNode [0].is_betReserved [8]) {
+			if (user_slotNode [0].is_betReserved [BETTING_RES.DIE]) {
 				Betting (btn_die.transform);
 			}
-			if (user_slotNode [0].is_betReserved [5] && proto.is_possibleRaise == 1) {
+			if (user_slotNode [0].is_betReserved [BETTING_RES.HALF] && proto.is_possibleRaise == 1) {
 				Betting (btn_half.transform);
 			}
-			if (user_slotNode [0].is_betReserved [2] && proto.is_possibleRaise == 1 && btn_quter != null) {
+			if (user_slotNode [0].is_betReserved [BETTING_RES.QUARTER] && proto.is_possibleRaise == 1 && btn_quter != null) {
 				Betting (btn_quter.transform);
 			}
-			if (user_slotNode [0].is_betReserved [6] && proto.is_possibleRaise == 1 && btn_raise != null) {
+			if (user_slotNode [0].is_betReserved [BETTING_RES.RAISE] && proto.is_possibleRaise == 1 && btn_raise != null) {
 				Betting (btn_raise.transform);
 			}
-			if (user_slotNode [0].is_betReserved [1] && proto.is_possibleCall == 1) {
+			if (user_slotNode [0].is_betReserved [BETTING_RES.CALL] && proto.is_possibleCall == 1) {
 				Betting (btn_call.transform);
 			}
-			if (user_slotNode [0].is_betReserved [3] && proto.is_possibleDadang == 1) {
+			if (user_slotNode [0].is_betReserved [BETTING_RES.DDADANG] && proto.is_possibleDadang == 1) {
 				Betting (btn_dadang.transform);
 			}
-		}else if(user_slotNode [0].is_live && !user_slotNode [0].is_betReserved [8] && game_id == gid.Stand) {
+		}else if(user_slotNode [0].is_live && !user_slotNode [0].is_betReserved [BETTING_RES.DIE] && game_id == gid.Stand) {
 			Btn_Enable (btn_die, true);
 		}
 		
@@ -2472,22 +2472,22 @@ public class Mng_Game : MonoBehaviour
 		
 		user_slotNode [rpos].betting.gameObject.SetActive (true);
 
-		if(proto.type == 5) {
+		if(proto.type == BETTING_RES.HALF) {
 			user_slotNode [rpos].betting.spriteName = "half";
-		} else if(proto.type == 2) {
+		} else if(proto.type == BETTING_RES.QUARTER) {
 			user_slotNode [rpos].betting.spriteName = "quarter";
-		} else if(proto.type == 6) {
+		} else if(proto.type == BETTING_RES.RAISE) {
 			user_slotNode [rpos].betting.spriteName = "raise";
-		} else if(proto.type == 1) {
+		} else if(proto.type == BETTING_RES.CALL) {
 			user_slotNode [rpos].betting.spriteName = "call";
-		} else if(proto.type == 8) {
+		} else if(proto.type == BETTING_RES.DIE) {
 			user_slotNode [rpos].Die();
 			user_slotNode [rpos].is_live = false;
-		} else if(proto.type == 4) {
+		} else if(proto.type == BETTING_RES.PPING) {
 			user_slotNode [rpos].betting.spriteName = "bbing";
-		} else if(proto.type == 3) {
+		} else if(proto.type == BETTING_RES.DDADANG) {
 			user_slotNode [rpos].betting.spriteName = "ddadang";
-		} else if(proto.type == 0) {
+		} else if(proto.type == BETTING_RES.CHECK) {
 			user_slotNode [rpos].betting.spriteName = "check";
 		}
 		
@@ -2510,7 +2510,7 @@ public class Mng_Game : MonoBehaviour
 		if (save_DIV_FIRST_CARD.is_regame == 0 && proto.betting_roundCnt == 2) {
 			// Game 3, first round: the chip animation for any bet other than check or die is sized
 			// to 10x base chip. This does not use the server amount.
-			if (game_id == gid.Stand && proto.type != 0 && proto.type != 8) {
+			if (game_id == gid.Stand && proto.type != BETTING_RES.CHECK && proto.type != BETTING_RES.DIE) {
 				proto.betting_chip = save_DIV_FIRST_CARD.base_chip * 10;
 			}
 		}
@@ -2521,50 +2521,50 @@ public class Mng_Game : MonoBehaviour
 		if (game_id == gid.Stand) {
 
 			if (save_DIV_FIRST_CARD.is_regame == 0) {
-				if (proto.type == 5) {
+				if (proto.type == BETTING_RES.HALF) {
 					Play_SoundRandSex ("Bet_Half", rpos, 1);
-				} else if (proto.type == 1) {
+				} else if (proto.type == BETTING_RES.CALL) {
 					Play_SoundRandSex ("Bet_Call", rpos, 1);
-				} else if (proto.type == 8) {
+				} else if (proto.type == BETTING_RES.DIE) {
 					Play_SoundRandSex ("Bet_Die", rpos, 2);
-				} else if (proto.type == 4) {
+				} else if (proto.type == BETTING_RES.PPING) {
 					Play_SoundRandSex ("Bet_Ping", rpos, 1);
-				} else if (proto.type == 3) {
+				} else if (proto.type == BETTING_RES.DDADANG) {
 					Play_SoundRandSex ("Bet_Dadang", rpos, 1);
-				} else if (proto.type == 0) {
+				} else if (proto.type == BETTING_RES.CHECK) {
 					Play_SoundRandSex ("Bet_Check", rpos, 1);
 				}
 			} else {
-				if (proto.type == 5) {
+				if (proto.type == BETTING_RES.HALF) {
 					Play_SoundRandSex ("Bet_HalfRe", rpos, 1);
-				} else if (proto.type == 1) {
+				} else if (proto.type == BETTING_RES.CALL) {
 					Play_SoundRandSex ("Bet_CallRe", rpos, 3);
-				} else if (proto.type == 8) {
+				} else if (proto.type == BETTING_RES.DIE) {
 					Play_SoundRandSex ("Bet_DieRe", rpos, 3);
-				} else if (proto.type == 4) {
+				} else if (proto.type == BETTING_RES.PPING) {
 					Play_SoundRandSex ("Bet_PingRe", rpos, 1);
-				} else if (proto.type == 3) {
+				} else if (proto.type == BETTING_RES.DDADANG) {
 					Play_SoundRandSex ("Bet_DadangRe", rpos, 1);
-				} else if (proto.type == 0) {
+				} else if (proto.type == BETTING_RES.CHECK) {
 					Play_SoundRandSex ("Bet_CheckRe", rpos, 1);
 				}
 			}
 		} else {
-			if (proto.type == 5) {
+			if (proto.type == BETTING_RES.HALF) {
 				Play_SoundGameID ("Bet_Half0");
-			} else if (proto.type == 1) {
+			} else if (proto.type == BETTING_RES.CALL) {
 				Play_SoundGameID ("Bet_Call0");
-			} else if (proto.type == 8) {
+			} else if (proto.type == BETTING_RES.DIE) {
 				Play_SoundGameID ("Bet_Die0");
-			} else if (proto.type == 4) {
+			} else if (proto.type == BETTING_RES.PPING) {
 				Play_SoundGameID ("Bet_Ping0");
-			} else if (proto.type == 3) {
+			} else if (proto.type == BETTING_RES.DDADANG) {
 				Play_SoundGameID ("Bet_Dadang0");
-			} else if (proto.type == 0) {
+			} else if (proto.type == BETTING_RES.CHECK) {
 				Play_SoundGameID ("Bet_Check0");
-			} else if (proto.type == 2) {
+			} else if (proto.type == BETTING_RES.QUARTER) {
 				Play_SoundGameID ("Bet_Quater0");
-			} else if (proto.type == 6) {
+			} else if (proto.type == BETTING_RES.RAISE) {
 				Play_SoundGameID ("Bet_Raise0");
 			}
 		}
@@ -2581,7 +2581,7 @@ public class Mng_Game : MonoBehaviour
 		}
 
 		{
-            if (proto.position == my_pos && proto.type == 8 && user_slotNode[0].card_zzoigi.is_use)
+            if (proto.position == my_pos && proto.type == BETTING_RES.DIE && user_slotNode[0].card_zzoigi.is_use)
             {
 				Show_DivJokbo (true, "");
             }
@@ -2623,7 +2623,7 @@ public class Mng_Game : MonoBehaviour
 		int add = chip_raiseCnt / 4;
 		chip_raiseCnt++;
 
-		if (type == 4 || chip <= save_DIV_FIRST_CARD.base_chip) {
+		if (type == BETTING_RES.PPING || chip <= save_DIV_FIRST_CARD.base_chip) {
 			chun = 1;
 			Play_SoundGameID ("Coin_Ping");
 		} else {
@@ -3531,48 +3531,48 @@ public class Mng_Game : MonoBehaviour
         if (cur_betting != my_pos) {
             // 予約
             if (t.name == "Btn_Half") {
-                user_slotNode[0].is_betReserved[5] = true;
+                user_slotNode[0].is_betReserved[BETTING_RES.HALF] = true;
             } else if (t.name == "Btn_Quter") {
-                user_slotNode[0].is_betReserved[2] = true;
+                user_slotNode[0].is_betReserved[BETTING_RES.QUARTER] = true;
             } else if (t.name == "Btn_Raise") {
-                user_slotNode[0].is_betReserved[6] = true;
+                user_slotNode[0].is_betReserved[BETTING_RES.RAISE] = true;
             } else if (t.name == "Btn_Check") {
-                user_slotNode[0].is_betReserved[0] = true;
+                user_slotNode[0].is_betReserved[BETTING_RES.CHECK] = true;
             } else if (t.name == "Btn_Call") {
-                user_slotNode[0].is_betReserved[1] = true;
+                user_slotNode[0].is_betReserved[BETTING_RES.CALL] = true;
             } else if (t.name == "Btn_DDadang") {
-                user_slotNode[0].is_betReserved[3] = true;
+                user_slotNode[0].is_betReserved[BETTING_RES.DDADANG] = true;
             } else if (t.name == "Btn_Die") {
-                user_slotNode[0].is_betReserved[8] = true;
+                user_slotNode[0].is_betReserved[BETTING_RES.DIE] = true;
             } else if (t.name == "Btn_PPing") {
-                user_slotNode[0].is_betReserved[4] = true;
+                user_slotNode[0].is_betReserved[BETTING_RES.PPING] = true;
             }
             Bet_BtnDisable(false);
         }else {
 			BETTING_RES betting_res = new BETTING_RES();
 			
 			if(t.name == "Btn_Half") {
-				betting_res.type = 5;
+				betting_res.type = BETTING_RES.HALF;
 				bet_raiseCnt++;
 			} else if(t.name == "Btn_Quter") {
-				betting_res.type = 2;
+				betting_res.type = BETTING_RES.QUARTER;
 				bet_raiseCnt++;
 			} else if(t.name == "Btn_Raise") {
-				betting_res.type = 6;
+				betting_res.type = BETTING_RES.RAISE;
 				bet_raiseCnt++;
 				is_possibleRaise = false;
 			} else if(t.name == "Btn_Check") {
-				betting_res.type = 0;
+				betting_res.type = BETTING_RES.CHECK;
 			} else if(t.name == "Btn_Call") {
-				betting_res.type = 1;
+				betting_res.type = BETTING_RES.CALL;
 				bet_call = 1;
 			} else if(t.name == "Btn_DDadang") {
-				betting_res.type = 3;
+				betting_res.type = BETTING_RES.DDADANG;
 				bet_raiseCnt++;
 			} else if(t.name == "Btn_Die") {
-				betting_res.type = 8;
+				betting_res.type = BETTING_RES.DIE;
             } else if(t.name == "Btn_PPing") {
-                betting_res.type = 4;
+                betting_res.type = BETTING_RES.PPING;
 			}
 			
 			Mng_TCP.instance.Send (betting_res);
