@@ -711,7 +711,7 @@ public class Mng_Game : MonoBehaviour
 			
 			Turn_TimeNode node = new Turn_TimeNode ();
 			node.pos = my_pos;
-			node.time_type = 1;
+			node.time_type = Turn_TimeNode.Sel_Card;
 			node.turn_timeSpr = user_slotNode [rpos].turn_time;
 			node.turn = user_slotNode [rpos].turn;
 			StartCoroutine ("Turn_TimeGageCo", node);
@@ -841,7 +841,7 @@ public class Mng_Game : MonoBehaviour
 
 		Turn_TimeNode node = new Turn_TimeNode();
 		node.pos = proto.position;
-		node.time_type = 2;
+		node.time_type = Turn_TimeNode.Cutting;
 		node.turn_timeSpr = user_slotNode [rpos].turn_time;
 		node.turn = user_slotNode[rpos].turn;
 		StartCoroutine ("Turn_TimeGageCo", node);
@@ -879,7 +879,7 @@ public class Mng_Game : MonoBehaviour
 				
 				Turn_TimeNode node = new Turn_TimeNode();
 				node.pos = ((byte)i);
-				node.time_type = 3;
+				node.time_type = Turn_TimeNode.Regame_Join;
 				node.turn_timeSpr = user_slotNode [rpos].turn_time;
 				node.turn = user_slotNode[rpos].turn;
 				StartCoroutine ("Turn_TimeGageCo", node);
@@ -1630,7 +1630,7 @@ public class Mng_Game : MonoBehaviour
 					
 						// A timeout on betting sends type 8 (die) and counts toward the
 						// two-timeout kick.
-						if (node.time_type == 0) { // ベッティング
+						if (node.time_type == Turn_TimeNode.Betting) { // ベッティング
 
                             BETTING_RES betting_res = new BETTING_RES();
 							betting_res.type = BETTING_RES.DIE;
@@ -1644,7 +1644,7 @@ public class Mng_Game : MonoBehaviour
 							user_slotNode[0].die.gameObject.SetActive (false);
 
 							turn_timeOutCnt++;
-						} else if (node.time_type == 1) {
+						} else if (node.time_type == Turn_TimeNode.Sel_Card) {
 							
 							Transform inst = GameObject.Find("Sel_Card").transform;
 
@@ -1683,11 +1683,11 @@ public class Mng_Game : MonoBehaviour
 							
 							Destroy (inst.gameObject);
 
-						} else if (node.time_type == 2) {
+						} else if (node.time_type == Turn_TimeNode.Cutting) {
 
 							Cutting (null);
 
-						} else if (node.time_type == 3) {
+						} else if (node.time_type == Turn_TimeNode.Regame_Join) {
 
 							REGAME_JOIN_RES proto = new REGAME_JOIN_RES();
 							proto.is_join = 0;
@@ -1759,7 +1759,7 @@ public class Mng_Game : MonoBehaviour
 
 		Turn_TimeNode node = new Turn_TimeNode ();
 		node.pos = proto.position;
-		node.time_type = 0;
+		node.time_type = Turn_TimeNode.Betting;
 		node.turn_timeSpr = user_slotNode [rpos].turn_time;
 		node.turn = user_slotNode [rpos].turn;
 		StartCoroutine ("Turn_TimeGageCo", node);
@@ -3875,7 +3875,7 @@ public class Mng_Game : MonoBehaviour
 				
 				Turn_TimeNode node = new Turn_TimeNode ();
 				node.pos = i;
-				node.time_type = 1;
+				node.time_type = Turn_TimeNode.Sel_Card;
 				node.turn_timeSpr = user_slotNode [rpos].turn_time;
 				node.turn = user_slotNode [rpos].turn;
 				StartCoroutine ("Turn_TimeGageCo", node);
