@@ -429,7 +429,7 @@ public class Mng_Game : MonoBehaviour
 
 			START_GAME_REQ inst = new START_GAME_REQ ();
 			
-			inst.type = 0;
+			inst.type = START_GAME_REQ.AUTO;
 			Mng_TCP.instance.Send (inst);
 		}
 
@@ -1655,7 +1655,7 @@ public class Mng_Game : MonoBehaviour
 									if (inst.FindChild ("Btn_Card" + i).FindChild ("Sprite_Blend").gameObject.activeSelf) {
 										
 										ABANDON_CARD_RES proto = new ABANDON_CARD_RES();
-										proto.type = 0;
+										proto.type = ABANDON_CARD_RES.Abandon;
 										proto.sel = i;
 										Mng_TCP.instance.Send (proto);
 										
@@ -3281,7 +3281,7 @@ public class Mng_Game : MonoBehaviour
 			return;
 		}
 
-		if (proto.type == 0) {
+		if (proto.type == CHAT_REQ.Chat) {
 			label_chat.text = label_chat.text.Substring(label_chat.text.IndexOf("\n") + 1);
 			label_chat.text += "\n" + proto.account + ":" + proto.message;
 		} else {
@@ -3958,7 +3958,7 @@ public class Mng_Game : MonoBehaviour
 		
 				// Type 0 in game 3: the two kept cards stay, and card 2 is cleared. Only my own
 				// values are known.
-				if (proto.type == 0) {
+				if (proto.type == ABANDON_CARD_RES.Abandon) {
 					
 					instance.user_slotNode [rpos].Turn (false);
 					
@@ -4020,7 +4020,7 @@ public class Mng_Game : MonoBehaviour
 					instance.Play_SoundGameID ("Div");
 				}
 				
-				if (proto.type == 0) {
+				if (proto.type == ABANDON_CARD_RES.Abandon) {
 					
 					// Poker type 0 drops card sel from the four. The rest are packed into slots
 					// 0..2, and for me the dropped value is erased from save_DIV_FIRST_CARD so it
@@ -4091,11 +4091,11 @@ public class Mng_Game : MonoBehaviour
 		int rpos = Relative_Pos (proto.pos);
 
 		// result 1 shows the leave-reserved marker for the seat, and result 2 removes it.
-		if (proto.result == 1) {
+		if (proto.result == LEAVE_ROOM_RES.Exit_Reserved) {
 			
 			user_slotNode[rpos].exit.gameObject.SetActive(true);
 			
-		} else if (proto.result == 2) {
+		} else if (proto.result == LEAVE_ROOM_RES.Exit_UnReserved) {
 			
 			user_slotNode [rpos].exit.gameObject.SetActive (false);
 		}
