@@ -162,7 +162,7 @@ public class Mng_Game : MonoBehaviour
 		user_slotNode [rpos].user_slot.FindChild ("Label_Chip").GetComponent<UILabel> ().text = Mng_Util.instance.Chip (proto.chip);
 
 		// Resets up to seven card nodes. Slots may hold fewer, so null entries are skipped.
-		for (int i = 0; i < 7; i++) {
+		for (int i = 0; i < User_SlotNode.Max_CardNum; i++) {
 			if (user_slotNode [rpos].card [i] != null) {
 				user_slotNode [rpos].card [i].Init ();
 			}
@@ -2088,7 +2088,7 @@ public class Mng_Game : MonoBehaviour
 				yield return new WaitForSeconds(Wait_Sec(0.6f));
 
 				// After the reveal, poker greys every card not marked as used in the hand.
-				for (int i = 0; i < 7; i++) {
+				for (int i = 0; i < User_SlotNode.Max_CardNum; i++) {
 					if (!user_slotNode [rpos].card [i].transform.FindChild ("Sprite_IsUse").GetComponent<UISprite> ().enabled) {
 						
 						user_slotNode[rpos].card[i].Cutting(user_slotNode[rpos].card[i].div_card, true);
@@ -2595,7 +2595,7 @@ public class Mng_Game : MonoBehaviour
 	/// </summary>
 	public void Card_ZzoigiPress() {
 
-		for (int i = 0; i < 7; i++) {
+		for (int i = 0; i < User_SlotNode.Max_CardNum; i++) {
 			if (user_slotNode [0].card [i] != null) {
 				user_slotNode [0].card [i].card_zzoigi.is_pressed = true;
 				user_slotNode [0].card [i].card_zzoigi.prev_mousePosition = Input.mousePosition;
@@ -3672,7 +3672,7 @@ public class Mng_Game : MonoBehaviour
 		
 		user_slotNode [0].card_zzoigi.Hide (true);
 
-		for (int i = 0; i < 7; i++) {
+		for (int i = 0; i < User_SlotNode.Max_CardNum; i++) {
 			if (user_slotNode[0].card[i] != null) {
                 user_slotNode[0].card[i].card_zzoigi.Hide(false);
             }
