@@ -3740,7 +3740,7 @@ public class Mng_Game : MonoBehaviour
 
 					} else if (game_id == gid.Poker) { // ポーカー
 
-						if (cur_divCnt == 6) {
+						if (cur_divCnt == Poker_HiddenCardNum) {
 							cardzzoigi = true;
 						}
 					}
