@@ -595,7 +595,7 @@ public class Mng_Game : MonoBehaviour
 							
 							// In game 3 with play_rule 0, my second card goes to the peek (zzoigi)
 							// view in place of being shown openly.
-							if (j == 1 && save_ROOM_INFO_RES.play_rule == 0 && divPos == my_pos) {
+							if (j == 1 && save_ROOM_INFO_RES.play_rule == ROOM_INFO_RES.Play_Rule0 && divPos == my_pos) {
 								user_slotNode [0].card_zzoigi.Show_ZzoigiCard (proto.div [1], "");
 								user_slotNode [0].card [1].card_zzoigi.Show_ZzoigiDivCard (proto.div [1], proto.rank_text);
 								Play_SoundGameID ("Hidden_Card");
@@ -668,7 +668,7 @@ public class Mng_Game : MonoBehaviour
 
 			// Shows my hand now, except in game 3 with two cards under rule 0, where the second
 			// card is still hidden for peeking.
-			if ( !(cur_divCnt == 2 && save_ROOM_INFO_RES.play_rule == 0 && game_id == gid.Stand) ) {
+			if ( !(cur_divCnt == 2 && save_ROOM_INFO_RES.play_rule == ROOM_INFO_RES.Play_Rule0 && game_id == gid.Stand) ) {
 				if (game_id != gid.Poker) {
 					Show_DivJokbo (false, proto.rank_text);
 				}
@@ -1853,7 +1853,7 @@ public class Mng_Game : MonoBehaviour
 			}
 			
 			// Die is disabled on the first turn under play_rule 1, except in poker.
-			if (!is_firstTurn || save_ROOM_INFO_RES.play_rule == 0 || game_id == gid.Poker) {
+			if (!is_firstTurn || save_ROOM_INFO_RES.play_rule == ROOM_INFO_RES.Play_Rule0 || game_id == gid.Poker) {
 				Btn_Enable (btn_die, true);
 			} else {
 				Btn_Enable (btn_die, false);
@@ -2407,7 +2407,7 @@ public class Mng_Game : MonoBehaviour
                         }
                     } else if (game_id == gid.Stand) {
 
-                        if (save_ROOM_INFO_RES.play_rule == 1) {
+                        if (save_ROOM_INFO_RES.play_rule == ROOM_INFO_RES.Play_Rule1) {
                             if (j == 0) {
                                 user_slotNode[rpos].card[j].Game_Situation(save_ROOM_INFO_RES.play_rule, proto.card_div[i, 0]);
                             } else {
@@ -3613,7 +3613,7 @@ public class Mng_Game : MonoBehaviour
 		GameObject.Find ("Label_RoomInfoChip").GetComponent<UILabel> ().text = Mng_Util.instance.Chip(proto.base_chip);
 
 		if (game_id == gid.Stand) {
-			if (proto.play_rule == 0) {
+			if (proto.play_rule == ROOM_INFO_RES.Play_Rule0) {
 				GameObject.Find ("Label_RoomInfoRule").GetComponent<UILabel> ().text = 2 + "장";
 				user_slotNode [0].timeout.transform.localPosition = new Vector3 (165, user_slotNode [0].timeout.transform.localPosition.y, user_slotNode [0].timeout.transform.localPosition.z);
 			} else {
@@ -3713,7 +3713,7 @@ public class Mng_Game : MonoBehaviour
 				if (divPos == my_pos) {
 
 					// Game 3 rule 1 shifts the existing cards before the third card lands.
-					if (save_ROOM_INFO_RES.play_rule == 1 && game_id == gid.Stand) {
+					if (save_ROOM_INFO_RES.play_rule == ROOM_INFO_RES.Play_Rule1 && game_id == gid.Stand) {
 						user_slotNode [rpos].card [0].Stand_DivArrange ();
 						user_slotNode [rpos].card [1].Stand_DivArrange ();
 					}
@@ -3734,7 +3734,7 @@ public class Mng_Game : MonoBehaviour
 						
 						// The card that goes to the peek view: game 3 third card under rule 1 or
 						// second under rule 0, and poker's seventh card.
-						if (cur_divCnt == 2 && save_ROOM_INFO_RES.play_rule == 1 || cur_divCnt == 1 && save_ROOM_INFO_RES.play_rule == 0) {
+						if (cur_divCnt == 2 && save_ROOM_INFO_RES.play_rule == ROOM_INFO_RES.Play_Rule1 || cur_divCnt == 1 && save_ROOM_INFO_RES.play_rule == ROOM_INFO_RES.Play_Rule0) {
 							cardzzoigi = true;
 						}
 
@@ -3759,7 +3759,7 @@ public class Mng_Game : MonoBehaviour
 
 				} else {
 
-					if (save_ROOM_INFO_RES.play_rule == 1 && game_id == gid.Stand) {
+					if (save_ROOM_INFO_RES.play_rule == ROOM_INFO_RES.Play_Rule1 && game_id == gid.Stand) {
 						user_slotNode [rpos].card [1].Stand_DivArrange ();
 					}
 
@@ -3805,8 +3805,8 @@ public class Mng_Game : MonoBehaviour
 			}
 			
 			// Short pause after the early poker deals.
-			if((save_ROOM_INFO_RES.play_rule == 0 && cur_divCnt <= 4) || 
-				(save_ROOM_INFO_RES.play_rule == 1 && cur_divCnt <= 5)) {
+			if((save_ROOM_INFO_RES.play_rule == ROOM_INFO_RES.Play_Rule0 && cur_divCnt <= 4) || 
+				(save_ROOM_INFO_RES.play_rule == ROOM_INFO_RES.Play_Rule1 && cur_divCnt <= 5)) {
 				yield return new WaitForSeconds(Wait_Sec(0.25f));
 			}
 			
