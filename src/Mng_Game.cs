@@ -878,7 +878,7 @@ public class Mng_Game : MonoBehaviour
 				user_slotNode[rpos].betting.gameObject.SetActive(false);
 				
 				Turn_TimeNode node = new Turn_TimeNode();
-				node.pos = ((byte)i);
+				node.pos = (byte)i;
 				node.time_type = Turn_TimeNode.Regame_Join;
 				node.turn_timeSpr = user_slotNode [rpos].turn_time;
 				node.turn = user_slotNode[rpos].turn;
@@ -1707,7 +1707,7 @@ public class Mng_Game : MonoBehaviour
 			// Example outside game 3: with amount 1.75 of 3.5, the width is widthO - widthO*0.5,
 			// which is half full.
 			if (game_id != gid.Stand) {
-				node.turn_timeSpr.width = (int)(widthO) - (int)(widthO * ((time - amount) / time));
+				node.turn_timeSpr.width = (int)widthO - (int)(widthO * ((time - amount) / time));
 			} else {
 				node.turn_timeSpr.width = (int)(widthO * ((time - amount) / time));
 			}
@@ -2733,7 +2733,7 @@ public class Mng_Game : MonoBehaviour
 				// and unit 1000: 34000 plus 0..999.
 				curChip = tableChip - (tableChip % unit);
 
-				long add = (long)UnityEngine.Random.Range (0f, (float)unit);
+				long add = (long)UnityEngine.Random.Range (0f, unit);
 
 				long result = curChip + add;
 
