@@ -1598,15 +1598,15 @@ public class Mng_Game : MonoBehaviour
 
 		// Full bar width depends on the slot. Outside game 3 the bar grows from 0 to full, while
 		// in game 3 it shrinks from full to 0.
-		float widthO = 0f;
+		float fullWidth = 0f;
 		if (Mng_Game.instance.game_id != gid.Stand) {
 			if (node.pos == my_pos) {
-				widthO = 745;
+				fullWidth = 745;
 			} else {
-				widthO = 665;
+				fullWidth = 665;
 			}
 		} else {
-			widthO = 72;
+			fullWidth = 72;
 		}
 
 		while (true) {
@@ -1619,7 +1619,7 @@ public class Mng_Game : MonoBehaviour
 			if (amount >= time) {
 
 				if (game_id != gid.Stand) {
-					node.turn_timeSpr.width = (int)widthO;
+					node.turn_timeSpr.width = (int)fullWidth;
 				} else {
 					node.turn_timeSpr.width = 0;
 				}
@@ -1704,12 +1704,12 @@ public class Mng_Game : MonoBehaviour
 				yield break;
 			}
 
-			// Example outside game 3: with amount 1.75 of 3.5, the width is widthO - widthO*0.5,
+			// Example outside game 3: with amount 1.75 of 3.5, the width is fullWidth - fullWidth*0.5,
 			// which is half full.
 			if (game_id != gid.Stand) {
-				node.turn_timeSpr.width = (int)widthO - (int)(widthO * ((time - amount) / time));
+				node.turn_timeSpr.width = (int)fullWidth - (int)(fullWidth * ((time - amount) / time));
 			} else {
-				node.turn_timeSpr.width = (int)(widthO * ((time - amount) / time));
+				node.turn_timeSpr.width = (int)(fullWidth * ((time - amount) / time));
 			}
 
 			yield return new WaitForSeconds(Wait_Sec(0.05f));
@@ -2294,9 +2294,9 @@ public class Mng_Game : MonoBehaviour
 	/// games show the server text and return 0. The null rankText passed by game 3 is never read in
 	/// that branch.
 	/// </summary>
-	public int Show_Jokbo(int i, string rankText) {
+	public int Show_Jokbo(int pos, string rankText) {
 
-        int rpos = Relative_Pos(i);
+        int rpos = Relative_Pos(pos);
 
 		if (game_id == gid.Stand) {
 
@@ -2308,7 +2308,7 @@ public class Mng_Game : MonoBehaviour
 
 			user_slotNode [rpos].jokbo.spriteName = Get_JokboStand (user_slotNode [rpos].card [0].div_card, user_slotNode [rpos].card [1].div_card, user_slotNode [rpos].card [2].div_card, ref jokboRank, ref isCardUse);
 			
-			if (i == my_pos) {
+			if (pos == my_pos) {
 				Jokbo_Info (user_slotNode [rpos].jokbo.spriteName);
 			}
 			
@@ -2334,7 +2334,7 @@ public class Mng_Game : MonoBehaviour
 					user_slotNode [rpos].jokbo_text.color = new Color (255 / 255f, 255 / 255f, 255 / 255f, 1f);
 				}
 
-				if (game_id == gid.Poker && i == my_pos) {
+				if (game_id == gid.Poker && pos == my_pos) {
 					Jokbo_Info (rankText);
 				}
 			}
@@ -3888,13 +3888,13 @@ public class Mng_Game : MonoBehaviour
 	/// Counts slots still in the hand.
 	/// </summary>
 	int Get_LiveUserCnt() {
-		int rt = 0;
+		int liveCnt = 0;
 		for (byte i = 0; i < gid.Max_UserCnt; i++) {
 			if (user_slotNode [i].is_live) {
-				rt++;
+				liveCnt++;
 			}
 		}
-		return rt;
+		return liveCnt;
 	}
 
 
