@@ -2735,9 +2735,7 @@ public class Mng_Game : MonoBehaviour
 
 				long add = (long)UnityEngine.Random.Range (0f, unit);
 
-				long result = curChip + add;
-
-				table_chip.text = Mng_Util.instance.Chip_Comma (result);
+				table_chip.text = Mng_Util.instance.Chip_Comma (curChip + add);
 
 				yield return new WaitForSeconds(Wait_Sec(0.05f));
 			}
@@ -2976,8 +2974,7 @@ public class Mng_Game : MonoBehaviour
 						inst.FindChild("Label_Chip").GetComponent<UILabel>().text = Mng_Util.instance.Chip (proto.win_chip[i]);
 						int jokboRank = 0;
 						bool[] isCardUse = new bool[3];
-						string jokboStr = Get_JokboStand (user_slotNode [rpos].card [0].div_card, user_slotNode [rpos].card [1].div_card, user_slotNode [rpos].card [2].div_card, ref jokboRank, ref isCardUse);
-						inst.FindChild("Sprite_Jokbo").GetComponent<UISprite>().spriteName = jokboStr;
+						inst.FindChild("Sprite_Jokbo").GetComponent<UISprite>().spriteName = Get_JokboStand (user_slotNode [rpos].card [0].div_card, user_slotNode [rpos].card [1].div_card, user_slotNode [rpos].card [2].div_card, ref jokboRank, ref isCardUse);
 					}
 
 					if (proto.winner_pos[i] == my_pos) {
