@@ -581,12 +581,11 @@ public class Mng_Event : MonoBehaviour
 	
 	int GetStringLengthWithHangul(string str)
 	{
-		string tempStr = str;
 		// Two per Hangul syllable (or any other non-ASCII character) and one per Latin letter or
 		// digit, as the limit of 10 and its "5 Hangul or 10 Latin" message assume, whatever the
 		// runtime's default encoding.
 		int length = 0;
-		foreach (char c in tempStr) length += c < 0x80 ? 1 : 2;
+		foreach (char c in str) length += c < 0x80 ? 1 : 2;
 		return length;
 	}
 
@@ -1363,7 +1362,7 @@ public class Mng_Event : MonoBehaviour
 				tf.FindChild("Label").GetComponent<UILabel>().text = Mng_Util.instance.Chip_ChunMan(Mng_TCP.instance.save_ROLLING_RES.base_chip[game_id, i]) + strPrice + "(" + Mng_Util.instance.Chip_ChunMan(Mng_TCP.instance.save_ROLLING_RES.base_chipLimit[game_id, i]) + strPrice + "↑)";
 			}
 			
-			int idx = (int)(i / 2);
+			int idx = i / 2;
 			if (i % 2 == 0)
 			{
 				// The eight base-chip boxes sit in two columns: even indexes on the left, odd on
