@@ -56,7 +56,7 @@ public class Mng_Event : MonoBehaviour
 	// The button sound of the Stand game.
 	void Play_SoundStand(string snd)
 	{
-		if (Mng_UI.instance.game_id == 3)
+		if (Mng_UI.instance.game_id == gid.Stand)
 			Mng_Sound.instance.Play(snd);
 	}
 
@@ -94,7 +94,7 @@ public class Mng_Event : MonoBehaviour
 			Transform inst = Mng_Model.instance.Get_Model("UI/Reg_Main", Mng_UI.instance.ui_root);
 			inst.name = "Reg_Main";
 			
-			if (Mng_UI.instance.game_id == 1)
+			if (Mng_UI.instance.game_id == gid.Poker)
 			{
 				inst.FindChild("Check_BoxGame0").FindChild("Label").GetComponent<UILabel>().text = "바둑이";
 			}
@@ -123,11 +123,11 @@ public class Mng_Event : MonoBehaviour
 		}
 		else if (t.name == "Btn_Help")
 		{
-			if (Mng_UI.instance.game_id == 3)
+			if (Mng_UI.instance.game_id == gid.Stand)
 			{
 				Application.OpenURL("http://ww2.raragame.com/game_help/smart_sutda_help.asp");
 			}
-			else if (Mng_UI.instance.game_id == 0)
+			else if (Mng_UI.instance.game_id == gid.Baduk)
 			{
 				Application.OpenURL("http://ww2.raragame.com/game_help/smart_baduki_help.asp");
 			}
@@ -277,7 +277,7 @@ public class Mng_Event : MonoBehaviour
 				// differ per game.
 				UIToggle tg = UIToggle.GetActiveToggle(3);
 				
-				if (Mng_UI.instance.game_id == 0)
+				if (Mng_UI.instance.game_id == gid.Baduk)
 				{
 					// For game 0: box 0 gives 1, box 1 gives 3, box 2 gives 2.
 					if (tg.name == "Check_BoxGame0")
@@ -293,7 +293,7 @@ public class Mng_Event : MonoBehaviour
 						packet.game_idBy = 2;								
 					}
 				}
-				else if (Mng_UI.instance.game_id == 1)
+				else if (Mng_UI.instance.game_id == gid.Poker)
 				{
 					// For game 1: box 0 gives 0, box 1 gives 3, box 2 gives 2.
 					if (tg.name == "Check_BoxGame0")
@@ -309,7 +309,7 @@ public class Mng_Event : MonoBehaviour
 						packet.game_idBy = 2;								
 					}
 				}
-				else if (Mng_UI.instance.game_id == 3)
+				else if (Mng_UI.instance.game_id == gid.Stand)
 				{
 					// For game 3: box 0 gives 0, box 1 gives 1, box 2 gives 2.
 					if (tg.name == "Check_BoxGame0")
@@ -718,7 +718,7 @@ public class Mng_Event : MonoBehaviour
 		}
 		else if (t.name == "Btn_Find")
 		{
-			if (Mng_UI.instance.game_id == 3)
+			if (Mng_UI.instance.game_id == gid.Stand)
 			{
 				Transform inst = Mng_Model.instance.Get_Model("UI/Reg_FindIDPass", Mng_UI.instance.ui_root);
 				inst.name = "Reg_FindIDPass";
@@ -750,11 +750,11 @@ public class Mng_Event : MonoBehaviour
 		}
 		else if (t.name == "Btn_Notice")
 		{
-			if (Mng_UI.instance.game_id == 3)
+			if (Mng_UI.instance.game_id == gid.Stand)
 			{
 				Application.OpenURL("http://ww2.raragame.com/smart_sutda_notice/notice.asp");
 			}
-			else if (Mng_UI.instance.game_id == 0)
+			else if (Mng_UI.instance.game_id == gid.Baduk)
 			{
 				Application.OpenURL("http://ww2.raragame.com/smart_baduki_notice/notice.asp");
 			}
@@ -765,11 +765,11 @@ public class Mng_Event : MonoBehaviour
 		}
 		else if (t.name == "Btn_Change")
 		{
-			if (Mng_UI.instance.game_id == 3)
+			if (Mng_UI.instance.game_id == gid.Stand)
 			{
 				Application.OpenURL("http://ww2.raragame.com/smart_sutda_change/change.asp");
 			}
-			else if (Mng_UI.instance.game_id == 0)
+			else if (Mng_UI.instance.game_id == gid.Baduk)
 			{
 				Application.OpenURL("http://ww2.raragame.com/smart_baduki_change/change.asp");
 			}
@@ -780,11 +780,11 @@ public class Mng_Event : MonoBehaviour
 		}
 		else if (t.name == "Btn_QA")
 		{
-			if (Mng_UI.instance.game_id == 3)
+			if (Mng_UI.instance.game_id == gid.Stand)
 			{
 				Application.OpenURL("http://ww2.raragame.com/smart_sutda_ask/ask.asp");
 			}
-			else if (Mng_UI.instance.game_id == 0)
+			else if (Mng_UI.instance.game_id == gid.Baduk)
 			{
 				Application.OpenURL("http://ww2.raragame.com/smart_baduki_ask/ask.asp");
 			}
@@ -967,7 +967,7 @@ public class Mng_Event : MonoBehaviour
 
 			// The game-3 option window uses paired on/off boxes (0 = on, 1 = off). Other games set
 			// only the box 0 of each pair, and an unticked box 0 means off.
-			if (Mng_UI.instance.game_id == 3)
+			if (Mng_UI.instance.game_id == gid.Stand)
 			{
 				if (Mng_Option.instance.bgm == "100")
 				{
@@ -1040,11 +1040,11 @@ public class Mng_Event : MonoBehaviour
 		{
 			if (Is_ValidGameMenu())
 			{
-				if (Mng_UI.instance.game_id == 3)
+				if (Mng_UI.instance.game_id == gid.Stand)
 				{
 					Application.OpenURL("http://raa.seldaria.net/smart_sutda/pay_select.asp?s_id="+ Mng_TCP.instance.login_account +"&" + SystemInfo.deviceUniqueIdentifier);
 				}
-				else if (Mng_UI.instance.game_id == 0)
+				else if (Mng_UI.instance.game_id == gid.Baduk)
 				{
 					Application.OpenURL("http://raa.seldaria.net/smart_baduki/pay_select.asp?s_id="+ Mng_TCP.instance.login_account +"&" + SystemInfo.deviceUniqueIdentifier);
 				}
@@ -1058,11 +1058,11 @@ public class Mng_Event : MonoBehaviour
 		{
 			if (Is_ValidGameMenu())
 			{
-				if (Mng_UI.instance.game_id == 3)
+				if (Mng_UI.instance.game_id == gid.Stand)
 				{
 					Application.OpenURL("http://raa.seldaria.net/smart_sutda/pay_select_free.asp?s_id="+ Mng_TCP.instance.login_account +"&" + SystemInfo.deviceUniqueIdentifier);
 				}
-				else if (Mng_UI.instance.game_id == 0)
+				else if (Mng_UI.instance.game_id == gid.Baduk)
 				{
 					Application.OpenURL("http://raa.seldaria.net/smart_baduki/pay_select_free.asp?s_id="+ Mng_TCP.instance.login_account +"&" + SystemInfo.deviceUniqueIdentifier);
 				}
@@ -1074,11 +1074,11 @@ public class Mng_Event : MonoBehaviour
 		}
 		else if (t.name == "Btn_Help")
 		{
-			if (Mng_UI.instance.game_id == 3)
+			if (Mng_UI.instance.game_id == gid.Stand)
 			{
 				Application.OpenURL("http://ww2.raragame.com/game_help/smart_sutda_help.asp");
 			}
-			else if (Mng_UI.instance.game_id == 0)
+			else if (Mng_UI.instance.game_id == gid.Baduk)
 			{
 				Application.OpenURL("http://ww2.raragame.com/game_help/smart_baduki_help.asp");
 			}
@@ -1152,7 +1152,7 @@ public class Mng_Event : MonoBehaviour
 		
 		UIInput inputTitle = inst.FindChild("Input_Title").GetComponent<UIInput>();
 
-		if (Mng_UI.instance.game_id == 3)
+		if (Mng_UI.instance.game_id == gid.Stand)
 		{
 			// Random.Range with int bounds excludes the maximum, so this yields 0..3.
 			int soltLen = UnityEngine.Random.Range(0, 4);
@@ -1173,7 +1173,7 @@ public class Mng_Event : MonoBehaviour
 				inputTitle.value = "한방 터트려볼까?";
 			}
 		}
-		else if (Mng_UI.instance.game_id == 0)
+		else if (Mng_UI.instance.game_id == gid.Baduk)
 		{
 			// Random.Range(0, 7) yields 0..6, so the branches for 7 and 8 are never chosen.
 			int soltLen = UnityEngine.Random.Range(0, 7);
@@ -1214,7 +1214,7 @@ public class Mng_Event : MonoBehaviour
 				inputTitle.value = "칩 없으면 들어오지마~";
 			}
 		}
-		else if (Mng_UI.instance.game_id == 1)
+		else if (Mng_UI.instance.game_id == gid.Poker)
 		{
 			// Random.Range(0, 7) yields 0..6, so the branches for 7 and 8 are never chosen.
 			int soltLen = UnityEngine.Random.Range(0, 7);
@@ -1267,12 +1267,12 @@ public class Mng_Event : MonoBehaviour
 		inst.FindChild("Check_BoxGame1").GetComponent<UIToggle>().value = false;	
 		inst.FindChild("Check_BoxGame2").GetComponent<UIToggle>().value = false;
 
-		if (Mng_UI.instance.game_id == 0)
+		if (Mng_UI.instance.game_id == gid.Baduk)
 		{
 			inst.FindChild("Check_BoxGame0").FindChild("Label").GetComponent<UILabel>().text = "라라 바둑이";
 			inst.FindChild("Check_BoxGame1").FindChild("Label").GetComponent<UILabel>().text = "라라 포커";			
 		}
-		else if (Mng_UI.instance.game_id == 1)
+		else if (Mng_UI.instance.game_id == gid.Poker)
 		{
 			inst.FindChild("Check_BoxGame0").FindChild("Label").GetComponent<UILabel>().text = "라라 포커";
 			inst.FindChild("Check_BoxGame1").FindChild("Label").GetComponent<UILabel>().text = "라라 바둑이";
@@ -1281,32 +1281,32 @@ public class Mng_Event : MonoBehaviour
 		// This is the row index into the base_chip and base_chipLimit tables: game 0 uses row 0,
 		// game 1 row 1 and game 3 row 2. Any other gameID falls back to row 0.
 		int game_id = 0;
-		if (gameID == 0)
+		if (gameID == gid.Baduk)
 		{
-			if (Mng_UI.instance.game_id == 0)
+			if (Mng_UI.instance.game_id == gid.Baduk)
 			{
 				inst.FindChild("Check_BoxGame0").GetComponent<UIToggle>().value = true;	
 			}
-			else if (Mng_UI.instance.game_id == 1)
+			else if (Mng_UI.instance.game_id == gid.Poker)
 			{
 				inst.FindChild("Check_BoxGame1").GetComponent<UIToggle>().value = true;	
 			}
 		}
-		else if (gameID == 1)
+		else if (gameID == gid.Poker)
 		{
-			if (Mng_UI.instance.game_id == 1)
+			if (Mng_UI.instance.game_id == gid.Poker)
 			{
 				inst.FindChild("Check_BoxGame0").GetComponent<UIToggle>().value = true;	
 			}
-			else if (Mng_UI.instance.game_id == 0)
+			else if (Mng_UI.instance.game_id == gid.Baduk)
 			{
 				inst.FindChild("Check_BoxGame1").GetComponent<UIToggle>().value = true;	
 			}
 			game_id = 1;
 		}
-		else if (gameID == 3)
+		else if (gameID == gid.Stand)
 		{
-			if (Mng_UI.instance.game_id == 3)
+			if (Mng_UI.instance.game_id == gid.Stand)
 			{
 				inst.FindChild("Check_BoxGame0").GetComponent<UIToggle>().value = true;	
 			}
@@ -1332,7 +1332,7 @@ public class Mng_Event : MonoBehaviour
 			strPrice = "냥";
 		}
 
-		if (Mng_UI.instance.game_id == 3)
+		if (Mng_UI.instance.game_id == gid.Stand)
 		{
 			LPosX0 = -212;
 			LPosX1 = 59;
@@ -1545,11 +1545,11 @@ public class Mng_Event : MonoBehaviour
 				evt_0.parameters[0] = instance.MakeParameter(btn_x.transform, typeof(Transform));
 				EventDelegate.Add(btn_x.onClick, evt_0);
 				
-				if (Mng_UI.instance.game_id == 3)
+				if (Mng_UI.instance.game_id == gid.Stand)
 				{
 					inst.GetComponent<Util_WebView>().Web_ViewOpen("http://ww2.raragame.com/event_smart_sutda/event_main.asp?s_id=" + Mng_TCP.instance.login_account);
 				}
-				else if (Mng_UI.instance.game_id == 0)
+				else if (Mng_UI.instance.game_id == gid.Baduk)
 				{
 					inst.GetComponent<Util_WebView>().Web_ViewOpen("http://ww2.raragame.com/event_smart_baduki/event_main.asp?s_id=" + Mng_TCP.instance.login_account);
 				}
@@ -1582,18 +1582,18 @@ public class Mng_Event : MonoBehaviour
 		
 		// Box 0 is ticked for game 0 and box 1 for game 1. For game 3 neither is ticked, and the
 		// table row is 2 with the "냥" unit.
-		if (gameId == 0)
+		if (gameId == gid.Baduk)
 		{	
 			inst.FindChild("Check_BoxGame0").GetComponent<UIToggle>().value = true;
 		}
 
-		if (gameId == 1)
+		if (gameId == gid.Poker)
 		{
 			game_id = 1;
 
 			inst.FindChild("Check_BoxGame1").GetComponent<UIToggle>().value = true;
 		}
-		else if (gameId == 3)
+		else if (gameId == gid.Stand)
 		{
 			game_id = 2;
 			strPrice = "냥";
@@ -1635,11 +1635,11 @@ public class Mng_Event : MonoBehaviour
 			{
 				if (tg1.transform.FindChild("Label").GetComponent<UILabel>().text == "라라 바둑이")
 				{
-					Enter_RoomSpeedUpdateUI(t.parent, 0);
+					Enter_RoomSpeedUpdateUI(t.parent, gid.Baduk);
 				}
 				else if (tg1.transform.FindChild("Label").GetComponent<UILabel>().text == "라라 포커")
 				{
-					Enter_RoomSpeedUpdateUI(t.parent, 1);
+					Enter_RoomSpeedUpdateUI(t.parent, gid.Poker);
 				}
 			}
 		}
@@ -1651,27 +1651,27 @@ public class Mng_Event : MonoBehaviour
 			// The value 255 is sent in place of a real room number, together with the chosen
 			// stake.
 			packet.number = 255;
-			packet.game_id = 3;
+			packet.game_id = gid.Stand;
 			if (tg1 != null)
 			{
 				if (tg1.transform.FindChild("Label").GetComponent<UILabel>().text == "라라 바둑이")
 				{
-					packet.game_id = 0;
+					packet.game_id = gid.Baduk;
 				}
 				else
 				{
-					packet.game_id = 1;
+					packet.game_id = gid.Poker;
 				}
 			}
 			
 			
 			// This maps the packet's game id to its table row: 0 to 0, 1 to 1, 3 to 2.
 			int game_id = 0;
-			if(packet.game_id == 1)
+			if(packet.game_id == gid.Poker)
 			{
 				game_id = 1;
 			}
-			else if(packet.game_id == 3)
+			else if(packet.game_id == gid.Stand)
 			{
 				game_id = 2;
 			}
@@ -1713,19 +1713,19 @@ public class Mng_Event : MonoBehaviour
 		}
 
 		if (Mng_UI.instance.game_idEnum == Game_Type.Baduk &&
-		    Mng_UI.instance.game_id != 0)
+		    Mng_UI.instance.game_id != gid.Baduk)
 		{
 			Mng_UI.instance.Show_Msgbox("바둑이 게임에서만 사용가능한 메뉴입니다!!\n※ 메인페이지 공지를 참고하세요!", 2.0f);
 			return false;
 		}
 		if (Mng_UI.instance.game_idEnum == Game_Type.Poker &&
-		    Mng_UI.instance.game_id != 1)
+		    Mng_UI.instance.game_id != gid.Poker)
 		{
 			Mng_UI.instance.Show_Msgbox("포커 게임에서만 사용가능한 메뉴입니다!!\n※ 메인페이지 공지를 참고하세요!", 2.0f);
 			return false;
 		}
 		if (Mng_UI.instance.game_idEnum == Game_Type.Stand &&
-		    Mng_UI.instance.game_id != 3)
+		    Mng_UI.instance.game_id != gid.Stand)
 		{
 			Mng_UI.instance.Show_Msgbox("섯다 게임에서만 사용가능한 메뉴입니다!!\n※ 메인페이지 공지를 참고하세요!", 2.0f);
 			return false;
@@ -1753,13 +1753,13 @@ public class Mng_Event : MonoBehaviour
 
 		// For game 0 the remaining free top-ups are shown as count × 1,000,000 chips. For example,
 		// 3 left shows 3,000,000.
-		if (Mng_UI.instance.game_id == 0)
+		if (Mng_UI.instance.game_id == gid.Baduk)
 		{
 			inst.FindChild("Label_RestNum").GetComponent<UILabel>().text = Mng_TCP.instance.save_USER_INFO_RES.charge_rest + "회";
 			inst.FindChild("Label_RestChip").GetComponent<UILabel>().text = Mng_Util.instance.Chip(Mng_TCP.instance.save_USER_INFO_RES.charge_rest * 1000000);
 			inst.FindChild("Label_ChargeChip").GetComponent<UILabel>().text = "100만칩";
 		}
-		else if (Mng_UI.instance.game_id == 1)
+		else if (Mng_UI.instance.game_id == gid.Poker)
 		{
 			Mng_Util.instance.HideZ (inst.FindChild ("Sprite_BackgroundBaduk"));
 		}
@@ -1812,11 +1812,11 @@ public class Mng_Event : MonoBehaviour
 			{
 				if (tg1.transform.FindChild("Label").GetComponent<UILabel>().text == "라라 바둑이")
 				{
-					Make_RoomUpdateUI(t.parent, 0);
+					Make_RoomUpdateUI(t.parent, gid.Baduk);
 				}
 				else if (tg1.transform.FindChild("Label").GetComponent<UILabel>().text == "라라 포커")
 				{
-					Make_RoomUpdateUI(t.parent, 1);
+					Make_RoomUpdateUI(t.parent, gid.Poker);
 				}				
 			}
 
@@ -1843,19 +1843,19 @@ public class Mng_Event : MonoBehaviour
 			// base_chipCnt is the row into base_chip for that game.
 			if (tg.transform.FindChild("Label").GetComponent<UILabel>().text == "라라 바둑이")
 			{
-				packet.game_id = 0;
+				packet.game_id = gid.Baduk;
 				
 				base_chipCnt = 0;
 			}
 			else if (tg.transform.FindChild("Label").GetComponent<UILabel>().text == "라라 포커")
 			{
-				packet.game_id = 1;
+				packet.game_id = gid.Poker;
 				
 				base_chipCnt = 1;
 			}
 			else
 			{
-				packet.game_id = 3;
+				packet.game_id = gid.Stand;
 
 				base_chipCnt = 2;
 			}
@@ -1964,7 +1964,7 @@ public class Mng_Event : MonoBehaviour
 			// In game 3 the choices come from toggle groups 1 (sound), 2 (BGM) and 3 (auto-open).
 			// Other games read Check_BoxSound0 and Check_BoxBGM0 by global name. A value of "100"
 			// means on and "0" means off.
-			if (Mng_UI.instance.game_id == 3)
+			if (Mng_UI.instance.game_id == gid.Stand)
 			{
 				UIToggle tg = UIToggle.GetActiveToggle(1);
 				if (tg.name == "Check_BoxSound0")
@@ -2001,30 +2001,30 @@ public class Mng_Event : MonoBehaviour
 		}
 		else if (t.name == "Btn_Limit0")//오픈 제한
 		{
-			if (Mng_UI.instance.game_id == 0)
+			if (Mng_UI.instance.game_id == gid.Baduk)
 			{
 				Application.OpenURL("http://ww2.raragame.com/smart_baduki_option/op_limit.asp?s_id="+ Mng_TCP.instance.login_account);
 			}
-			else if (Mng_UI.instance.game_id == 1)
+			else if (Mng_UI.instance.game_id == gid.Poker)
 			{
 				Application.OpenURL("http://ww2.raragame.com/smart_poker_option/op_limit.asp?s_id="+ Mng_TCP.instance.login_account);
 			}
-			else if (Mng_UI.instance.game_id == 3)
+			else if (Mng_UI.instance.game_id == gid.Stand)
 			{
 				Application.OpenURL("http://ww2.raragame.com/smart_sutda_option/op_limit.asp?s_id="+ Mng_TCP.instance.login_account);
 			}
 		}
 		else if (t.name == "Btn_Limit1")//이용 제한
 		{
-			if (Mng_UI.instance.game_id == 0)
+			if (Mng_UI.instance.game_id == gid.Baduk)
 			{
 				Application.OpenURL("http://ww2.raragame.com/smart_baduki_option/op_game_stop.asp?s_id="+ Mng_TCP.instance.login_account);
 			}
-			else if (Mng_UI.instance.game_id == 1)
+			else if (Mng_UI.instance.game_id == gid.Poker)
 			{
 				Application.OpenURL("http://ww2.raragame.com/smart_poker_option/op_game_stop.asp?s_id="+ Mng_TCP.instance.login_account);
 			}
-			else if (Mng_UI.instance.game_id == 3)
+			else if (Mng_UI.instance.game_id == gid.Stand)
 			{
 				Application.OpenURL("http://ww2.raragame.com/smart_sutda_option/op_game_stop.asp?s_id="+ Mng_TCP.instance.login_account);
 			}
@@ -2270,7 +2270,7 @@ public class Mng_Event : MonoBehaviour
 			EventDelegate.Add(inst.FindChild("Btn_X").GetComponent<UIButton>().onClick, evt_0);
 			
 			
-			if (Mng_Game.instance.game_id != 3)
+			if (Mng_Game.instance.game_id != gid.Stand)
 			{
 				if (Mng_TCP.instance.save_USER_INFO_RES.sex == 1)
 				{
@@ -2479,7 +2479,7 @@ public class Mng_Event : MonoBehaviour
 		// Game 3 has ten macros (0..9). Other games have eleven (0..10) plus a style choice from
 		// toggle group 1. Any other button only plays a sound and closes on X, without sending
 		// anything.
-		if (Mng_Game.instance.game_id == 3)
+		if (Mng_Game.instance.game_id == gid.Stand)
 		{
 			if (t.name == "Btn_Macro0")
 			{
@@ -3282,7 +3282,7 @@ public class Mng_Event : MonoBehaviour
 		}
 		else if (t.name == "Btn_Stand")
 		{
-			Mng_UI.instance.game_id = 3;
+			Mng_UI.instance.game_id = gid.Stand;
 		}
 		else if (t.name == "Btn_Matgo")
 		{
@@ -3293,11 +3293,11 @@ public class Mng_Event : MonoBehaviour
 		{
 			if (t.name == "Btn_Poker")
 			{
-				Mng_UI.instance.game_id = 1;
+				Mng_UI.instance.game_id = gid.Poker;
 			}
 			else if (t.name == "Btn_Baduk")
 			{
-				Mng_UI.instance.game_id = 0;
+				Mng_UI.instance.game_id = gid.Baduk;
 			}
 		}
 
