@@ -373,17 +373,17 @@ public class Mng_Event : MonoBehaviour
 		}
 		else if (t.name == "Btn_DuplCheckAccount")
 		{
-			packet.type = 3;
+			packet.type = REG_REQ.Duple_CheckAcount;
 			Mng_TCP.instance.Send(packet);
 		}
 		else if (t.name == "Btn_DuplCheckNickname")
 		{
-			packet.type = 4;
+			packet.type = REG_REQ.Duple_CheckNickname;
 			Mng_TCP.instance.Send(packet);
 		}
 		else if (t.name == "Btn_DuplCheckRecommandAccount")
 		{
-			packet.type = 5;
+			packet.type = REG_REQ.Duple_CheckRecommand;
 			Mng_TCP.instance.Send(packet);
 		}
 		else if (t.name == "Btn_Reg")
@@ -568,7 +568,7 @@ public class Mng_Event : MonoBehaviour
 
 			// Type 1 is the full registration request. The device identifiers are attached only on
 			// this path.
-			packet.type = 1;			
+			packet.type = REG_REQ.Reg_GoogleReq;			
 			packet.android_id = Mng_Android.instance.android_id;
 			packet.mac_adress = Mng_Android.instance.mac_adress;
 			packet.serial_number = Mng_Android.instance.serial_number;
@@ -644,7 +644,7 @@ public class Mng_Event : MonoBehaviour
 			Mng_TCP.instance.Connect(Mng_TCP.instance.server_ip, Mng_TCP.instance.server_port);		
 			
 			REG_REQ packet = new REG_REQ();
-			packet.type = 2;
+			packet.type = REG_REQ.Find_IDPassword;
 			packet.account_google = Mng_Android.instance.account_google;
 			packet.game_id = Mng_UI.instance.game_id;
 			Mng_TCP.instance.Send(packet); 
@@ -662,7 +662,7 @@ public class Mng_Event : MonoBehaviour
 		if (t.name == "Btn_Find")
 		{
 			REG_REQ packet = new REG_REQ();
-			packet.type = 7;
+			packet.type = REG_REQ.Find_IDPasswordName;
 			packet.real_name = t.parent.FindChild("Input_Name").GetComponent<UIInput>().value;
 			packet.birthday = t.parent.FindChild("Input_Birth").GetComponent<UIInput>().value;
 			packet.game_id = Mng_UI.instance.game_id;
@@ -872,7 +872,7 @@ public class Mng_Event : MonoBehaviour
 			REG_REQ packet = new REG_REQ();
 			// The account and Google ID are taken from the labels filled when this window was
 			// built.
-			packet.type = 9;
+			packet.type = REG_REQ.Multi_IDCreate;
 			packet.account = t.parent.Find("Label_Account").GetComponent<UILabel>().text;
 			packet.account_google = t.parent.Find("Label_GoogleID").GetComponent<UILabel>().text;
 			Mng_TCP.instance.Send(packet);
@@ -1391,11 +1391,11 @@ public class Mng_Event : MonoBehaviour
 			if (Mng_TCP.instance.login_channel == 2)
 			{				
 				STOREBOX_REQ packet = new STOREBOX_REQ();
-				packet.type = 0;
+				packet.type = STOREBOX_REQ.QUERY_RARACHIP_NUM;
 				Mng_TCP.instance.Send(packet);
 
 				STOREBOX_REQ packet1 = new STOREBOX_REQ();
-				packet1.type = 3;
+				packet1.type = STOREBOX_REQ.EXIT_STOREBOX;
 				Mng_TCP.instance.Send(packet1);
 			}
 			else
@@ -1439,7 +1439,7 @@ public class Mng_Event : MonoBehaviour
 				EventDelegate.Add(inst.FindChild("Btn_X").GetComponent<UIButton>().onClick, evt_0);
 
 				STOREBOX_REQ packet = new STOREBOX_REQ();
-				packet.type = 0;
+				packet.type = STOREBOX_REQ.QUERY_RARACHIP_NUM;
 				Mng_TCP.instance.Send(packet);
 
 
@@ -1499,12 +1499,12 @@ public class Mng_Event : MonoBehaviour
 			// tested first.
 			if (packet.message.Contains("/shutdown"))
 			{
-				packet2.type = 1;
+				packet2.type = NOTICE_REQ.Shut_Down;
 				Mng_TCP.instance.Send(packet2);
 			}
 			else if (packet.message.Contains("/notice"))
 			{
-				packet2.type = 0;
+				packet2.type = NOTICE_REQ.Notice;
 				// "/notice" is 7 characters, so Substring(8) also drops the following space. The
 				// command must be followed by a space and text, or Substring throws on the short
 				// string.
@@ -1513,7 +1513,7 @@ public class Mng_Event : MonoBehaviour
 			}
 			else if (packet.message.Contains("/userout"))
 			{
-				packet2.type = 2;
+				packet2.type = NOTICE_REQ.User_Out;
 				// "/userout" and "/roomout" are 8 characters, so Substring(9) skips the command
 				// plus one separator.
 				packet2.message = packet.message.Substring(9);
@@ -1521,7 +1521,7 @@ public class Mng_Event : MonoBehaviour
 			}
 			else if (packet.message.Contains("/roomout"))
 			{
-				packet2.type = 3;
+				packet2.type = NOTICE_REQ.Destroy_Room;
 				packet2.message = packet.message.Substring(9);
 				Mng_TCP.instance.Send(packet2);
 			}
@@ -1944,7 +1944,7 @@ public class Mng_Event : MonoBehaviour
 		if (t.name == "Btn_Charge")
 		{
 			FREE_CHARGE_REQ packet = new FREE_CHARGE_REQ();
-			packet.type = 0;
+			packet.type = FREE_CHARGE_REQ.Charge;
 			Mng_TCP.instance.Send(packet);
 		}
 		
@@ -2138,7 +2138,7 @@ public class Mng_Event : MonoBehaviour
 		if (t.name == "Btn_Comfirm")
 		{
 			REG_REQ req = new REG_REQ();
-			req.type = 6;
+			req.type = REG_REQ.Google_Agree;
 			req.account_google = Mng_Android.instance.account_google;
 			req.account = Mng_TCP.instance.login_account;
 			req.game_id = Mng_UI.instance.game_id;
@@ -2159,7 +2159,7 @@ public class Mng_Event : MonoBehaviour
 		else if (t.name == "Btn_Start")
 		{
 			START_GAME_REQ packet = new START_GAME_REQ();
-			packet.type = 1;
+			packet.type = START_GAME_REQ.User_Click;
 			Mng_TCP.instance.Send(packet);
 			
 			Mng_Game.instance.send_startClick = true;
@@ -2473,7 +2473,7 @@ public class Mng_Event : MonoBehaviour
 	public void On_ButtonClick_Macro(Transform t, Transform t2, Transform t3)
 	{
 		CHAT_REQ packet = new CHAT_REQ();
-		packet.type = 1;
+		packet.type = CHAT_REQ.Macro;
 		packet.account = Mng_TCP.instance.login_account;
 		
 		// Game 3 has ten macros (0..9). Other games have eleven (0..10) plus a style choice from
@@ -2878,7 +2878,7 @@ public class Mng_Event : MonoBehaviour
 			Destroy(t.parent.gameObject);
 			
 			STOREBOX_REQ packet = new STOREBOX_REQ();
-			packet.type = 3;
+			packet.type = STOREBOX_REQ.EXIT_STOREBOX;
 			Mng_TCP.instance.Send(packet);
 
 		}
@@ -2931,7 +2931,7 @@ public class Mng_Event : MonoBehaviour
 			if (input_chip > 0)
 			{
 				STOREBOX_REQ packet = new STOREBOX_REQ();
-				packet.type = 1; // 금고 보관
+				packet.type = STOREBOX_REQ.SET_RARACHIP; // 금고 보관
 				// This sends the unit count (1..200), not the chip total.
 				packet.lantevan_chip = input_chip;
 				Mng_TCP.instance.Send(packet);
@@ -3001,7 +3001,7 @@ public class Mng_Event : MonoBehaviour
 			if (input_chip > 0)
 			{
 				STOREBOX_REQ packet = new STOREBOX_REQ();
-				packet.type = 2; // 금고 인출
+				packet.type = STOREBOX_REQ.CHARGE_CHIP; // 금고 인출
 				// This sends the unit count, not the chip total.
 				packet.lantevan_chip = input_chip;
 				Mng_TCP.instance.Send(packet);
@@ -3078,7 +3078,7 @@ public class Mng_Event : MonoBehaviour
 		else if (t.name == "Btn_Comfirm")
 		{
 			MEMO_REQ packet = new MEMO_REQ();
-			packet.action = 0;
+			packet.action = MEMO_REQ.Check_New;
 			Mng_TCP.instance.Send(packet);
 		}
 	}
@@ -3096,7 +3096,7 @@ public class Mng_Event : MonoBehaviour
 			UIInput inputId = GameObject.Find("Memo_Send").transform.FindChild("Input_RecvAccount").GetComponent<UIInput>();		
 			// Action 1 sends a memo. On_ButtonClick_MemoRecv sends action 0 on confirm.
 			MEMO_REQ packet = new MEMO_REQ();
-			packet.action = 1;
+			packet.action = MEMO_REQ.Send;
 			packet.recv_account = inputId.value;
 			packet.message = GameObject.Find("Memo_Send").transform.FindChild("Text_BoxMemo").GetComponent<UIInput>().value;
 			Mng_TCP.instance.Send(packet);
@@ -3118,7 +3118,7 @@ public class Mng_Event : MonoBehaviour
 		Destroy(t.parent.gameObject);
 		
 		ABANDON_CARD_RES packet = new ABANDON_CARD_RES();
-		packet.type = 2;
+		packet.type = ABANDON_CARD_RES.Sel_Open;
 		packet.sel = selCard;
 		// div is indexed by the chosen card (0 or 1), so selCard must stay within its length.
 		packet.card_index = Mng_Game.instance.save_DIV_FIRST_CARD.div[selCard];
@@ -3180,7 +3180,7 @@ public class Mng_Event : MonoBehaviour
 			}
 			
 			ABANDON_CARD_RES packet = new ABANDON_CARD_RES();
-			packet.type = 0;
+			packet.type = ABANDON_CARD_RES.Abandon;
 			packet.sel = selCard;
 			Mng_TCP.instance.Send(packet);
 
@@ -3190,7 +3190,7 @@ public class Mng_Event : MonoBehaviour
 		{
 			Destroy(t.parent.gameObject);
 			ABANDON_CARD_RES packet = new ABANDON_CARD_RES();
-			packet.type = 1;
+			packet.type = ABANDON_CARD_RES.Sel;
 			packet.sel = selCard;
 			packet.card_index = Mng_Game.instance.save_DIV_FIRST_CARD.div[selCard];
 			Mng_TCP.instance.Send(packet);
@@ -3219,7 +3219,7 @@ public class Mng_Event : MonoBehaviour
 			Destroy(t.parent.gameObject);
 			
 			ABANDON_CARD_RES packet = new ABANDON_CARD_RES();
-			packet.type = 0;
+			packet.type = ABANDON_CARD_RES.Abandon;
 			packet.sel = selCard;
 			Mng_TCP.instance.Send(packet);
 			
