@@ -1388,7 +1388,7 @@ public class Mng_Event : MonoBehaviour
 			// On channel 2 the room form is not opened here. Two STOREBOX_REQ (types 0 and 3) are
 			// sent instead, and the form is opened later through Create_MakeRoom with a positive
 			// chip limit.
-			if (Mng_TCP.instance.login_channel == 2)
+			if (Mng_TCP.instance.login_channel == Mng_TCP.Channel_3)
 			{				
 				STOREBOX_REQ packet = new STOREBOX_REQ();
 				packet.type = STOREBOX_REQ.QUERY_RARACHIP_NUM;
@@ -1601,7 +1601,7 @@ public class Mng_Event : MonoBehaviour
 		
 		// Up to ten Btn_EnterN buttons are wired, and missing ones are skipped. The column index i
 		// must stay within the base_chip table width.
-		for (int i = 0; i < 10; i++)
+		for (int i = 0; i < ROLLING_RES.Max_BaseChip; i++)
 		{
 			if (inst.FindChild("Btn_Enter"+i) != null)
 			{
@@ -1679,7 +1679,7 @@ public class Mng_Event : MonoBehaviour
 			// The stake is the base_chip entry whose column equals the digit in the clicked
 			// Btn_EnterN name. A name with no match sends nothing, though the window is already
 			// destroyed.
-			for (int i = 0; i < 10; i++)
+			for (int i = 0; i < ROLLING_RES.Max_BaseChip; i++)
 			{
 				if (t.name == "Btn_Enter" + i)
 				{
@@ -2272,7 +2272,7 @@ public class Mng_Event : MonoBehaviour
 			
 			if (Mng_Game.instance.game_id != gid.Stand)
 			{
-				if (Mng_TCP.instance.save_USER_INFO_RES.sex == 1)
+				if (Mng_TCP.instance.save_USER_INFO_RES.sex == gid.Male)
 				{
 					inst.FindChild("Sprite_Background").GetComponent<UISprite>().spriteName = "pop_chattingmacro_m";
 				}
@@ -2867,11 +2867,11 @@ public class Mng_Event : MonoBehaviour
 		else if (t.name == "Btn_Enter")
 		{
 			// Entering the safe box logs in to channel 2 with the stored account.
-			StartCoroutine( Mng_TCP.instance.Login(Mng_TCP.instance.save_CHANNEL_INFO_RES.ch_ip[2],
-			                                       Mng_TCP.instance.save_CHANNEL_INFO_RES.ch_port[2],
+			StartCoroutine( Mng_TCP.instance.Login(Mng_TCP.instance.save_CHANNEL_INFO_RES.ch_ip[Mng_TCP.Channel_3],
+			                                       Mng_TCP.instance.save_CHANNEL_INFO_RES.ch_port[Mng_TCP.Channel_3],
 			                                       Mng_TCP.instance.login_account,
 			                                       Mng_TCP.instance.login_password,
-			                                       2) );
+			                                       Mng_TCP.Channel_3) );
 		}
 		else if (t.name == "Btn_X")
 		{
@@ -3257,7 +3257,7 @@ public class Mng_Event : MonoBehaviour
 			
 			int idx = 0;
 			bool[] leftOption = new bool[3];
-			t.parent.FindChild("Sprite_Jokbo").GetComponent<UISprite>().spriteName = Mng_Game.instance.Get_JokboStand(tmpDivCard[0], tmpDivCard[1], 0xff, ref idx, ref leftOption);
+			t.parent.FindChild("Sprite_Jokbo").GetComponent<UISprite>().spriteName = Mng_Game.instance.Get_JokboStand(tmpDivCard[0], tmpDivCard[1], G.NOT_USE_CELL, ref idx, ref leftOption);
 			
 			Mng_Game.instance.Show_JokboSelCard(t.parent.FindChild("Sprite_Jokbo").GetComponent<UISprite>().spriteName, tmpDivCard);			
 		}
