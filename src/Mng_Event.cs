@@ -1155,20 +1155,20 @@ public class Mng_Event : MonoBehaviour
 		if (Mng_UI.instance.game_id == gid.Stand)
 		{
 			// Random.Range with int bounds excludes the maximum, so this yields 0..3.
-			int soltLen = UnityEngine.Random.Range(0, 4);
-			if (soltLen == 0)
+			int titleIdx = UnityEngine.Random.Range(0, 4);
+			if (titleIdx == 0)
 			{
 				inputTitle.value = "쪼는 맛이 제대로!";
 			}
-			else if (soltLen == 1)
+			else if (titleIdx == 1)
 			{
 				inputTitle.value = "짜릿한 라라섯다~";
 			}
-			else if (soltLen == 2)
+			else if (titleIdx == 2)
 			{
 				inputTitle.value = "이기면 장땡이지!";
 			}
-			else if (soltLen == 3)
+			else if (titleIdx == 3)
 			{
 				inputTitle.value = "한방 터트려볼까?";
 			}
@@ -1176,40 +1176,40 @@ public class Mng_Event : MonoBehaviour
 		else if (Mng_UI.instance.game_id == gid.Baduk)
 		{
 			// Random.Range(0, 7) yields 0..6, so the branches for 7 and 8 are never chosen.
-			int soltLen = UnityEngine.Random.Range(0, 7);
-			if (soltLen == 0)
+			int titleIdx = UnityEngine.Random.Range(0, 7);
+			if (titleIdx == 0)
 			{
 				inputTitle.value = "재미있는 바둑이";
 			}
-			else if (soltLen == 1)
+			else if (titleIdx == 1)
 			{
 				inputTitle.value = "스피드 게임!";
 			}
-			else if (soltLen == 2)
+			else if (titleIdx == 2)
 			{
 				inputTitle.value = "당신은 메너짱";
 			}
-			else if (soltLen == 3)
+			else if (titleIdx == 3)
 			{
 				inputTitle.value = "타짜가 되는 그날까지~";
 			}
-			else if (soltLen == 4)
+			else if (titleIdx == 4)
 			{
 				inputTitle.value = "거침없이 레이스!";
 			}
-			else if (soltLen == 5)
+			else if (titleIdx == 5)
 			{
 				inputTitle.value = "잔고 레이스 강퇴!";
 			}
-			else if (soltLen == 6)
+			else if (titleIdx == 6)
 			{
 				inputTitle.value = "초구 다이 강퇴!";
 			}
-			else if (soltLen == 7)
+			else if (titleIdx == 7)
 			{
 				inputTitle.value = "초구 첵 강퇴";
 			}
-			else if (soltLen == 8)
+			else if (titleIdx == 8)
 			{
 				inputTitle.value = "칩 없으면 들어오지마~";
 			}
@@ -1217,40 +1217,40 @@ public class Mng_Event : MonoBehaviour
 		else if (Mng_UI.instance.game_id == gid.Poker)
 		{
 			// Random.Range(0, 7) yields 0..6, so the branches for 7 and 8 are never chosen.
-			int soltLen = UnityEngine.Random.Range(0, 7);
-			if (soltLen == 0)
+			int titleIdx = UnityEngine.Random.Range(0, 7);
+			if (titleIdx == 0)
 			{
 				inputTitle.value = "재미있는 포커";
 			}
-			else if (soltLen == 1)
+			else if (titleIdx == 1)
 			{
 				inputTitle.value = "스피드 게임!";
 			}
-			else if (soltLen == 2)
+			else if (titleIdx == 2)
 			{
 				inputTitle.value = "당신은 메너짱";
 			}
-			else if (soltLen == 3)
+			else if (titleIdx == 3)
 			{
 				inputTitle.value = "타짜가 되는 그날까지~";
 			}
-			else if (soltLen == 4)
+			else if (titleIdx == 4)
 			{
 				inputTitle.value = "거침없이 레이스!";
 			}
-			else if (soltLen == 5)
+			else if (titleIdx == 5)
 			{
 				inputTitle.value = "잔고 레이스 강퇴!";
 			}
-			else if (soltLen == 6)
+			else if (titleIdx == 6)
 			{
 				inputTitle.value = "초구 다이 강퇴!";
 			}
-			else if (soltLen == 7)
+			else if (titleIdx == 7)
 			{
 				inputTitle.value = "초구 첵 강퇴";
 			}
-			else if (soltLen == 8)
+			else if (titleIdx == 8)
 			{
 				inputTitle.value = "칩 없으면 들어오지마~";
 			}
@@ -1280,7 +1280,7 @@ public class Mng_Event : MonoBehaviour
 
 		// This is the row index into the base_chip and base_chipLimit tables: game 0 uses row 0,
 		// game 1 row 1 and game 3 row 2. Any other gameID falls back to row 0.
-		int game_id = 0;
+		int table_row = 0;
 		if (gameID == gid.Baduk)
 		{
 			if (Mng_UI.instance.game_id == gid.Baduk)
@@ -1302,7 +1302,7 @@ public class Mng_Event : MonoBehaviour
 			{
 				inst.FindChild("Check_BoxGame1").GetComponent<UIToggle>().value = true;	
 			}
-			game_id = 1;
+			table_row = 1;
 		}
 		else if (gameID == gid.Stand)
 		{
@@ -1310,7 +1310,7 @@ public class Mng_Event : MonoBehaviour
 			{
 				inst.FindChild("Check_BoxGame0").GetComponent<UIToggle>().value = true;	
 			}
-			game_id = 2;
+			table_row = 2;
 		}
 
 
@@ -1326,7 +1326,7 @@ public class Mng_Event : MonoBehaviour
 
 		string strPrice = "칩";
 		
-		if (game_id == 2)
+		if (table_row == 2)
 		{
 			addUp = -33;
 			strPrice = "냥";
@@ -1339,7 +1339,7 @@ public class Mng_Event : MonoBehaviour
 			LPosY = 19;
 			addUp = -37;
 
-			if (game_id != 2)
+			if (table_row != 2)
 			{
 				addUp = -45;
 			}
@@ -1353,13 +1353,13 @@ public class Mng_Event : MonoBehaviour
 
 			// A limit of 1 or less is shown as open to anyone. Otherwise the minimum chip holding
 			// is shown beside the stake.
-			if (Mng_TCP.instance.save_ROLLING_RES.base_chipLimit[game_id, i] <= 1)
+			if (Mng_TCP.instance.save_ROLLING_RES.base_chipLimit[table_row, i] <= 1)
 			{
-				tf.FindChild("Label").GetComponent<UILabel>().text = Mng_Util.instance.Chip_ChunMan(Mng_TCP.instance.save_ROLLING_RES.base_chip[game_id, i]) + strPrice + "(아무나)";
+				tf.FindChild("Label").GetComponent<UILabel>().text = Mng_Util.instance.Chip_ChunMan(Mng_TCP.instance.save_ROLLING_RES.base_chip[table_row, i]) + strPrice + "(아무나)";
 			}
 			else
 			{
-				tf.FindChild("Label").GetComponent<UILabel>().text = Mng_Util.instance.Chip_ChunMan(Mng_TCP.instance.save_ROLLING_RES.base_chip[game_id, i]) + strPrice + "(" + Mng_Util.instance.Chip_ChunMan(Mng_TCP.instance.save_ROLLING_RES.base_chipLimit[game_id, i]) + strPrice + "↑)";
+				tf.FindChild("Label").GetComponent<UILabel>().text = Mng_Util.instance.Chip_ChunMan(Mng_TCP.instance.save_ROLLING_RES.base_chip[table_row, i]) + strPrice + "(" + Mng_Util.instance.Chip_ChunMan(Mng_TCP.instance.save_ROLLING_RES.base_chipLimit[table_row, i]) + strPrice + "↑)";
 			}
 			
 			int idx = i / 2;
@@ -1568,7 +1568,7 @@ public class Mng_Event : MonoBehaviour
 	/// </summary>
 	private void Enter_RoomSpeedUpdateUI(Transform inst, int gameId)
 	{
-		int game_id = 0;
+		int table_row = 0;
 		string strPrice = "칩";
 
 		if (inst.FindChild("Check_BoxGame0") != null)
@@ -1589,13 +1589,13 @@ public class Mng_Event : MonoBehaviour
 
 		if (gameId == gid.Poker)
 		{
-			game_id = 1;
+			table_row = 1;
 
 			inst.FindChild("Check_BoxGame1").GetComponent<UIToggle>().value = true;
 		}
 		else if (gameId == gid.Stand)
 		{
-			game_id = 2;
+			table_row = 2;
 			strPrice = "냥";
 		}
 		
@@ -1609,15 +1609,15 @@ public class Mng_Event : MonoBehaviour
 				evt_0.parameters[0] = MakeParameter(inst.FindChild("Btn_Enter" + i), typeof(Transform));
 				EventDelegate.Add(inst.FindChild("Btn_Enter" + i).GetComponent<UIButton>().onClick, evt_0);
 
-				inst.FindChild("Btn_Enter" + i).FindChild("Label").GetComponent<UILabel>().text = Mng_Util.instance.Chip_ChunMan(Mng_TCP.instance.save_ROLLING_RES.base_chip[game_id, i]) + strPrice + "방 입장";
+				inst.FindChild("Btn_Enter" + i).FindChild("Label").GetComponent<UILabel>().text = Mng_Util.instance.Chip_ChunMan(Mng_TCP.instance.save_ROLLING_RES.base_chip[table_row, i]) + strPrice + "방 입장";
 
-				if (Mng_TCP.instance.save_ROLLING_RES.base_chipLimit[game_id, i] <= 1)
+				if (Mng_TCP.instance.save_ROLLING_RES.base_chipLimit[table_row, i] <= 1)
 				{
 					inst.FindChild("Btn_Enter" + i).FindChild("Label 1").GetComponent<UILabel>().text = "(아무나 가능)";
 				}
 				else
 				{
-					inst.FindChild("Btn_Enter" + i).FindChild("Label 1").GetComponent<UILabel>().text = "(" + Mng_Util.instance.Chip_ChunMan(Mng_TCP.instance.save_ROLLING_RES.base_chipLimit[game_id, i]) + strPrice + "이상)";
+					inst.FindChild("Btn_Enter" + i).FindChild("Label 1").GetComponent<UILabel>().text = "(" + Mng_Util.instance.Chip_ChunMan(Mng_TCP.instance.save_ROLLING_RES.base_chipLimit[table_row, i]) + strPrice + "이상)";
 				}
 			}
 		}
@@ -1666,14 +1666,14 @@ public class Mng_Event : MonoBehaviour
 			
 			
 			// This maps the packet's game id to its table row: 0 to 0, 1 to 1, 3 to 2.
-			int game_id = 0;
+			int table_row = 0;
 			if(packet.game_id == gid.Poker)
 			{
-				game_id = 1;
+				table_row = 1;
 			}
 			else if(packet.game_id == gid.Stand)
 			{
-				game_id = 2;
+				table_row = 2;
 			}
 			
 			// The stake is the base_chip entry whose column equals the digit in the clicked
@@ -1683,7 +1683,7 @@ public class Mng_Event : MonoBehaviour
 			{
 				if (t.name == "Btn_Enter" + i)
 				{
-					packet.base_chip = Mng_TCP.instance.save_ROLLING_RES.base_chip[game_id, i];
+					packet.base_chip = Mng_TCP.instance.save_ROLLING_RES.base_chip[table_row, i];
 					Mng_TCP.instance.Send(packet);
 					break;
 				}
@@ -1835,29 +1835,29 @@ public class Mng_Event : MonoBehaviour
 			
 			UIToggle tg;
 
-			int base_chipCnt = 0;
+			int table_row = 0;
 			tg = UIToggle.GetActiveToggle(1);
 
 			// The game is chosen by the active toggle in group 1, matched by its label text. The
 			// label text must match these strings exactly, or the room is created as game 3.
-			// base_chipCnt is the row into base_chip for that game.
+			// table_row is the row into base_chip for that game.
 			if (tg.transform.FindChild("Label").GetComponent<UILabel>().text == "라라 바둑이")
 			{
 				packet.game_id = gid.Baduk;
 				
-				base_chipCnt = 0;
+				table_row = 0;
 			}
 			else if (tg.transform.FindChild("Label").GetComponent<UILabel>().text == "라라 포커")
 			{
 				packet.game_id = gid.Poker;
 				
-				base_chipCnt = 1;
+				table_row = 1;
 			}
 			else
 			{
 				packet.game_id = gid.Stand;
 
-				base_chipCnt = 2;
+				table_row = 2;
 			}
 			
 			// The stake comes from the active toggle in group 3, by box name. If no box matches,
@@ -1866,41 +1866,41 @@ public class Mng_Event : MonoBehaviour
 			
 			if (tg.name == "Check_BoxBaseChip0")
 			{
-				packet.base_money = Mng_TCP.instance.save_ROLLING_RES.base_chip[base_chipCnt, 0];
+				packet.base_money = Mng_TCP.instance.save_ROLLING_RES.base_chip[table_row, 0];
 			}
 			else if (tg.name == "Check_BoxBaseChip1")
 			{
-				packet.base_money = Mng_TCP.instance.save_ROLLING_RES.base_chip[base_chipCnt, 1];
+				packet.base_money = Mng_TCP.instance.save_ROLLING_RES.base_chip[table_row, 1];
 			}
 			else if (tg.name == "Check_BoxBaseChip2")
 			{
-				packet.base_money = Mng_TCP.instance.save_ROLLING_RES.base_chip[base_chipCnt, 2];
+				packet.base_money = Mng_TCP.instance.save_ROLLING_RES.base_chip[table_row, 2];
 			}
 			else if (tg.name == "Check_BoxBaseChip3")
 			{
-				packet.base_money = Mng_TCP.instance.save_ROLLING_RES.base_chip[base_chipCnt, 3];
+				packet.base_money = Mng_TCP.instance.save_ROLLING_RES.base_chip[table_row, 3];
 			}
 			else if (tg.name == "Check_BoxBaseChip4")
 			{
-				packet.base_money = Mng_TCP.instance.save_ROLLING_RES.base_chip[base_chipCnt, 4];
+				packet.base_money = Mng_TCP.instance.save_ROLLING_RES.base_chip[table_row, 4];
 			}
 			else if (tg.name == "Check_BoxBaseChip5")
 			{
-				packet.base_money = Mng_TCP.instance.save_ROLLING_RES.base_chip[base_chipCnt, 5];
+				packet.base_money = Mng_TCP.instance.save_ROLLING_RES.base_chip[table_row, 5];
 			}
 			else if (tg.name == "Check_BoxBaseChip6")
 			{
-				packet.base_money = Mng_TCP.instance.save_ROLLING_RES.base_chip[base_chipCnt, 6];
+				packet.base_money = Mng_TCP.instance.save_ROLLING_RES.base_chip[table_row, 6];
 			}
 			else if (tg.name == "Check_BoxBaseChip7")
 			{
-				packet.base_money = Mng_TCP.instance.save_ROLLING_RES.base_chip[base_chipCnt, 7];
+				packet.base_money = Mng_TCP.instance.save_ROLLING_RES.base_chip[table_row, 7];
 			}
 			
 			
 			// For game 3 the play rule comes from the card-count toggle in group 2:
 			// Check_BoxCardNum0 gives 0, anything else gives 1.
-			if (base_chipCnt == 2)
+			if (table_row == 2)
 			{
 				tg = UIToggle.GetActiveToggle(2);
 				
@@ -1913,7 +1913,7 @@ public class Mng_Event : MonoBehaviour
 					packet.play_rule = 1;
 				}
 			}
-			else if (base_chipCnt == 1)
+			else if (table_row == 1)
 			{
 				// Poker rooms get rule 1 only when the user passes Is_ValidBettingLimitUser and
 				// the stake exceeds 5000. For example, a stake of 5000 gives rule 0.
@@ -2695,20 +2695,20 @@ public class Mng_Event : MonoBehaviour
 			bm += baseMoney[i];
 		}
 
-		int game_id = 0;
+		int table_row = 0;
 		// Game labels map to table rows: "포커" to row 1, "섯다" to row 2, anything else to row 0.
 		if (t.FindChild("Label_Game").GetComponent<UILabel>().text == "포커" )
 		{
-			game_id = 1;
+			table_row = 1;
 		}
 		else if (t.FindChild("Label_Game").GetComponent<UILabel>().text == "섯다" )
 		{
-			game_id = 2;
+			table_row = 2;
 		}
 
 		// Only rooms at or below the lowest stake for that game (column 0) can be chosen from the
 		// list. Others must go through quick start.
-		if (int.Parse( bm ) <= Mng_TCP.instance.save_ROLLING_RES.base_chip[game_id, 0])
+		if (int.Parse( bm ) <= Mng_TCP.instance.save_ROLLING_RES.base_chip[table_row, 0])
 		{
 			return true;		
 		}
