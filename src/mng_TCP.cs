@@ -231,13 +231,9 @@ public class Mng_TCP : MonoBehaviour
     {
         if (server_socket == null) { return; }
 
-        int LOOP_FLAG = 0;
-
         // Write() is expected to produce the full frame, including the length prefix that
         // Update_Recv parses on the other side.
-        byte[] buffer_msg = msgData.Write();
-
-        LOOP_FLAG = server_socket.Send(buffer_msg);
+        server_socket.Send(msgData.Write());
     }
 
     void Update_PauseDelay()
