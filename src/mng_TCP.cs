@@ -199,9 +199,9 @@ public class Mng_TCP : MonoBehaviour
             proto.version = 69;
             proto.account = account;
             proto.password = password;
-            proto.game_id = 0;
-            if (Mng_UI.instance.game_idEnum == Game_Type.Stand) { proto.game_id = 3; }
-            else if (Mng_UI.instance.game_idEnum == Game_Type.Poker) { proto.game_id = 1; }
+            proto.game_id = gid.Baduk;
+            if (Mng_UI.instance.game_idEnum == Game_Type.Stand) { proto.game_id = gid.Stand; }
+            else if (Mng_UI.instance.game_idEnum == Game_Type.Poker) { proto.game_id = gid.Poker; }
             if (Mng_UI.instance.is_pc) { proto.is_pc = 2; } else { proto.is_pc = 0; }
             proto.device_id = Mng_Android.instance.GCM_regID;
             Mng_TCP.instance.Send(proto);
@@ -272,17 +272,17 @@ public class Mng_TCP : MonoBehaviour
             test_delay = 0;
 
             ROOM_LIST room_list = new ROOM_LIST();
-            room_list.id = 27; room_list.number = (uint)Random.Range(0, 200); room_list.game_id = 0; room_list.title = "aaaaa";
+            room_list.id = pid.PID_ROOM_LIST; room_list.number = (uint)Random.Range(0, 200); room_list.game_id = gid.Baduk; room_list.title = "aaaaa";
             room_list.base_money = 100 * room_list.number; room_list.current_userCnt = 1;
             recv_proto.Add(room_list);
 
             USER_LIST_RES user_list = new USER_LIST_RES();
-            user_list.id = 25; user_list.number = (uint)Random.Range(0, 1000); user_list.account = "aaaaa"; user_list.nickname = "bbbbb" + user_list.number; user_list.chip = 10000000;
+            user_list.id = pid.PID_USER_LIST_RES; user_list.number = (uint)Random.Range(0, 1000); user_list.account = "aaaaa"; user_list.nickname = "bbbbb" + user_list.number; user_list.chip = 10000000;
             if ((user_list.number % 2) == 0) { user_list.room_number = 255; } else { user_list.room_number = (byte)Random.Range(0, 200); }
             recv_proto.Add(user_list);
 
             DELETE_USER_LIST del_user_list = new DELETE_USER_LIST();
-            del_user_list.id = 26; del_user_list.number = (uint)Random.Range(0, 1000); 
+            del_user_list.id = pid.PID_DELETE_USER_LIST; del_user_list.number = (uint)Random.Range(0, 1000); 
             recv_proto.Add(del_user_list);
         }
 
