@@ -493,7 +493,7 @@ public class Mng_TCP : MonoBehaviour
                         // closed on every outcome, success or failure. The texts of types 0 and 1
                         // differ only in how the result codes 1 to 4 are worded. Type 9 failures
                         // go to the generic branch.
-                        if (proto.type == 1 || proto.type == 0 || proto.type == 9)
+                        if (proto.type == REG_REQ.Reg_GoogleReq || proto.type == REG_REQ.Reg_NormalReq || proto.type == REG_REQ.Multi_IDCreate)
                         {
                             if (GameObject.Find("Reg_Agree") != null) { Destroy(GameObject.Find("Reg_Agree").gameObject); }
                             if (GameObject.Find("Reg_GoogleForm") != null) { Destroy(GameObject.Find("Reg_GoogleForm").gameObject); }
@@ -502,7 +502,7 @@ public class Mng_TCP : MonoBehaviour
 
                             if (proto.result == 0)
                             {
-                                if (proto.type == 9)
+                                if (proto.type == REG_REQ.Multi_IDCreate)
                                 {
                                     Transform inst = Mng_Model.instance.Get_Model("UI/Multi_IDCreateComplete", Mng_UI.instance.ui_root);
                                     EventDelegate eventDelegate = new EventDelegate(Mng_Event.instance, "On_ButtonClick_MultiIDCreateComplete");
@@ -521,7 +521,7 @@ public class Mng_TCP : MonoBehaviour
                                     EventDelegate.Add(inst.FindChild("Btn_Comfirm").GetComponent<UIButton>().onClick, eventDelegate);
                                 }
                             }
-                            else if (proto.type == 0)
+                            else if (proto.type == REG_REQ.Reg_NormalReq)
                             {
                                 if (proto.result == 1)
                                 {
@@ -560,7 +560,7 @@ public class Mng_TCP : MonoBehaviour
                                 }
                             }
                         }
-                        else if (proto.type == 2 || proto.type == 7)
+                        else if (proto.type == REG_REQ.Find_IDPassword || proto.type == REG_REQ.Find_IDPasswordName)
                         {
                             if (proto.result == 0)
                             {
@@ -593,32 +593,32 @@ public class Mng_TCP : MonoBehaviour
                                 // Types 3, 4 and 5 are availability checks. Only the ID and
                                 // nickname checks set flags that Mng_Event reads. Other types with
                                 // no matching branch show nothing.
-                                if (proto.type == 3)
+                                if (proto.type == REG_REQ.Duple_CheckAcount)
                                 {
                                     Mng_UI.instance.Show_Msgbox("사용 가능한 아이디 입니다", 2.0f);
                                     Mng_Event.instance.reg_googleFormCheckID = true;
                                 }
-                                else if (proto.type == 4)
+                                else if (proto.type == REG_REQ.Duple_CheckNickname)
                                 {
                                     Mng_UI.instance.Show_Msgbox("사용 가능한 닉네임 입니다", 2.0f);
                                     Mng_Event.instance.reg_googleFormCheckNickname = true;
                                 }
-                                else if (proto.type == 5)
+                                else if (proto.type == REG_REQ.Duple_CheckRecommand)
                                 {
                                     Mng_UI.instance.Show_Msgbox("사용 가능한 추천인아이디 입니다", 2.0f);
                                 }
                             }
                             else
                             {
-                                if (proto.type == 3)
+                                if (proto.type == REG_REQ.Duple_CheckAcount)
                                 {
                                     Mng_UI.instance.Show_Msgbox("중복된 아이디 입니다", 2.0f);
                                 }
-                                else if (proto.type == 4)
+                                else if (proto.type == REG_REQ.Duple_CheckNickname)
                                 {
                                     Mng_UI.instance.Show_Msgbox("중복된 닉네임 입니다", 2.0f);
                                 }
-                                else if (proto.type == 5)
+                                else if (proto.type == REG_REQ.Duple_CheckRecommand)
                                 {
                                     Mng_UI.instance.Show_Msgbox("존재하지 않는 추천인아이디 입니다", 2.0f);
                                 }
