@@ -662,7 +662,7 @@ public class Mng_TCP : MonoBehaviour
                         LEAVE_ROOM_RES proto = (protoBase as LEAVE_ROOM_RES);
                         // Only a successful leave clears the seat table and returns to the lobby
                         // UI. A refusal is handed to the game screen.
-                        if (proto.result == 0)
+                        if (proto.result == LEAVE_ROOM_RES.Exit_Room)
                         {
                             Mng_Game.instance.is_enterRoom = false;
                             Mng_TCP.instance.user_infos.Clear();
