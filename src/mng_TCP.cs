@@ -872,7 +872,7 @@ public class Mng_TCP : MonoBehaviour
                         }
                         else
                         {
-                            bool is_new = false;
+                            bool is_inserted = false;
                             // A new room is inserted before the first room whose base_money is not
                             // higher. This keeps room_lists in descending base_money order, with
                             // newer rooms ahead of equal ones. For example, inserting 500 into
@@ -883,12 +883,12 @@ public class Mng_TCP : MonoBehaviour
                                 if (proto.base_money >= room_list.base_money)
                                 {
                                     Mng_TCP.instance.room_lists.Insert(j, proto);
-                                    is_new = true;
+                                    is_inserted = true;
                                     break;
                                 }
                             }
 
-                            if (!is_new)
+                            if (!is_inserted)
                             {
                                 Mng_TCP.instance.room_lists.Add(proto);
                             }
