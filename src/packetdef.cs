@@ -24,9 +24,9 @@ public class NOTICE_REQ:Proto_Base
     public override Int16 fixsize(){return 205;}
     public override byte[] Write()
     {	
-        // 30 is the command id for this packet. Each class passes its own id to Make_Header, so
-        // ids must stay unique.
-        Make_Header(30);		
+        // pid.PID_NOTICE_REQ is the command id for this packet. Each class passes its own id to
+        // Make_Header, so ids must stay unique.
+        Make_Header(pid.PID_NOTICE_REQ);		
         Write(type); Write(message, 200);
         return Get_Buffer(); 
     }	
@@ -65,7 +65,7 @@ public class REGAME_JOIN_RES:Proto_Base
     public override Int16 fixsize(){return 5;}
     public override byte[] Write()
     {	
-        Make_Header(63);		
+        Make_Header(pid.PID_REGAME_JOIN_RES);		
         Write(is_join);
         return Get_Buffer(); 
     }	
@@ -130,7 +130,7 @@ public class ROLLING_REQ:Proto_Base
     public override Int16 fixsize(){return 5;}
     public override byte[] Write()
     {	
-        Make_Header(59);		
+        Make_Header(pid.PID_ROLLING_REQ);		
         Write(game_id); 
         return Get_Buffer(); 
     }	
@@ -150,7 +150,7 @@ public class CHANGE_TRUMP_RES:Proto_Base
     public override Int16 fixsize(){return 8;}
     public override byte[] Write()
     {	
-        Make_Header(57);		
+        Make_Header(pid.PID_CHANGE_TRUMP_RES);		
         Write(change_trump[0]); Write(change_trump[1]); Write(change_trump[2]); Write(change_trump[3]); 
         return Get_Buffer(); 
     }	
@@ -234,7 +234,7 @@ public class REG_REQ:Proto_Base
     public override Int16 fixsize(){return 447;}
     public override byte[] Write()
     {	
-        Make_Header(54);		
+        Make_Header(pid.PID_REG_REQ);		
         Write(type);
         Write(game_id);
         Write(game_idBy);
@@ -306,7 +306,7 @@ public class USER_LOGIN_REQ:Proto_Base
     public override Int16 fixsize(){return 310;}
     public override byte[] Write()
     {	
-        Make_Header(2);		
+        Make_Header(pid.PID_USER_LOGIN_REQ);		
         Write(version);
         Write(account, 30);
         Write(password, 20);
@@ -358,7 +358,7 @@ public class CHANNEL_INFO_REQ:Proto_Base
     public override Int16 fixsize(){return 4;}
     public override byte[] Write()
     {	
-        Make_Header(32);		
+        Make_Header(pid.PID_CHANNEL_INFO_REQ);		
         return Get_Buffer(); 
     }	
 };
@@ -372,7 +372,7 @@ public class CHANNEL_INFO_REQ_BP:Proto_Base
     public override Int16 fixsize(){return 4;}
     public override byte[] Write()
     {	
-        Make_Header(61);		
+        Make_Header(pid.PID_CHANNEL_INFO_REQ_BP);		
         return Get_Buffer(); 
     }	
 };
@@ -495,7 +495,7 @@ public class CREATE_ROOM_REQ:Proto_Base
     public override Int16 fixsize(){return 50;}
     public override byte[] Write()
     {	
-        Make_Header(10);		
+        Make_Header(pid.PID_CREATE_ROOM_REQ);		
         Write(game_id);
         Write(play_rule);
         Write(is_die);
@@ -539,7 +539,7 @@ public class LEAVE_ROOM_REQ:Proto_Base
     public override Int16 fixsize(){return 4;}
     public override byte[] Write()
     {	
-        Make_Header(13);		
+        Make_Header(pid.PID_LEAVE_ROOM_REQ);		
         return Get_Buffer(); 
     }	
 };
@@ -647,7 +647,7 @@ public class FREE_CHARGE_REQ:Proto_Base
     public override Int16 fixsize(){return 5;}
     public override byte[] Write()
     {	
-        Make_Header(37);		
+        Make_Header(pid.PID_FREE_CHARGE_REQ);		
         Write(type);
         return Get_Buffer(); 
     }	
@@ -681,7 +681,7 @@ public class STOREBOX_LIST_REQ:Proto_Base
     public override Int16 fixsize(){return 4;}
     public override byte[] Write()
     {	
-        Make_Header(41);		
+        Make_Header(pid.PID_STOREBOX_LIST_REQ);		
         return Get_Buffer(); 
     }	
 };
@@ -740,7 +740,7 @@ public class STOREBOX_REQ:Proto_Base
     public override Int16 fixsize(){return 13;}
     public override byte[] Write()
     {	
-        Make_Header(39);		
+        Make_Header(pid.PID_STOREBOX_REQ);		
         Write(type);
         Write(lantevan_chip);
         return Get_Buffer(); 
@@ -809,7 +809,7 @@ public class USER_INFO_REQ:Proto_Base
     public override Int16 fixsize(){return 34;}
     public override byte[] Write()
     {	
-        Make_Header(6);		
+        Make_Header(pid.PID_USER_INFO_REQ);		
         Write(nickname, 30);
         return Get_Buffer(); 
     }	
@@ -866,7 +866,7 @@ public class MEMO_REQ:Proto_Base
     public override Int16 fixsize(){return 236;}
     public override byte[] Write()
     {	
-        Make_Header(34);		
+        Make_Header(pid.PID_MEMO_REQ);		
         Write(action);
         Write(page);
         Write(recv_account,30);
@@ -974,7 +974,7 @@ public class BETTING_RES:Proto_Base
     public override Int16 fixsize(){return 5;}
     public override byte[] Write()
     {	
-        Make_Header(46);		
+        Make_Header(pid.PID_BETTING_RES);		
         Write(type);
         return Get_Buffer(); 
     }	
