@@ -38,8 +38,8 @@ public class NOTICE_REQ:Proto_Base
 /******************************************/
 public class REGAME_JOIN_REQ:Proto_Base
 {
-    public byte[] join_user = new byte[5];	
-    public long[] join_chip = new long[5];
+    public byte[] join_user = new byte[gid.Max_UserCnt];	
+    public long[] join_chip = new long[gid.Max_UserCnt];
     
     /// <summary>
     /// 4 + 5 seat flags + 5 × 8-byte chips = 49. Fields are read in wire order: all five flags
@@ -49,8 +49,8 @@ public class REGAME_JOIN_REQ:Proto_Base
     public void Read(byte[] input)	
     {
         Read_Header(input);	
-        for(int i=0;i<5;i++){Read(ref join_user[i]);}	
-        for(int i=0;i<5;i++){Read(ref join_chip[i]);}	
+        for(int i=0;i<gid.Max_UserCnt;i++){Read(ref join_user[i]);}	
+        for(int i=0;i<gid.Max_UserCnt;i++){Read(ref join_chip[i]);}	
     }	
 };
 /******************************************/
@@ -887,7 +887,7 @@ public class DIV_FIRST_CARD:Proto_Base
     public byte is_regame;
     public byte first_divSnd;
     public long table_chip;
-    public long[] chip = new long[5];	
+    public long[] chip = new long[gid.Max_UserCnt];	
     public long base_chip;
     public String rank_text;    /*30*/
     
@@ -903,7 +903,7 @@ public class DIV_FIRST_CARD:Proto_Base
         Read(ref is_regame);
         Read(ref first_divSnd);
         Read(ref table_chip);
-        for(int i=0;i<5;i++){Read(ref chip[i]);}	
+        for(int i=0;i<gid.Max_UserCnt;i++){Read(ref chip[i]);}	
         Read(ref base_chip);
         Read(ref rank_text,30);
     }	
