@@ -181,7 +181,7 @@ public class CHANGE_TRUMP_RESULT:Proto_Base
         Read(ref cutting_step);
         Read(ref change_trump[0]); Read(ref change_trump[1]); Read(ref change_trump[2]); Read(ref change_trump[3]);	
         Read(ref replace_trump[0]); Read(ref replace_trump[1]); Read(ref replace_trump[2]); Read(ref replace_trump[3]);	
-        Read(ref rank_text,30);
+        Read(ref rank_text,ps.Rank_TextSize);
         Read(ref cutting_trump[0]); Read(ref cutting_trump[1]); Read(ref cutting_trump[2]); Read(ref cutting_trump[3]);	
         Read(ref arrange_trump[0]); Read(ref arrange_trump[1]); Read(ref arrange_trump[2]); Read(ref arrange_trump[3]);	
     }	
@@ -238,13 +238,13 @@ public class REG_REQ:Proto_Base
         Write(type);
         Write(game_id);
         Write(game_idBy);
-        Write(account, 30);
-        Write(password, 20);
+        Write(account, ps.MAX_ACCOUNT_LENGTH);
+        Write(password, ps.MAX_PASSWORD_LENGTH);
         Write(account_google, 100);
 
         Write(real_name, 30);
         Write(sex, 10);
-        Write(nickname, 30);
+        Write(nickname, ps.MAX_NICKNAME_LENGTH);
         Write(birthday, 100);
         Write(account_recommand, 30);
         Write(android_id, 30);
@@ -280,8 +280,8 @@ public class REG_RES:Proto_Base
         Read(ref result);
         Read(ref game_id);
         Read(ref game_idBy);
-        Read(ref account, 30); 
-        Read(ref password, 20); 
+        Read(ref account, ps.MAX_ACCOUNT_LENGTH); 
+        Read(ref password, ps.MAX_PASSWORD_LENGTH); 
         Read(ref account_google, 200);
     }	
 };
@@ -308,8 +308,8 @@ public class USER_LOGIN_REQ:Proto_Base
     {	
         Make_Header(pid.PID_USER_LOGIN_REQ);		
         Write(version);
-        Write(account, 30);
-        Write(password, 20);
+        Write(account, ps.MAX_ACCOUNT_LENGTH);
+        Write(password, ps.MAX_PASSWORD_LENGTH);
         Write(is_pc);
         Write(game_id);
         Write(device_id, 200);
@@ -434,8 +434,8 @@ public class USER_INFO_RES:Proto_Base
     {
         Read_Header(input);	
         Read(ref number); 
-        Read(ref account,30);
-        Read(ref nickname, 30);
+        Read(ref account,ps.MAX_ACCOUNT_LENGTH);
+        Read(ref nickname, ps.MAX_NICKNAME_LENGTH);
         Read(ref sex);
         Read(ref position);
         Read(ref room_number);
@@ -469,8 +469,8 @@ public class USER_LIST_RES:Proto_Base
     {
         Read_Header(input);	
         Read(ref number); 
-        Read(ref account,30);
-        Read(ref nickname, 30);
+        Read(ref account,ps.MAX_ACCOUNT_LENGTH);
+        Read(ref nickname, ps.MAX_NICKNAME_LENGTH);
         Read(ref chip);
         Read(ref room_number);
     }	
@@ -499,8 +499,8 @@ public class CREATE_ROOM_REQ:Proto_Base
         Write(game_id);
         Write(play_rule);
         Write(is_die);
-        Write(title, 30);
-        Write(password, 5);
+        Write(title, ps.MAX_ROOM_TITLE_LENGTH);
+        Write(password, ps.MAX_ROOM_PASSWORD_LENGTH);
         Write(base_money);
         
         return Get_Buffer(); 
@@ -589,7 +589,7 @@ public class ROOM_LIST:Proto_Base
         Read(ref number);
         Read(ref game_id);
         Read(ref current_userCnt); 
-        Read(ref title, 30);
+        Read(ref title, ps.MAX_ROOM_TITLE_LENGTH);
         Read(ref base_money);
         Read(ref rule);
     }	
@@ -810,7 +810,7 @@ public class USER_INFO_REQ:Proto_Base
     public override byte[] Write()
     {	
         Make_Header(pid.PID_USER_INFO_REQ);		
-        Write(nickname, 30);
+        Write(nickname, ps.MAX_NICKNAME_LENGTH);
         return Get_Buffer(); 
     }	
 };
@@ -840,7 +840,7 @@ public class MEMO_RES:Proto_Base
         Read(ref action); 
         Read(ref type); 
         Read(ref is_read);
-        Read(ref send_account,30);
+        Read(ref send_account,ps.MAX_ACCOUNT_LENGTH);
         Read(ref message, 200);
         Read(ref sex);
     }	
@@ -869,7 +869,7 @@ public class MEMO_REQ:Proto_Base
         Make_Header(pid.PID_MEMO_REQ);		
         Write(action);
         Write(page);
-        Write(recv_account,30);
+        Write(recv_account,ps.MAX_ACCOUNT_LENGTH);
         Write(message,200);
         return Get_Buffer(); 
     }	
@@ -905,7 +905,7 @@ public class DIV_FIRST_CARD:Proto_Base
         Read(ref table_chip);
         for(int i=0;i<gid.Max_UserCnt;i++){Read(ref chip[i]);}	
         Read(ref base_chip);
-        Read(ref rank_text,30);
+        Read(ref rank_text,ps.Rank_TextSize);
     }	
 };
 /******************************************/
