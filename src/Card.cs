@@ -408,10 +408,10 @@ public class Card : MonoBehaviour
 				}
 			}
 
-			die_pos		= div_pos	= Mng_Util.instance.Get_LPos2Pos(transform, new Vector3((float)(x + (gab * num)), (float)y, 0f));
-			cutting_UPPos			= Mng_Util.instance.Get_LPos2Pos(transform, new Vector3((float)(x + (gab * num)), (float)(y + 20), 0f));
+			die_pos		= div_pos	= Mng_Util.instance.Get_LPos2Pos(transform, new Vector3(x + (gab * num), y, 0f));
+			cutting_UPPos			= Mng_Util.instance.Get_LPos2Pos(transform, new Vector3(x + (gab * num), y + 20, 0f));
 
-			close_openPosStart		= Mng_Util.instance.Get_LPos2Pos(transform, new Vector3((float)x, (float)y, 0f));
+			close_openPosStart		= Mng_Util.instance.Get_LPos2Pos(transform, new Vector3(x, y, 0f));
 			close_openPosEnd		= div_pos;
 		}
 	}
