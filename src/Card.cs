@@ -305,8 +305,6 @@ public class Card : MonoBehaviour
 			user_slotTrans = GameObject.Find("User_Slot" + rpos).transform;
 		}
 
-		Transform Div3_Pos0 = user_slotTrans.FindChild("Div3_Pos0");
-
 		int y = 0;
 		int x = 0;
 		int gab = 0;
