@@ -7,8 +7,8 @@ public class Card : MonoBehaviour
 	/// 255 is the "no card" value throughout; Open_Card(255) shows the back and Cutting(255, …)
 	/// lowers a raised card.
 	/// </summary>
-	public byte	div_card		= 255;
-	public byte	cutting_card	= 255;
+	public byte	div_card		= G.NOT_USE_CELL;
+	public byte	cutting_card	= G.NOT_USE_CELL;
 
 	// 카드 타입
 	public const byte	Clover			= 0;
@@ -102,7 +102,7 @@ public class Card : MonoBehaviour
 	{
 		cutting_card	= cuttingCard;
 
-		if(cuttingCard != 255)
+		if(cuttingCard != G.NOT_USE_CELL)
 		{
 			cutting_pos		= cutting_UPPos;
 		}
@@ -133,7 +133,7 @@ public class Card : MonoBehaviour
 	/// </summary>
 	public void Change(byte changeCard)
 	{
-		Open_Card(255);
+		Open_Card(G.NOT_USE_CELL);
 
 		div_card	= changeCard;
 		change		= 1;
@@ -148,13 +148,13 @@ public class Card : MonoBehaviour
 		{
 			if(pressed)
 			{
-				if(cutting_card == 255)
+				if(cutting_card == G.NOT_USE_CELL)
 				{
 					Cutting(div_card, false);
 				}
 				else
 				{
-					Cutting(255, false);
+					Cutting(G.NOT_USE_CELL, false);
 				}
 
 				Mng_Game.instance.Play_SoundGameID("Card_Sel");
@@ -260,11 +260,11 @@ public class Card : MonoBehaviour
 		if(Mng_Game.instance.game_id == (int)Game_Type.Poker && rpos != 0)
 		{
 			// An undealt card (255) is not dimmed, but Open_Card still shows its back.
-			if(div_card != 255)
+			if(div_card != G.NOT_USE_CELL)
 			{
 				spr_card.alpha = 0.5f;
 			}
-			Open_Card(255);
+			Open_Card(G.NOT_USE_CELL);
 		}
 
 		transform.position	=  die_pos;
@@ -276,9 +276,9 @@ public class Card : MonoBehaviour
 	public void Init()
 	{
 		transform.position	= new Vector3(10000f, 0f, 0f);
-		Open_Card(255);
+		Open_Card(G.NOT_USE_CELL);
 
-		div_card	= 255;		// 초기화
+		div_card	= G.NOT_USE_CELL;		// 초기화
 
 		Show_NotUse(false);
 		is_use		= false;
@@ -734,7 +734,7 @@ public class Card : MonoBehaviour
 				if(!ismy) sprName = "Card_Poker_s_";
 			}
 
-			if(index != 255)
+			if(index != G.NOT_USE_CELL)
 			{
 				// The same as index % 13 + 1, giving 1..13.
 				int t_num	= (index - (13 * (index / 13))) + 1;
