@@ -248,7 +248,7 @@ public class Card : MonoBehaviour
 			Show_NotUse(true);
 
 			// In two-card BadukEye the third card keeps its position and does not move to die_pos.
-			if(play_rule == 0 && num == 2) return;
+			if(play_rule == ROOM_INFO_RES.Play_Rule0 && num == 2) return;
 		}
 		// 다이 표기
 		else if(rpos == 0)
@@ -314,7 +314,7 @@ public class Card : MonoBehaviour
 		{
 			// play_rule 0 uses the two-card layout; any other rule uses the three-card layout,
 			// where cards 0 and 1 still sit in Div2 slots.
-			if(play_rule == 0)
+			if(play_rule == ROOM_INFO_RES.Play_Rule0)
 			{
 				div_pos				= user_slotTrans.FindChild("Div2_Pos" + num).transform.position;
 				die_pos				= user_slotTrans.FindChild("Div2_Die" + num).transform.position;
