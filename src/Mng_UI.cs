@@ -102,23 +102,23 @@ public class Mng_UI : MonoBehaviour {
         instance_value = this;
         if (game_idEnum == Game_Type.Baduk)
         {
-            game_id = (byte)0;
+            game_id = (byte)Game_Type.Baduk;
             test_divSpeed = 0.15f; //원래 0.2
             test_divCardSpeed = 12.0f; //원래 13.0
         }
         else if (game_idEnum == Game_Type.Poker)
         {
-            game_id = 1;
+            game_id = (byte)Game_Type.Poker;
             test_divSpeed = 0.15f; //원래 0.2
             test_divCardSpeed = 12.0f; //원래 13.0
         }
         else if (game_idEnum == Game_Type.Matgo)
         {
-            game_id = 2;
+            game_id = (byte)Game_Type.Matgo;
         }
         else if (game_idEnum == Game_Type.Stand)
         {
-            game_id = 3;
+            game_id = (byte)Game_Type.Stand;
             test_divSpeed = 0.2f; //원래 0.2
             test_divCardSpeed = 11.0f; //원래 13.0
         }
@@ -209,7 +209,7 @@ public class Mng_UI : MonoBehaviour {
                 GameObject.Find("Input_ID").GetComponent<UIInput>().value = Mng_Option.instance.save_account;
                 GameObject.Find("Input_Password").GetComponent<UIInput>().value = Mng_Option.instance.save_pass;
             }
-            if (instance.game_id == 1)
+            if (instance.game_id == (int)Game_Type.Poker)
             {
                 Mng_Util.instance.HideZ(GameObject.Find("Sprite_BackgroundBaduk").transform);
             }
@@ -230,7 +230,7 @@ public class Mng_UI : MonoBehaviour {
                 
                 if (is_pc == false)
                 {
-                    if (instance.game_id == 3)
+                    if (instance.game_id == (int)Game_Type.Stand)
                     {
                     Mng_Sound.instance.Play_BGM("Sound/BGM");
                     }
@@ -245,7 +245,7 @@ public class Mng_UI : MonoBehaviour {
             {
                 StartCoroutine(Mng_TCP.instance.Login("203.0.113.10", 34374, Mng_TCP.instance.login_account, Mng_TCP.instance.login_password, 0));
             }
-            else if (instance.game_id == 3)
+            else if (instance.game_id == (int)Game_Type.Stand)
             {
                 CHANNEL_INFO_REQ proto = new CHANNEL_INFO_REQ();
                 Mng_TCP.instance.Send(proto);
@@ -282,7 +282,7 @@ public class Mng_UI : MonoBehaviour {
 			if (test_skipLobby)
             {
                 CREATE_ROOM_REQ req = new CREATE_ROOM_REQ();
-                req.title = "aaaaa"; req.base_money = 100; req.play_rule = 0; req.game_id=3;
+                req.title = "aaaaa"; req.base_money = 100; req.play_rule = 0; req.game_id=(byte)Game_Type.Stand;
                 Mng_TCP.instance.Send(req);
             }
         }
@@ -295,7 +295,7 @@ public class Mng_UI : MonoBehaviour {
         else if (cur_sceneName == "Menu")
         {
             Mng_Option.instance.Create();
-            if (game_id == 1)
+            if (game_id == (int)Game_Type.Poker)
             {
                 Mng_Util.instance.HideZ(GameObject.Find("Sprite_BackgroundBaduk").transform);
             }
@@ -385,7 +385,7 @@ public class Mng_UI : MonoBehaviour {
             // room game_id 3 the path is "Scene/Stand_Game", otherwise "Scene/BP_Game".
             if (next_sceneName.Contains("Game"))
             {
-                if (save_ENTER_ROOM_RES.game_id == 3)
+                if (save_ENTER_ROOM_RES.game_id == (int)Game_Type.Stand)
                 Mng_LoadLevel.instance.Load_Level(this, "Scene/Stand_" + next_sceneName, 0);
                 else
                     Mng_LoadLevel.instance.Load_Level(this, "Scene/BP_" + next_sceneName, 0);
@@ -394,7 +394,7 @@ public class Mng_UI : MonoBehaviour {
             {
                 // For other scenes, game_id 3 and "Lobby" give "Scene/Stand_Lobby", and any other
                 // id gives "Scene/BP_Lobby". "TotalMain" has no prefix.
-                if (game_id == 3)
+                if (game_id == (int)Game_Type.Stand)
                     Mng_LoadLevel.instance.Load_Level(this, "Scene/Stand_" + next_sceneName, 0);
                 else
                     Mng_LoadLevel.instance.Load_Level(this, "Scene/BP_" + next_sceneName, 0);
@@ -578,18 +578,18 @@ public class Mng_UI : MonoBehaviour {
 	/// </summary>
 	public void Restore_GameIDOrigin()
 	{
-		game_id=(byte)3; 
+		game_id=(byte)Game_Type.Stand; 
 		if (game_idEnum == Game_Type.Baduk)
 		{
-			game_id=(byte)0; 
+			game_id=(byte)Game_Type.Baduk; 
 		}
 		else if (game_idEnum == Game_Type.Poker)
 		{
-			game_id=(byte)1; 
+			game_id=(byte)Game_Type.Poker; 
 		}
 		else if (game_idEnum == Game_Type.Matgo)
 		{
-			game_id=(byte)2; 
+			game_id=(byte)Game_Type.Matgo; 
 		}
 
 	}
@@ -625,7 +625,7 @@ public class Mng_UI : MonoBehaviour {
 			// The window is named by its index.
 			inst.name=i.ToString();
 
-            if (game_id == 1)
+            if (game_id == (int)Game_Type.Poker)
             {
                 Mng_Util.instance.HideZ(inst.FindChild("Sprite_BackgroundBaduk"));
             }
@@ -731,15 +731,15 @@ public class Mng_UI : MonoBehaviour {
 	/// </summary>
 	public Transform Get_RoomListRoom(byte gameID, string number)
 	{
-		if (gameID == 0)
+		if (gameID == (int)Game_Type.Baduk)
 		{
 			number = number + "_Baduk";
 		}
-		else if (gameID == 3)
+		else if (gameID == (int)Game_Type.Stand)
 		{
 			number = number + "_Stand";
 		}
-        else if (gameID == 1)
+        else if (gameID == (int)Game_Type.Poker)
         {
             number = number + "_Poker";
         }
@@ -762,15 +762,15 @@ public class Mng_UI : MonoBehaviour {
 			Destroy(room_obj.gameObject);
 			// Removes the same suffixed key that Get_RoomListRoom built, so the dictionary stays
 			// in step with the destroyed objects.
-			if (proto.game_id == 0)
+			if (proto.game_id == (int)Game_Type.Baduk)
 			{
 				room_listDic.Remove(proto.number + "_Baduk");
 			}
-			else if (proto.game_id == 3)
+			else if (proto.game_id == (int)Game_Type.Stand)
 			{
 				room_listDic.Remove(proto.number + "_Stand");
 			}
-            else if (proto.game_id == 1)
+            else if (proto.game_id == (int)Game_Type.Poker)
             {
                 room_listDic.Remove(proto.number + "_Poker");
             }
