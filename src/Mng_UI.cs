@@ -276,13 +276,13 @@ public class Mng_UI : MonoBehaviour {
 			StartCoroutine(Mng_Util.instance.Chip_Co(Mng_TCP.instance.save_JACKPOT_CHIP.chip, label_jackpot));
 
             // Action 0 asks the server for memos. Only action 1 replies open a popup.
-            MEMO_REQ proto = new MEMO_REQ(); proto.action = 0;
+            MEMO_REQ proto = new MEMO_REQ(); proto.action = MEMO_REQ.Check_New;
             Mng_TCP.instance.Send(proto);
 
 			if (test_skipLobby)
             {
                 CREATE_ROOM_REQ req = new CREATE_ROOM_REQ();
-                req.title = "aaaaa"; req.base_money = 100; req.play_rule = 0; req.game_id=(byte)Game_Type.Stand;
+                req.title = "aaaaa"; req.base_money = 100; req.play_rule = ROOM_INFO_RES.Play_Rule0; req.game_id=(byte)Game_Type.Stand;
                 Mng_TCP.instance.Send(req);
             }
         }
@@ -786,7 +786,7 @@ public class Mng_UI : MonoBehaviour {
 	{
 		// Only type 0 responses show a message. 255, 254 and 253 are refusal reasons and any other
 		// result counts as success.
-		if (proto.type == 0)
+		if (proto.type == FREE_CHARGE_REQ.Charge)
 		{
 			if (proto.result == 255)
 			{
@@ -817,24 +817,24 @@ public class Mng_UI : MonoBehaviour {
 		GameObject parent = GameObject.Find("Store_BoxMenu");
 		// Type 0 is a balance query, 1 a deposit and 2 a charge. After a successful deposit or
 		// charge a type 0 request refreshes the shown balance.
-		if (proto.type == 0)
+		if (proto.type == STOREBOX_REQ.QUERY_RARACHIP_NUM)
 		{
             if (parent != null)
             {
                 parent.transform.FindChild("Label_CurRaraChip").GetComponent<UILabel>().text = proto.lantevan_chip.ToString();
 			}
-			else if (cur_sceneName == "Lobby" && Mng_TCP.instance.login_channel == 2)
+			else if (cur_sceneName == "Lobby" && Mng_TCP.instance.login_channel == Mng_TCP.Channel_3)
 			{
 				Mng_Event.instance.Create_MakeRoom((int)proto.lantevan_chip);
 			}
 		}
-		else if (proto.type == 1)
+		else if (proto.type == STOREBOX_REQ.SET_RARACHIP)
 		{
 			if (proto.result == 0)
 			{
                     Show_Msgbox("금고 보관 신청이 완료되었습니다.", 2.0f);
 				STOREBOX_REQ req = new STOREBOX_REQ();
-				req.type = 0;
+				req.type = STOREBOX_REQ.QUERY_RARACHIP_NUM;
 				Mng_TCP.instance.Send(req);
 			}
 			else if (proto.result == 255)
@@ -846,7 +846,7 @@ public class Mng_UI : MonoBehaviour {
 				Show_Msgbox("금고 보관신청은 주 5회(1일 1회)까지만 가능합니다", 2.0f);
 			}
 		}
-		else if (proto.type == 2)
+		else if (proto.type == STOREBOX_REQ.CHARGE_CHIP)
 		{
 			if (proto.result == 0)
 			{
@@ -854,7 +854,7 @@ public class Mng_UI : MonoBehaviour {
                 {
                         Show_Msgbox("충전 되었습니다", 2.0f);
                     STOREBOX_REQ req = new STOREBOX_REQ();
-                    req.type = 0;
+                    req.type = STOREBOX_REQ.QUERY_RARACHIP_NUM;
                     Mng_TCP.instance.Send(req);
 
                 }
@@ -889,7 +889,7 @@ public class Mng_UI : MonoBehaviour {
 	public void Recv_MEMO_RES(MEMO_RES proto)
 	{
 		// Only action 1 responses open a received-memo window.
-		if (proto.action != 1)
+		if (proto.action != MEMO_RES.Recv)
             return;
 
         Transform inst = Mng_Model.instance.Get_Model("UI/Memo_Recv", ui_root);
