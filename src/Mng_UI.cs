@@ -667,7 +667,7 @@ public class Mng_UI : MonoBehaviour {
         {
             inst = Mng_Model.instance.Get_Model("UI/Msgbox_Window", ui_root);
 
-            if (showComfirm == (byte)1)
+            if (showComfirm == 1)
             {
                 // Ten thousand seconds keeps the box up until the confirm button closes it.
                 timeout = 10000;
@@ -880,7 +880,7 @@ public class Mng_UI : MonoBehaviour {
             Show_Msgbox(proto.message, 2.0f, proto.is_needComfirmBtn, proto.is_needForceOut);
         }
         // The box is started before the disconnect, so the player still sees the reason.
-        if (proto.is_needForceOut == (byte)1)
+        if (proto.is_needForceOut == 1)
         {
             Mng_TCP.instance.Disconnect();
         }
