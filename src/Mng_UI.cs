@@ -247,13 +247,11 @@ public class Mng_UI : MonoBehaviour {
             }
             else if (instance.game_id == (int)Game_Type.Stand)
             {
-                CHANNEL_INFO_REQ proto = new CHANNEL_INFO_REQ();
-                Mng_TCP.instance.Send(proto);
+                Mng_TCP.instance.Send(new CHANNEL_INFO_REQ());
             }
             else
             {
-                CHANNEL_INFO_REQ_BP proto = new CHANNEL_INFO_REQ_BP();
-                Mng_TCP.instance.Send(proto);
+                Mng_TCP.instance.Send(new CHANNEL_INFO_REQ_BP());
             }
 
             Mng_Util.instance.Show(GameObject.Find("Btn_RealCharge").transform);
@@ -410,14 +408,12 @@ public class Mng_UI : MonoBehaviour {
 
     public void Black_Screen()
     {
-        Fade_InOut fadeInOut = UnityEngine.Object.FindObjectOfType<Fade_InOut>();
-        fadeInOut.Black_Screen();
+        UnityEngine.Object.FindObjectOfType<Fade_InOut>().Black_Screen();
     }
 
     public void Fade_In(string id, MonoBehaviour monoBehavier)
     {
-        Fade_InOut fadeInOut = UnityEngine.Object.FindObjectOfType<Fade_InOut>();
-        fadeInOut.Fade_In(id, monoBehavier);
+        UnityEngine.Object.FindObjectOfType<Fade_InOut>().Fade_In(id, monoBehavier);
     }
 
     public void Set_ActiveCamera(bool active)
@@ -613,8 +609,7 @@ public class Mng_UI : MonoBehaviour {
 			<=Mng_TCP.instance.save_USER_INFO_RES.win_cnt+Mng_TCP.instance.save_USER_INFO_RES.lose_cnt)
 		{
 			Transform inst=Mng_Model.instance.Get_Model("UI/Notice_Window", ui_root);
-			UILabel label=inst.GetComponentInChildren<UILabel>();
-			label.text = Mng_TCP.instance.save_ROLLING_RES.notice[i];
+			inst.GetComponentInChildren<UILabel>().text = Mng_TCP.instance.save_ROLLING_RES.notice[i];
 			UIButton btn = inst.GetComponentInChildren<UIButton>();
 			if(btn!=null)
 			{
@@ -677,8 +672,7 @@ public class Mng_UI : MonoBehaviour {
         eventDele.parameters[0] = Mng_Event.instance.MakeParameter(inst.FindChild("Btn_Comfirm").transform, typeof(Transform));
         EventDelegate.Add(inst.FindChild("Btn_Comfirm").GetComponent<UIButton>().onClick, eventDele);
 
-        UILabel label = inst.GetComponentInChildren<UILabel>();
-		label.text = msg;
+        inst.GetComponentInChildren<UILabel>().text = msg;
 		
 		// The box may already be destroyed by its button. Unity's overloaded null check then
 		// reports null and the Destroy is skipped.
@@ -895,11 +889,9 @@ public class Mng_UI : MonoBehaviour {
         Transform inst = Mng_Model.instance.Get_Model("UI/Memo_Recv", ui_root);
         inst.name = "Memo_Recv";
 
-        UILabel label = inst.FindChild("Label_SendAccount").GetComponent<UILabel>();
-        label.text = proto.send_account;
+        inst.FindChild("Label_SendAccount").GetComponent<UILabel>().text = proto.send_account;
 
-        UIInput input = inst.FindChild("Text_BoxMemo").GetComponent<UIInput>();
-        input.value = proto.message;
+        inst.FindChild("Text_BoxMemo").GetComponent<UIInput>().value = proto.message;
 
         UIButton btn = inst.FindChild("Btn_Comfirm").GetComponent<UIButton>();
         EventDelegate eventDele = new EventDelegate(Mng_Event.instance, "On_ButtonClick_MemoRecv");
