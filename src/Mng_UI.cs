@@ -440,9 +440,9 @@ public class Mng_UI : MonoBehaviour {
 			{
 				if(instance.test_skipTotalMain)
 				{
-					ROLLING_REQ proto2 = new ROLLING_REQ();
-					proto2.game_id = instance.game_id;
-					Mng_TCP.instance.Send(proto2);
+					ROLLING_REQ req = new ROLLING_REQ();
+					req.game_id = instance.game_id;
+					Mng_TCP.instance.Send(req);
 				}
 				else StartCoroutine(On_NextScene("TotalMain"));
 			}
