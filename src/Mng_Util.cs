@@ -117,8 +117,8 @@ public class Mng_Util : MonoBehaviour {
 	}
 	
 	public void Atlas_SpriteGameID( Transform t, string spriteName ){
-		if(Mng_Game.instance.game_id == 1) Atlas_Sprite(t, spriteName, Mng_Model.instance.atlas_poker[0] );
-		else if(Mng_Game.instance.game_id == 0) Atlas_Sprite(t, spriteName, Mng_Model.instance.atlas_baduk[0]);
+		if(Mng_Game.instance.game_id == (int)Game_Type.Poker) Atlas_Sprite(t, spriteName, Mng_Model.instance.atlas_poker[0] );
+		else if(Mng_Game.instance.game_id == (int)Game_Type.Baduk) Atlas_Sprite(t, spriteName, Mng_Model.instance.atlas_baduk[0]);
 	}
 	/// <summary>
 	/// Converts a local position to a world position by briefly moving the transform there and
@@ -134,7 +134,7 @@ public class Mng_Util : MonoBehaviour {
 		return modPos;
 	}
 	public void Atlas_SpritePoker( Transform t, string spriteName, UIAtlas atlas ){
-		if(Mng_UI.instance.game_id != 1) return;
+		if(Mng_UI.instance.game_id != (int)Game_Type.Poker) return;
 		Atlas_Sprite(t, spriteName, atlas);
 	}
 	public void Atlas_Sprite( Transform t, string spriteName, UIAtlas atlas ){
@@ -221,12 +221,12 @@ public class Mng_Util : MonoBehaviour {
 	/// </summary>
 	public string Chip_Unit () {
 		if (Mng_UI.instance.cur_sceneName == "Game") {
-			if (Mng_Game.instance.game_id == 3) {
+			if (Mng_Game.instance.game_id == (int)Game_Type.Stand) {
 				return "냥";
 			}
 			return "칩";
 		}else{
-			if (Mng_UI.instance.game_id == 3) {
+			if (Mng_UI.instance.game_id == (int)Game_Type.Stand) {
 				return "냥";
 			}
 			return "칩";
