@@ -126,7 +126,6 @@ public class Mng_Util : MonoBehaviour {
 	/// where it started.
 	/// </summary>
 	public Vector3 Get_LPos2Pos(Transform t, Vector3 lpos){
-		Vector3 preLpos =  t.localPosition;
 		Vector3 prePos =  t.position;
 		t.localPosition = lpos;
 		Vector3 modPos = t.position;
@@ -169,8 +168,7 @@ public class Mng_Util : MonoBehaviour {
 				// values go 4000+r, then 4300+r, then 4320+r, and finally the exact 4321.
 				value = tableChip - tableChip%unit;
 				long random = (long)UnityEngine.Random.Range(0f, unit);
-				long result = value + random;
-				labelChip.text = Chip_Comma(result);
+				labelChip.text = Chip_Comma(value + random);
 				
 				yield return new WaitForSeconds(0.05f);
 			}
