@@ -53,31 +53,31 @@ public class User_SlotNode : MonoBehaviour {
 		jokbo = user_slot.FindChild("Sprite_Jokbo").GetComponent<UISprite>();
 		turn = user_slot.FindChild("Sprite_Turn").GetComponent<UISprite>();
 		// For game 1, seats other than the local one get a fixed turn highlight width of 264.
-		if(Mng_Game.instance.game_id == 1 && i != 0) turn.width = 264;
+		if(Mng_Game.instance.game_id == (int)Game_Type.Poker && i != 0) turn.width = 264;
 		turn_time = user_slot.FindChild("Sprite_TurnTime").GetComponent<UISprite>();
 		turn_timeBackg = user_slot.FindChild("Sprite_TurnTimeBackg").GetComponent<UISprite>();
 		betting = user_slot.FindChild("Sprite_Betting").GetComponent<UISprite>();
 		win = user_slot.FindChild("Sprite_Win").GetComponent<UISprite>();
 		// For game 1, the local seat's win sprite is shifted 72 units right of its layout
 		// position; the same offset is applied to die, allin and timeout below.
-		if(Mng_Game.instance.game_id == 1 && i == 0) win.transform.position = Mng_Util.instance.Get_LPos2Pos(win.transform, new Vector3(win.transform.localPosition.x + 72f,win.transform.localPosition.y,0));
+		if(Mng_Game.instance.game_id == (int)Game_Type.Poker && i == 0) win.transform.position = Mng_Util.instance.Get_LPos2Pos(win.transform, new Vector3(win.transform.localPosition.x + 72f,win.transform.localPosition.y,0));
 		win.gameObject.SetActive(false);
 		winEff[0] = user_slot.FindChild("Sprite_WinEff0").GetComponent<UISprite>(); winEff[0].gameObject.SetActive(false);
 		winEff[1] = user_slot.FindChild("Sprite_WinEff1").GetComponent<UISprite>(); winEff[1].gameObject.SetActive(false);
 		author = user_slot.FindChild("Sprite_Author").GetComponent<UISprite>();author.gameObject.SetActive(false);
 		boss = user_slot.FindChild("Sprite_Boss").GetComponent<UISprite>();		boss.gameObject.SetActive(false);
 		die = user_slot.FindChild("Sprite_CardClose").GetComponent<UISprite>();
-		if(Mng_Game.instance.game_id == 1 && i == 0) die.transform.position = Mng_Util.instance.Get_LPos2Pos(die.transform, new Vector3(die.transform.localPosition.x + 72f,die.transform.localPosition.y,0));
+		if(Mng_Game.instance.game_id == (int)Game_Type.Poker && i == 0) die.transform.position = Mng_Util.instance.Get_LPos2Pos(die.transform, new Vector3(die.transform.localPosition.x + 72f,die.transform.localPosition.y,0));
 		die.gameObject.SetActive(false);
 		wait = user_slot.FindChild("Sprite_Wait").GetComponent<UISprite>();
 		exit = user_slot.FindChild("Sprite_Exit").GetComponent<UISprite>();		exit.gameObject.SetActive(false);
 		allin = user_slot.FindChild("Sprite_Allin").GetComponent<UISprite>();
-		if(Mng_Game.instance.game_id == 1 && i == 0) allin.transform.position = Mng_Util.instance.Get_LPos2Pos(allin.transform, new Vector3(allin.transform.localPosition.x + 72f,allin.transform.localPosition.y,0));
+		if(Mng_Game.instance.game_id == (int)Game_Type.Poker && i == 0) allin.transform.position = Mng_Util.instance.Get_LPos2Pos(allin.transform, new Vector3(allin.transform.localPosition.x + 72f,allin.transform.localPosition.y,0));
 		allin.gameObject.SetActive(false);
 		if(user_slot.FindChild("Sprite_Timeout") != null)
 		{
 			timeout = user_slot.FindChild("Sprite_Timeout").GetComponent<UISprite>();
-			if(Mng_Game.instance.game_id == 1 && i == 0) timeout.transform.position = Mng_Util.instance.Get_LPos2Pos(timeout.transform, new Vector3(timeout.transform.localPosition.x + 72f,timeout.transform.localPosition.y,0));
+			if(Mng_Game.instance.game_id == (int)Game_Type.Poker && i == 0) timeout.transform.position = Mng_Util.instance.Get_LPos2Pos(timeout.transform, new Vector3(timeout.transform.localPosition.x + 72f,timeout.transform.localPosition.y,0));
 			timeout.gameObject.SetActive(false);
 		}
 		jokbo_chipSpr[0] = user_slot.FindChild("Sprite_JokboChip").GetComponent<UISprite>();
@@ -101,7 +101,7 @@ public class User_SlotNode : MonoBehaviour {
 		{
 			card_zzoigi = user_slot.FindChild("Card_Zzoigi").GetComponent<Card_Zzoigi>();
 			card_zzoigi.Create_ZzoigiCard();
-			if(Mng_Game.instance.game_id == 1) boss.transform.position = Mng_Util.instance.Get_LPos2Pos(boss.transform,new Vector3(-3.0f,-44.2f,0));
+			if(Mng_Game.instance.game_id == (int)Game_Type.Poker) boss.transform.position = Mng_Util.instance.Get_LPos2Pos(boss.transform,new Vector3(-3.0f,-44.2f,0));
 		}
 	}
 
@@ -185,7 +185,7 @@ public class User_SlotNode : MonoBehaviour {
 	/// </summary>
 	public IEnumerator Win()
 	{
-		if(Mng_Game.instance.game_id == 3)
+		if(Mng_Game.instance.game_id == (int)Game_Type.Stand)
 		{
 			win.gameObject.SetActive(true);
 			yield return new WaitForSeconds(Mng_Game.instance.Wait_Sec(0.5f));
@@ -279,7 +279,7 @@ public class User_SlotNode : MonoBehaviour {
 		{
 			if(card[i] != null) card[i].Die();
 		}
-		if(Mng_Game.instance.game_id == 3)
+		if(Mng_Game.instance.game_id == (int)Game_Type.Stand)
 		{
 			Mng_Sound.instance.Play("Sound/Die");
 			Mng_Sound.instance.Play("Sound/Open");
