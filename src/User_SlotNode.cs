@@ -86,7 +86,7 @@ public class User_SlotNode : MonoBehaviour {
 
 		// Only cards present as children Card0..Card6 are created; missing ones leave their array
 		// entries null, which Clear, Init and Die skip.
-		for(int j = 0;j < 7;j++)
+		for(int j = 0;j < Max_CardNum;j++)
 		{
 			if(user_slot.FindChild("Card" + j) != null)
 			{
@@ -130,7 +130,7 @@ public class User_SlotNode : MonoBehaviour {
 		allin.gameObject.SetActive(false);
 		if(timeout != null) timeout.gameObject.SetActive(false);
 
-		for(int i = 0;i < 7;i++)
+		for(int i = 0;i < Max_CardNum;i++)
 		{
 			if(card[i] != null)
 			{
@@ -170,7 +170,7 @@ public class User_SlotNode : MonoBehaviour {
 		allin.gameObject.SetActive(false);
 		if(timeout != null) timeout.gameObject.SetActive(false);
 
-		for(int i = 0;i < 7;i++)
+		for(int i = 0;i < Max_CardNum;i++)
 		{
 			if(card[i] != null)
 			{
@@ -275,7 +275,7 @@ public class User_SlotNode : MonoBehaviour {
 		// keeps its timeout sprite instead of the fold sprite.
 		if(timeout == null || (timeout != null && !timeout.gameObject.activeSelf)) die.gameObject.SetActive(true);
 		betting.spriteName = string.Empty;
-		for(int i = 0;i < 7;i++)
+		for(int i = 0;i < Max_CardNum;i++)
 		{
 			if(card[i] != null) card[i].Die();
 		}
