@@ -130,8 +130,7 @@ public class User_Chip : MonoBehaviour {
         tr.localScale = Vector3.one;
         tr.localPosition = Vector3.zero;
         tr.position=this.transform.position;
-        Follow_Parent fp = tr.GetComponent<Follow_Parent>();
-        fp.Create(transform, Vector3.zero);
+        tr.GetComponent<Follow_Parent>().Create(transform, Vector3.zero);
 
     }
 	
