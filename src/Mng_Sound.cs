@@ -148,7 +148,7 @@ public class Mng_Sound : MonoBehaviour {
         
         for (i=0; i<size_s; i++) {
             if(!audio_s[i].isPlaying) { 
-    			audio_s[i].clip = clip as AudioClip;
+    			audio_s[i].clip = clip;
     			audio_s[i].Play();
     			audio_s[i].loop = loop;
                 load_clipName[i] = sname;
