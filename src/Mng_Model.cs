@@ -86,8 +86,7 @@ public class Mng_Model : MonoBehaviour {
         var obj = Get_Object(bundleName, true);
         if (obj == null)
             return null;        
-        var tmp = ((GameObject)obj).transform;
-        return tmp;
+        return ((GameObject)obj).transform;
     }
     /// <summary>
     /// 리소스가 있는지 매니저에 체크
@@ -149,8 +148,7 @@ public class Mng_Model : MonoBehaviour {
         }
         
         if (obj != null && inst) {
-            var tmp = UnityEngine.Object.Instantiate(obj);
-            return tmp;
+            return UnityEngine.Object.Instantiate(obj);
         }
         return obj;
     }
