@@ -118,10 +118,10 @@ public class Mng_Model : MonoBehaviour {
             return null;
         
         if (Mng_UI.instance.cur_sceneName == "Game") {  // 바둑에서...
-            if (Mng_Game.instance.game_id != 3 && bundleName.Contains("UI/"))
+            if (Mng_Game.instance.game_id != (int)Game_Type.Stand && bundleName.Contains("UI/"))
                 bundleName += "BP";
         } else {
-            if ((Mng_UI.instance.game_id != 3 && bundleName.Contains("UI/")) 
+            if ((Mng_UI.instance.game_id != (int)Game_Type.Stand && bundleName.Contains("UI/")) 
                 || (Mng_UI.instance.cur_sceneName == "TotalMain" && bundleName.Contains("Msgbox_Window")))
                 bundleName += "BP";
         }
