@@ -102,9 +102,7 @@ public class Proto_Base
         BinaryReader br = new BinaryReader(ms);
 
 
-        Int16 id = br.ReadInt16();
-
-        return id;
+        return br.ReadInt16();
     }
 
 
