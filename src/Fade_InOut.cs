@@ -58,10 +58,10 @@ public class Fade_InOut : MonoBehaviour
 		fade_texture.alpha		= 0f;
 	}
 
-	public void Fade_In(string id, MonoBehaviour parent_monoBehaviourS)
+	public void Fade_In(string id, MonoBehaviour parentMonoBehaviour)
 	{
 		fade_id					= id;
-		parent_monoBehaviour	= parent_monoBehaviourS;
+		parent_monoBehaviour	= parentMonoBehaviour;
 		is_active				= true;
 		is_fadeout				= false;
 		is_fadeEnd				= false;
