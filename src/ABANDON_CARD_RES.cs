@@ -24,7 +24,7 @@ using System.Net.Sockets;
 		/// </summary>
 		public override byte[] Write()
 		{
-			Make_Header(49);
+			Make_Header(pid.PID_ABANDON_CARD_RES);
 			Write(type);
 			Write(sel);
 			Write(card_index);

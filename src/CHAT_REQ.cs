@@ -27,7 +27,7 @@ using System.Net.Sockets;
 		/// </summary>
 		public override byte[] Write()
 		{
-			Make_Header(4);
+			Make_Header(pid.PID_CHAT_REQ);
 			Write(type);
 			Write(macro_type);
 			Write(account, 30);

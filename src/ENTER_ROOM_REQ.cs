@@ -22,7 +22,7 @@ using System.Net.Sockets;
 		/// </summary>
 		public override byte[] Write()
 		{
-			Make_Header(11);
+			Make_Header(pid.PID_ENTER_ROOM_REQ);
 			Write(number);
 			Write(game_id);
 			Write(base_chip);

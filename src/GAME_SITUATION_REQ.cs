@@ -18,7 +18,7 @@ using System.Net.Sockets;
 		/// </summary>
 		public override byte[] Write()
 		{
-			Make_Header(60);
+			Make_Header(pid.PID_GAME_SITUATION_REQ);
 			return Get_Buffer();
 		}
 

@@ -16,7 +16,7 @@ using System.Net.Sockets;
 		/// </summary>
 		public override byte[] Write()
 		{
-			Make_Header(1);
+			Make_Header(pid.PID_HEARTBEAT_REQ);
 			return Get_Buffer();
 		}
 

@@ -19,7 +19,7 @@ using System.Net.Sockets;
 		/// </summary>
 		public override byte[] Write()
 		{
-			Make_Header(19);
+			Make_Header(pid.PID_KICKOUT_USER_REQ);
 			Write(nickname, 30);
 			Write(reason, 30);
 			return Get_Buffer();

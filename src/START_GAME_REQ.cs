@@ -18,7 +18,7 @@ using System.Net.Sockets;
 
 		public override byte[] Write()
 		{
-			Make_Header(24);
+			Make_Header(pid.PID_START_GAME_REQ);
             Write(type);
 			return Get_Buffer();
 		}

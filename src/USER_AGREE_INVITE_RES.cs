@@ -19,7 +19,7 @@ using System.Net.Sockets;
 		/// </summary>
 		public override byte[] Write()
 		{
-			Make_Header(17);
+			Make_Header(pid.PID_USER_AGREE_INVITE_RES);
 			Write(agree);
 			Write(account, 30);              // 초대 요청한 사람 회원 아이디
 			return Get_Buffer();

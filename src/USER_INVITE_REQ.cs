@@ -18,7 +18,7 @@ using System.Net.Sockets;
 		/// </summary>
 		public override byte[] Write()
 		{
-			Make_Header(15);
+			Make_Header(pid.PID_USER_INVITE_REQ);
 			Write(account, 30);        // 초대할 사람 회원 아이다
 			return Get_Buffer();
 		}

@@ -18,7 +18,7 @@ using System.Net.Sockets;
 		/// </summary>
 		public override byte[] Write()
 		{
-			Make_Header(21);
+			Make_Header(pid.PID_VOTE_KICKOUT_RES);
 			Write(agree);
 			return Get_Buffer();
 		}
