@@ -30,8 +30,8 @@ using System.Net.Sockets;
 			Make_Header(pid.PID_CHAT_REQ);
 			Write(type);
 			Write(macro_type);
-			Write(account, 30);
-			Write(message, 200);
+			Write(account, ps.MAX_ACCOUNT_LENGTH);
+			Write(message, ps.MAX_CHAT_LENGTH);
 			return Get_Buffer();
 		}
 

@@ -25,7 +25,7 @@ using System.Net.Sockets;
 			Read_Header(input);
 			Read(ref type);
 			Read(ref macro_type);
-			Read(ref account, 30);
-			Read(ref message, 200);
+			Read(ref account, ps.MAX_ACCOUNT_LENGTH);
+			Read(ref message, ps.MAX_CHAT_LENGTH);
 		}
 	}

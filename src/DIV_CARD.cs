@@ -30,7 +30,7 @@ using System.Net.Sockets;
 				Read(ref is_live[i]);
 			}
 			for (int i = 0; i < 5; i++) {
-				Read(ref rank_text[i], 30);
+				Read(ref rank_text[i], ps.Rank_TextSize);
 			}
 			Read(ref first_pos);
 		}

@@ -26,7 +26,7 @@ using System.Net.Sockets;
 			Write(number);
 			Write(game_id);
 			Write(base_chip);
-			Write(password, 5);
+			Write(password, ps.MAX_ROOM_PASSWORD_LENGTH);
 			return Get_Buffer();
 		}
 

@@ -20,8 +20,8 @@ using System.Net.Sockets;
 		public override byte[] Write()
 		{
 			Make_Header(pid.PID_KICKOUT_USER_REQ);
-			Write(nickname, 30);
-			Write(reason, 30);
+			Write(nickname, ps.MAX_NICKNAME_LENGTH);
+			Write(reason, ps.MAX_KICKOUT_REASON);
 			return Get_Buffer();
 		}
 

@@ -25,8 +25,8 @@ using System.Net.Sockets;
 		{
 			Read_Header(input);
 			Read(ref result);
-			Read(ref account, 30);
-			Read(ref reason, 30);
+			Read(ref account, ps.MAX_ACCOUNT_LENGTH);
+			Read(ref reason, ps.MAX_KICKOUT_REASON);
 			Read(ref agree);
 			Read(ref disagree);
 		}

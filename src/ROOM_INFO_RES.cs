@@ -34,9 +34,9 @@ using System.Net.Sockets;
 		public void Read(byte[] input)
 		{
 			Read_Header(input);
-			Read(ref title, 30);
+			Read(ref title, ps.MAX_ROOM_TITLE_LENGTH);
 			Read(ref password, 20);
-			Read(ref auth_account, 30);
+			Read(ref auth_account, ps.MAX_ACCOUNT_LENGTH);
 			Read(ref limit_chip);
 			Read(ref max_chip);
 			Read(ref base_chip);

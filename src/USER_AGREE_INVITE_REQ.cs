@@ -30,9 +30,9 @@ using System.Net.Sockets;
 		{
 			Read_Header(input);
 
-			Read(ref account, 30);
-			Read(ref nickname, 30);
-			Read(ref title, 30);
+			Read(ref account, ps.MAX_ACCOUNT_LENGTH);
+			Read(ref nickname, ps.MAX_NICKNAME_LENGTH);
+			Read(ref title, ps.MAX_ROOM_TITLE_LENGTH);
 			Read(ref chip);
 			Read(ref base_chip);
 			Read(ref sex);

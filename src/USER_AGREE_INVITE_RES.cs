@@ -21,7 +21,7 @@ using System.Net.Sockets;
 		{
 			Make_Header(pid.PID_USER_AGREE_INVITE_RES);
 			Write(agree);
-			Write(account, 30);              // 초대 요청한 사람 회원 아이디
+			Write(account, ps.MAX_ACCOUNT_LENGTH);              // 초대 요청한 사람 회원 아이디
 			return Get_Buffer();
 		}
 	}

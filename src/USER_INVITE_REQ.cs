@@ -19,7 +19,7 @@ using System.Net.Sockets;
 		public override byte[] Write()
 		{
 			Make_Header(pid.PID_USER_INVITE_REQ);
-			Write(account, 30);        // 초대할 사람 회원 아이다
+			Write(account, ps.MAX_ACCOUNT_LENGTH);        // 초대할 사람 회원 아이다
 			return Get_Buffer();
 		}
 	}

@@ -23,7 +23,7 @@ using System.Net.Sockets;
 			Read_Header(input);
 			
 			Read(ref agree);
-			Read(ref req_account, 30);
-			Read(ref res_account, 30);
+			Read(ref req_account, ps.MAX_ACCOUNT_LENGTH);
+			Read(ref res_account, ps.MAX_ACCOUNT_LENGTH);
 		}
 	}

@@ -38,7 +38,7 @@ using System.Net.Sockets;
 				}
 			}
 			for (int i = 0; i < 5; i++) {
-				Read(ref rank_text[i], 30);
+				Read(ref rank_text[i], ps.Rank_TextSize);
 			}
 
 			// Five flags are read per seat, one for each card position.

@@ -22,8 +22,8 @@ using System.Net.Sockets;
 		{
 			Read_Header(input);
 			Read(ref position);
-			Read(ref nickname, 30);
-			Read(ref reason, 30);
+			Read(ref nickname, ps.MAX_NICKNAME_LENGTH);
+			Read(ref reason, ps.MAX_KICKOUT_REASON);
 		}
 
 
