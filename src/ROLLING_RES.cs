@@ -19,10 +19,9 @@ using System.Net.Sockets;
 		public string[] lobby3 = new string[3];					// 이벤트 로비 롤링 공지
 		public string[] notice = new string[3];									// 공지사항
 
-		public long[,] base_chip = new long[3, 10];				// 베팅 금액(최대 10개)
+		public long[,] base_chip = new long[3, Max_BaseChip];	// 베팅 금액(최대 10개)
 		/// <summary>
-		/// Each row holds Max_BaseChip entries. base_chip uses a literal 10, so both stay in step
-		/// only while Max_BaseChip is 10.
+		/// Each row holds Max_BaseChip entries, as base_chip's rows do.
 		/// </summary>
 		public long[,] base_chipLimit = new long[3, Max_BaseChip];	// 베팅 상한선
 
