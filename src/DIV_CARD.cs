@@ -3,9 +3,9 @@ using System.Net.Sockets;
 	public class DIV_CARD : Proto_Base
 	{
 		public byte first_pos;
-		public byte[] div = new byte[5];
-		public byte[] is_live = new byte[5];			// 0:죽은 카드, 1:살아 있는 카드
-		public string[] rank_text = new string[5];		// 카드 오픈 기능일때 필요(자기 and 현재 베팅사 카드만 넘어 온다.)
+		public byte[] div = new byte[gid.Max_UserCnt];
+		public byte[] is_live = new byte[gid.Max_UserCnt];			// 0:죽은 카드, 1:살아 있는 카드
+		public string[] rank_text = new string[gid.Max_UserCnt];	// 카드 오픈 기능일때 필요(자기 and 현재 베팅사 카드만 넘어 온다.)
 
 		public DIV_CARD()
 		{
@@ -23,13 +23,13 @@ using System.Net.Sockets;
 		public void Read(byte[] input)
 		{
 			Read_Header(input);
-			for (int i = 0; i < 5; i++) {
+			for (int i = 0; i < gid.Max_UserCnt; i++) {
 				Read(ref div[i]);
 			}
-			for (int i = 0; i < 5; i++) {
+			for (int i = 0; i < gid.Max_UserCnt; i++) {
 				Read(ref is_live[i]);
 			}
-			for (int i = 0; i < 5; i++) {
+			for (int i = 0; i < gid.Max_UserCnt; i++) {
 				Read(ref rank_text[i], ps.Rank_TextSize);
 			}
 			Read(ref first_pos);

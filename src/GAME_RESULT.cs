@@ -10,12 +10,12 @@ public class GAME_RESULT : Proto_Base
 	public byte jackpot_type;	// 0:홀짝맞추기/족보맞추기 당첨 없음, 1:홀짝맞추기 당첨, 2:족보맞추기 당첨, 3:홀짝맞추기 + 족보맞추기 당첨
 
 	// 족보맞추기 & 홀짝맞추기 갱신
-	public byte[] winner_pos = new byte[5];		// 이긴 사람 [0]이면 뒤집지 않음
-	public long[] win_chip = new long[5];			// 배팅게임 종료후 각 유저에게 갱신되는 win_taja, win_notaja 배팅한 만큼만 깐 값
+	public byte[] winner_pos = new byte[gid.Max_UserCnt];		// 이긴 사람 [0]이면 뒤집지 않음
+	public long[] win_chip = new long[gid.Max_UserCnt];			// 배팅게임 종료후 각 유저에게 갱신되는 win_taja, win_notaja 배팅한 만큼만 깐 값
 	public long jackpot_winMoney;										// 족보잭팟 당첨금 유저 각자의 (달러)획득금액을 알려준다.
-	public long[] user_alterChip = new long[5];
-	public long[] user_chip = new long[5];
-	public long[] jokbo_chip = new long[5];
+	public long[] user_alterChip = new long[gid.Max_UserCnt];
+	public long[] user_chip = new long[gid.Max_UserCnt];
+	public long[] jokbo_chip = new long[gid.Max_UserCnt];
 
 	public GAME_RESULT()
 	{
@@ -41,20 +41,20 @@ public class GAME_RESULT : Proto_Base
 		Read(ref live_userCnt);
 		Read(ref jackpot_type);
 
-		for (int i = 0; i < 5; i++) {
+		for (int i = 0; i < gid.Max_UserCnt; i++) {
 			Read(ref winner_pos[i]);
 		}
-		for (int i = 0; i < 5; i++) {
+		for (int i = 0; i < gid.Max_UserCnt; i++) {
 			Read(ref win_chip[i]);
 		}
 		Read(ref jackpot_winMoney);
-		for (int i = 0; i < 5; i++) {
+		for (int i = 0; i < gid.Max_UserCnt; i++) {
 			Read(ref user_alterChip[i]);
 		}		
-		for (int i = 0; i < 5; i++) {
+		for (int i = 0; i < gid.Max_UserCnt; i++) {
 			Read(ref user_chip[i]);
 		}
-		for (int i = 0; i < 5; i++) {
+		for (int i = 0; i < gid.Max_UserCnt; i++) {
 			Read(ref jokbo_chip[i]);
 		}			
 	}

@@ -14,12 +14,12 @@ using System.Net.Sockets;
 		public long table_chip;			// 판돈 총액
 		public long call_chip;			// 콜 하기 위한 대기 금액
 		public long base_chip;			// 게임 배팅금액
-		public byte[] cur_betting = new byte[5];		// 이전 배팅 정보(배팅중일때만 정보)
-		public byte[] cutting_status0 = new byte[5];	// 다이, 체크 핸들이 나에게 있는지 유무
-		public byte[] cutting_status1 = new byte[5];	// 하프, 콜 핸들이 나에게 있는지 유무
-		public byte[] cutting_status2 = new byte[5];	// 삥, 따당 핸들이 나에게 있는지 유무
+		public byte[] cur_betting = new byte[gid.Max_UserCnt];		// 이전 배팅 정보(배팅중일때만 정보)
+		public byte[] cutting_status0 = new byte[gid.Max_UserCnt];	// 다이, 체크 핸들이 나에게 있는지 유무
+		public byte[] cutting_status1 = new byte[gid.Max_UserCnt];	// 하프, 콜 핸들이 나에게 있는지 유무
+		public byte[] cutting_status2 = new byte[gid.Max_UserCnt];	// 삥, 따당 핸들이 나에게 있는지 유무
 		public byte cutting_step;		// 커팅 단계(0:없음, 1:첫 배팅 종료시)
-		public byte[,] card_div = new byte[5, 4];	// 카드 ※ 카드는 200이 넘을일이 없으므로 byte로 설정
+		public byte[,] card_div = new byte[gid.Max_UserCnt, 4];	// 카드 ※ 카드는 200이 넘을일이 없으므로 byte로 설정
 
 		public GAME_SITUATION()
 		{
@@ -50,23 +50,23 @@ using System.Net.Sockets;
 			Read(ref table_chip);
 			Read(ref call_chip);
 			Read(ref base_chip);
-			for (int i = 0; i < 5; i++) {
+			for (int i = 0; i < gid.Max_UserCnt; i++) {
 				Read(ref cur_betting[i]);
 			}
 
-			for (int i = 0; i < 5; i++) {
+			for (int i = 0; i < gid.Max_UserCnt; i++) {
 				Read(ref cutting_status0[i]);
 			}
-			for (int i = 0; i < 5; i++) {
+			for (int i = 0; i < gid.Max_UserCnt; i++) {
 				Read(ref cutting_status1[i]);
 			}
-			for (int i = 0; i < 5; i++) {
+			for (int i = 0; i < gid.Max_UserCnt; i++) {
 				Read(ref cutting_status2[i]);
 			}
 			Read(ref cutting_step);
 
 			// Cards are stored per seat with four slots each, read seat-major.
-			for (int i = 0; i < 5; i++) {
+			for (int i = 0; i < gid.Max_UserCnt; i++) {
 				for (int j = 0; j < 4; j++) {
 					Read(ref card_div[i, j]);
 				}
