@@ -24,7 +24,7 @@ public class Mng_Intro : MonoBehaviour {
 		// loading background
 		var bg = GameObject.Find("Sprite_Background").transform;
         
-        if(Mng_UI.instance.game_id == 1) {
+        if(Mng_UI.instance.game_id == (int)Game_Type.Poker) {
             bg.GetComponent<UISprite>().spriteName = "poker_loading";
         }
 

@@ -31,21 +31,21 @@ public class Room_ListReUse : Scroll_ViewListReUse
 
         Transform _Row = go.transform;
 
-        if (item.game_id == 0)
+        if (item.game_id == (int)Game_Type.Baduk)
         {
             // Rows are keyed by room number and game, e.g. "7_Poker"; other game ids get no entry.
             Mng_UI.instance.room_listDic[item.number.ToString() + "_Baduk"] = _Row;
         }
-        else if(item.game_id == 3)
+        else if(item.game_id == (int)Game_Type.Stand)
         {   // 섯다
             Mng_UI.instance.room_listDic[item.number.ToString() + "_Stand"] = _Row;
         }
-        else if (item.game_id == 1)
+        else if (item.game_id == (int)Game_Type.Poker)
         {
             Mng_UI.instance.room_listDic[item.number.ToString() + "_Poker"] = _Row;
         }
 
-        if (item.game_id == 3)
+        if (item.game_id == (int)Game_Type.Stand)
         {   // 섯다
             _Row.FindChild("Label_Game").GetComponent<UILabel>().text = "섯다";
 
@@ -54,12 +54,12 @@ public class Room_ListReUse : Scroll_ViewListReUse
             else
                 _Row.FindChild("Label_Rule").GetComponent<UILabel>().text = "3장";
         }
-        else if (item.game_id == 0)
+        else if (item.game_id == (int)Game_Type.Baduk)
         {   // 바둑이
             _Row.FindChild("Label_Game").GetComponent<UILabel>().text = "바둑이";
             _Row.FindChild("Label_Rule").GetComponent<UILabel>().text = "자유";
         }
-        else if (item.game_id == 1)
+        else if (item.game_id == (int)Game_Type.Poker)
         {   // 포커
             _Row.FindChild("Label_Game").GetComponent<UILabel>().text = "포커";
             _Row.FindChild("Label_Rule").GetComponent<UILabel>().text = "자유";
