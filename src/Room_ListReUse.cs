@@ -66,7 +66,7 @@ public class Room_ListReUse : Scroll_ViewListReUse
         }
 
         // Rule 10 marks a die room whatever the game.
-        if (item.rule == 10)
+        if (item.rule == ROOM_INFO_RES.Play_RuleDieRoom)
             _Row.FindChild("Label_IsDieRoom").GetComponent<UILabel>().text = "1";
         else
             _Row.FindChild("Label_IsDieRoom").GetComponent<UILabel>().text = "0";
@@ -75,10 +75,10 @@ public class Room_ListReUse : Scroll_ViewListReUse
         // keeps the raw number.
         _Row.FindChild("Label_Title").GetComponent<UILabel>().text = (item.number + 1u) + "." + item.title;
         // Capacity is fixed at five, e.g. "3/5".
-        _Row.FindChild("Label_UserNum").GetComponent<UILabel>().text = item.current_userCnt + "/" + 5;
+        _Row.FindChild("Label_UserNum").GetComponent<UILabel>().text = item.current_userCnt + "/" + gid.Max_UserCnt;
         _Row.FindChild("Label_RoomNumber").GetComponent<UILabel>().text = item.number.ToString();
 
-        if (item.current_userCnt < 5)
+        if (item.current_userCnt < gid.Max_UserCnt)
             _Row.FindChild("Label_Status").GetComponent<UILabel>().text = "가능";
         else
             _Row.FindChild("Label_Status").GetComponent<UILabel>().text = string.Empty;
