@@ -29,14 +29,14 @@ public class Store_BoxListReUse : Scroll_ViewListReUse
 
     public override void OnUpdateItem(int index, GameObject go)
     {
-        Store_BoxListNode obj = (Store_BoxListNode)m_ItemList[index];
-        if( obj == null )
+        Store_BoxListNode node = (Store_BoxListNode)m_ItemList[index];
+        if( node == null )
             return;
         
         Transform tr = go.transform;
-        tr.FindChild("Label_Time").GetComponent<UILabel>().text = obj.list_date;
-        tr.FindChild("Label_Chip").GetComponent<UILabel>().text = Mng_Util.instance.Chip( obj.list_rarachip );
-        tr.FindChild("Label_Status").GetComponent<UILabel>().text = obj.list_status;
+        tr.FindChild("Label_Time").GetComponent<UILabel>().text = node.list_date;
+        tr.FindChild("Label_Chip").GetComponent<UILabel>().text = Mng_Util.instance.Chip( node.list_rarachip );
+        tr.FindChild("Label_Status").GetComponent<UILabel>().text = node.list_status;
         tr.FindChild("Label_Cancel").GetComponent<UILabel>().text = "--";
     }
 }
