@@ -11,8 +11,8 @@ public class Macro_Text : MonoBehaviour
 	public void Create(string msg)
 	{
 		// Stacks messages downward: the third live one sits at 187 - 2*30 = 127.
-		Object[] bss = GameObject.FindObjectsOfType(typeof(Macro_Text));
-		transform.localPosition	= new Vector3(0f, origin - ((bss.Length - 1) * size), 0f);
+		Object[] texts = GameObject.FindObjectsOfType(typeof(Macro_Text));
+		transform.localPosition	= new Vector3(0f, origin - ((texts.Length - 1) * size), 0f);
 
 		transform.FindChild("Label").GetComponent<UILabel>().text	= msg;
 
@@ -37,10 +37,10 @@ public class Macro_Text : MonoBehaviour
 				// object; every message, including this one, moves up by one slot.
 				Destroy(transform.gameObject);
 
-				Object[] mtb = GameObject.FindObjectsOfType(typeof(Macro_Text));
-				for(int i = 0 ; i < mtb.Length ; i++)
+				Object[] texts = GameObject.FindObjectsOfType(typeof(Macro_Text));
+				for(int i = 0 ; i < texts.Length ; i++)
 				{
-					Macro_Text mt = mtb[i] as Macro_Text;
+					Macro_Text mt = texts[i] as Macro_Text;
 					mt.transform.localPosition = new Vector3(0f, mt.transform.localPosition.y + size, 0f);
 				}
 			}
