@@ -238,12 +238,12 @@ public class Mng_Util : MonoBehaviour {
 	public string Chip (long chip){
 		if(chip<= 0) return "0"+ Chip_Unit();
 		long eok = chip / 100000000;
-		long chun = (chip - eok*100000000) / 10000;
-		long man = chip % 10000;
+		long man = (chip - eok*100000000) / 10000;
+		long rest = chip % 10000;
 		string res = string.Empty;
 		if(eok>0) res = eok + "억";
-		if(chun>0) res = res + chun + "만";
-		if(man>0) res = res + man + Chip_Unit();
+		if(man>0) res = res + man + "만";
+		if(rest>0) res = res + rest + Chip_Unit();
 		else res += Chip_Unit();
 		return res;
 	}
@@ -255,19 +255,19 @@ public class Mng_Util : MonoBehaviour {
 	public string Chip_OneUnit (long chip){
 		if(chip<= 0) return "0"+ Chip_Unit();
 		long eok = chip / 100000000;
-		long chun = (chip - eok*100000000) / 10000;
-		long man = chip % 10000;
+		long man = (chip - eok*100000000) / 10000;
+		long rest = chip % 10000;
 		string res = string.Empty;
 		if(eok>0) {
 			res = eok + "억";
 			return res;
 		}
-		if(chun>0) {
-			res = res + chun + "만";
+		if(man>0) {
+			res = res + man + "만";
 			return res;
 		}
-		if(man>0) {
-			res = res + man + Chip_Unit();
+		if(rest>0) {
+			res = res + rest + Chip_Unit();
 			return res;
 		}else{
 			res += Chip_Unit();
@@ -285,24 +285,24 @@ public class Mng_Util : MonoBehaviour {
 			else return "0";
 		}
 		long eok = chip / 100000000;
-		long chun = (chip - eok*100000000) / 10000;
-		long man = chip % 10000;
+		long man = (chip - eok*100000000) / 10000;
+		long rest = chip % 10000;
 		string res = string.Empty;
 		if(eok>0) res = eok + "억";
-		if(chun>0) {
-			if(chun>=1000){
-				res = res + chun/1000 + "천";
-				if(chun%1000>0) res = res + chun%1000 + "만";
+		if(man>0) {
+			if(man>=1000){
+				res = res + man/1000 + "천";
+				if(man%1000>0) res = res + man%1000 + "만";
 				else res = res + "만";
 			}else{
-				res = res + chun + "만";
+				res = res + man + "만";
 			}
 		}
 		if(chipUnit) {
-			if(man>0) res = res + man + Chip_Unit();
+			if(rest>0) res = res + rest + Chip_Unit();
 			else res += Chip_Unit();
 		}
-		else if(!chipUnit && man>0) res += man;
+		else if(!chipUnit && rest>0) res += rest;
 		return res;
 	}
 	
